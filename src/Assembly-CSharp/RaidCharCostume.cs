@@ -1,0 +1,93 @@
+using UnityEngine;
+
+public class RaidCharCostume : MonoBehaviour
+{
+    public GameObject spBox;
+    public GameObject boxPrefab;
+    public UISprite spChoice;
+ 
+    public GameObject objParticle;
+    public ParticleSystem particleUpgrade;
+    private RaidCharCostumeBox[] effBox = new RaidCharCostumeBox[2];
+    public UIButton[] btnTab = new UIButton[4];
+    public UISprite[] spEffect = new UISprite[5];
+
+    void Awake()
+    {
+        CreateCostumeBox();
+        Color nomal = new Color(0.6f, 0.6f, 0.6f);
+        for (int i = 0; i < btnTab.Length; i++)
+        {
+            btnTab[i].defaultColor = nomal;
+            btnTab[i].hover = nomal;
+            btnTab[i].disabledColor = Color.white;
+        }
+    }
+
+    void OnEnable()
+    {
+        RedrawCharIcon();
+    }
+
+    public void RedrawCharIcon() {
+        for (int i = 0; i < btnTab.Length; i++)
+        {
+			btnTab[i].normalSprite = GameData.GetCharcterIconPath(i, DataMgr.Instance.GetPlayerEvol(i));
+        }
+    }
+
+    private void CreateCostumeBox()
+    {
+        float[] posY = { 260.0f, 60.0f, -140.0f };
+        for (int i = 0; i < effBox.Length; i++)
+        {
+            GameObject obj = NGUITools.AddChild(spBox.gameObject, boxPrefab);
+            effBox[i] = obj.GetComponent<RaidCharCostumeBox>();
+            effBox[i].transform.localPosition = new Vector3(0, posY[i], 0);
+            effBox[i].SetIdx(i);
+        }
+
+        
+        ChangeInfo(0);
+    }
+
+public void OnClick_Menu(string name)
+    {
+        int num = 0;
+
+        this.btnTab[0].enabled = true;
+        this.btnTab[1].enabled = true;
+        this.btnTab[2].enabled = true;
+        this.btnTab[3].enabled = true;
+
+        if (name.Equals("Button-1")){
+            num = 0;
+        } else if (name.Equals("Button-2")) {
+            num = 1;
+        } else if (name.Equals("Button-3")) {
+            num = 2;
+        } else if (name.Equals("Button-4")) {
+            num = 3;
+        }
+        ChangeInfo(num);
+    }
+
+    
+
+    private void ChangeInfo(int num)
+    {
+        
+        this.btnTab[num].enabled = false;
+        this.btnTab[num].SetState(UIButtonColor.State.Disabled, true);
+
+        spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnTab[num].transform.localPosition.y, 0f);
+        objParticle.transform.localPosition = new Vector3(btnTab[num].transform.localPosition.x, btnTab[num].transform.localPosition.y, 0f);
+        AllRedrawEquipBox(num);
+    }
+    public void AllRedrawEquipBox(int selectNum)
+    {
+        effBox[0].SetRedrawBox(selectNum);
+        effBox[1].SetRedrawBox(selectNum);
+    }
+
+}

@@ -1,0 +1,109 @@
+using UnityEngine;
+
+public class RaidCharEffUI : MonoBehaviour
+{
+    public GameObject spBox;
+    public GameObject boxPrefab;
+    public RaidParticleDetail detailPopup;
+    public UISprite spChoice;
+ 
+    public GameObject objParticle;
+    public ParticleSystem particleUpgrade;
+    private RaidCharEffBox[] effBox = new RaidCharEffBox[3];
+    public UIButton[] btnTab = new UIButton[4];
+    public UISprite[] spEffect = new UISprite[5];
+
+    void Awake()
+    {
+        CreateParticleBox();
+        Color nomal = new Color(0.6f, 0.6f, 0.6f);
+        for (int i = 0; i < btnTab.Length; i++)
+        {
+            btnTab[i].defaultColor = nomal;
+            btnTab[i].hover = nomal;
+            btnTab[i].disabledColor = Color.white;
+        }
+    }
+
+    void OnEnable()
+    {
+        RedrawCharIcon();
+    }
+
+    public void RedrawCharIcon() {
+        for (int i = 0; i < btnTab.Length; i++)
+        {
+			btnTab[i].normalSprite = GameData.GetCharcterIconPath(i, DataMgr.Instance.GetPlayerEvol(i));
+        }
+    }
+
+    private void CreateParticleBox()
+    {
+        float[] posY = { 260.0f, 60.0f, -140.0f };
+        for (int i = 0; i < effBox.Length; i++)
+        {
+            GameObject obj = NGUITools.AddChild(spBox.gameObject, boxPrefab);
+            effBox[i] = obj.GetComponent<RaidCharEffBox>();
+            effBox[i].transform.localPosition = new Vector3(0, posY[i], 0);
+        }
+
+        
+        ChangeInfo(0);
+    }
+
+public void OnClick_Menu(string name)
+    {
+        int num = 0;
+
+        this.btnTab[0].enabled = true;
+        this.btnTab[1].enabled = true;
+        this.btnTab[2].enabled = true;
+        this.btnTab[3].enabled = true;
+
+        if (name.Equals("Button-1")){
+            num = 0;
+        } else if (name.Equals("Button-2")) {
+            num = 1;
+        } else if (name.Equals("Button-3")) {
+            num = 2;
+        } else if (name.Equals("Button-4")) {
+            num = 3;
+        }
+        ChangeInfo(num);
+    }
+	
+    private void ChangeInfo(int num)
+    {
+        this.effBox[0].SetParticleInfo(DataMgr.Instance.GetPlayer(num).GetParticle_1(), num, 0);
+        this.effBox[1].SetParticleInfo(DataMgr.Instance.GetPlayer(num).GetParticle_2(), num, 1);
+        this.effBox[2].SetParticleInfo(DataMgr.Instance.GetPlayer(num).GetParticle_3(), num, 2);
+
+        this.btnTab[num].enabled = false;
+        this.btnTab[num].SetState(UIButtonColor.State.Disabled, true);
+
+        this.spChoice.transform.localPosition = new Vector3(this.spChoice.transform.localPosition.x, this.btnTab[num].transform.localPosition.y, 0f);
+        this.objParticle.transform.localPosition = new Vector3(this.btnTab[num].transform.localPosition.x, this.btnTab[num].transform.localPosition.y, 0f);
+    }
+    public void StartUpgradeEffect(Vector3 pos) {
+        this.particleUpgrade.gameObject.SetActive(true);
+        this.particleUpgrade.transform.localPosition = pos;
+        this.particleUpgrade.Play();
+    }
+    public void StartEffect(Vector3 pos) {
+        for (int i = 0; i < 5; i++) {
+            if (!this.spEffect[i].gameObject.activeSelf)
+            {
+                spEffect[i].gameObject.SetActive(true);
+                spEffect[i].transform.localPosition = pos;
+                spEffect[i].GetComponent<MafSpriteAnimation>().ResetToBeginning();
+                spEffect[i].GetComponent<MafSpriteAnimation>().Play();
+                break;
+            }
+        }
+    }
+    public void AllRedrawEquipBox() {
+        this.effBox[0].SetRedrawBox();
+        this.effBox[1].SetRedrawBox();
+        this.effBox[2].SetRedrawBox();
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class BlockHintEff : MonoBehaviour 
+{
+    private int hintCnt = 0;
+    private int _hintCnt = 3;
+	
+    // 힌트발생후 서로 다른 블럭 3개 이상까지 체크
+    public void SetHintCntCheck()
+    {
+        hintCnt++;
+
+        if (hintCnt >= _hintCnt)
+        {
+            this.gameObject.SetActive(false);
+        }
+    }
+	
+	void OnDisable ()
+    {
+        hintCnt = 0;
+
+        BlockMgr.Instance.hintStartTime = Time.time;
+
+        if(BlockMgr.Instance.blockCtrl)
+            BlockMgr.Instance.hintBlockChk = true;
+	}
+}

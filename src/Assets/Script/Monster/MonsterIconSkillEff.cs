@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MonsterIconSKillEff : MonoBehaviour {
+
+	public GameObject[] skillIconEff;
+
+}
