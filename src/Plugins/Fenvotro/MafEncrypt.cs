@@ -1,0 +1,2 @@
+// The later "Maf" name of FenvotroEncrypt.
+public class MafEncrypt : FenvotroEncrypt {}

@@ -1,0 +1,2 @@
+// The later "Maf" name of FenvotroSpriteAnimation.
+public class MafSpriteAnimation : FenvotroSpriteAnimation {}

@@ -1,0 +1,2 @@
+// The later "Maf" name of FenvotroUtils.
+public class MafUtils : FenvotroUtils {}
