@@ -4,8 +4,8 @@ public class PlayerLevelInfo
     int _iIdx;
     int _iLevel;
     string _sUpPrice;
-    string[] _sAttack = new string[(int)GameMgr.PLAYER.MAX];
-    string[] _sDefence = new string[(int)GameMgr.PLAYER.MAX];
+    string[] _sAttack = new string[(int)GameMgr.PLAYER.ALL];
+    string[] _sDefence = new string[(int)GameMgr.PLAYER.ALL];
 
     public PlayerLevelInfo(int idx, int level, long price, long atk1, long def1,long atk2, long def2,long atk3, long def3, long atk4, long def4)
     {

@@ -271,7 +271,7 @@ public class Pet : MonoBehaviour
                     {
                         EffectMgr.Instance.SetPet4_Skill_2(GameMgr.Instance.monster[i].gameObject);
                         
-                        if(GameMgr.Instance.monster[i].mobType == MOBTYPE.MOB){
+                        if(GameMgr.Instance.monster[i].mobType == TestMonster.MONSTER_TYPE.NORMAL){
                             GameMgr.Instance.monster[i].HitMe(GetPet4_Skill2_Atk(), DmgLabel.E_DMG_TYPE.NORMAL, true, true);
                         }else{
                             GameMgr.Instance.monster[i].HitMe(GetPet4_Skill2_BossAtk(), DmgLabel.E_DMG_TYPE.NORMAL, true, true);

@@ -50,7 +50,7 @@ public class PetAnims : MonoBehaviour
             int rDebuff = Random.Range(0, 100);
             if (rDebuff < 60)
             {
-                TestPlayer plr = GameMgr.Instance.SetTargetPlayerRan();
+                TestPlayer plr = GameMgr.Instance.SetTargetPlayerRan(-1);
                 EffectMgr.Instance.SetPet2_Buff(plr.effParent);
                 if (DataMgr.Instance.GetPet(pet.GetIdx()).getLevel() >= DataMgr.Instance.GetPet(pet.GetIdx()).getSkillUnlock(2))
                 {
@@ -112,7 +112,7 @@ public class PetAnims : MonoBehaviour
             else
             {
                 rDebuff = Random.Range(1, 4);
-                TestMonster tgMob = GameMgr.Instance.SetTargetMobRan();
+                TestMonster tgMob = GameMgr.Instance.SetTargetMobRan(null);
                 EffectMgr.Instance.SetPet2_DeBuff(tgMob.spriteCenter);
                 SoundMgr.Instance.PlayEFT("effect_19");
 
@@ -128,15 +128,15 @@ public class PetAnims : MonoBehaviour
                                 rDebuff = Random.Range(1, 4);
                                 if (rDebuff.Equals(1))
                                 {
-                                    GameMgr.Instance.monster[i].SetSkillState(1, (float)DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
+                                    GameMgr.Instance.monster[i].SetSkillState(1, DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
                                 }
                                 else if (rDebuff.Equals(2))
                                 {
-                                    GameMgr.Instance.monster[i].SetSkillState(3, (float)DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
+                                    GameMgr.Instance.monster[i].SetSkillState(3, DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
                                 }
                                 else if (rDebuff.Equals(3))
                                 {
-                                    GameMgr.Instance.monster[i].SetSkillState(4, (float)DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
+                                    GameMgr.Instance.monster[i].SetSkillState(4, DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
                                 }
                             }
                         }
@@ -146,15 +146,15 @@ public class PetAnims : MonoBehaviour
 
                 if (rDebuff.Equals(1))
                 {
-                    tgMob.SetSkillState(1, (float)DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
+                    tgMob.SetSkillState(1, DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
                 }
                 else if (rDebuff.Equals(2))
                 {
-                    tgMob.SetSkillState(3, (float)DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
+                    tgMob.SetSkillState(3, DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
                 }
                 else if (rDebuff.Equals(3))
                 {
-                    tgMob.SetSkillState(4, (float)DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
+                    tgMob.SetSkillState(4, DataMgr.Instance.GetPet(pet.GetIdx()).getSkillValue(0));
                 }
             }
         }

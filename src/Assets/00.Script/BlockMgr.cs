@@ -202,7 +202,7 @@ public class BlockMgr : MonoBehaviour
         {
             if (gameMgr.macroChk)
             {
-                if (!gameMgr.playerCtrl && !gameMgr.attackStart && !gameMgr.attackCheck && !changeBlockSet && gameMgr.playerState == GameMgr.PLAYERSTATE.WAIT && blockCtrl &&  board.hintCount > 0 && !gameMgr.playRevive)
+                if (!gameMgr.playerCtrl && !gameMgr.attackStart && !gameMgr.attackCheck && !changeBlockSet && gameMgr.playerState == GameMgr.PLAYERSTATE.IDLE && blockCtrl &&  board.hintCount > 0 && !gameMgr.playRevive)
                 {
                     MacroBlockSwap(hintBlockList[UnityEngine.Random.Range(0, hintBlockList.Count)]);
                 }

@@ -52,6 +52,10 @@ public class GameMgr : MonoBehaviour {
         BOX
     };
 
+    public enum PlayerLevelType { STEP_IDX_1, STEP_IDX_10, STEP_IDX_20, max };
+    public enum ObjState { OS_IDLE, OS_SPAWN };
+    public enum BossCCNum { MAX = 4 };
+
     public GAMESTATE gameState;
     public PLAYERSTATE playerState;
     public GAMEMODE gameMode = GAMEMODE.NORMAL;
@@ -1410,7 +1414,7 @@ public class GameMgr : MonoBehaviour {
         DOTween.ToAlpha(()=> screenUI.mobFade.color, x=> screenUI.mobFade.color = x, 0f, duration);
         DOTween.ToAlpha(()=> screenUI.gameoverFade.color, x=> screenUI.gameoverFade.color = x, 0f, duration);
         nextStageFade = false;
-        MainUI.Instance.uiRaid.raidInfoUI.SetInfo(DataMgr.Instance.GetRaidWave());
+        MainUI.Instance.uiRaid.raidInfoUI.SetInfo(DataMgr.Instance.GetRaidWave(), 0, 0, true);
     }
 
     public void NextStage() {
@@ -1847,7 +1851,7 @@ public class GameMgr : MonoBehaviour {
 
     public void SetLevelUpInfo(int id, long upAtk, long upHp) {
         player[id].levelUpInfo.gameObject.SetActive(true);
-        player[id].levelUpInfo.SetLevelUpInfoLabel(upAtk, upHp);
+        player[id].levelUpInfo.SetLevelUpInfoLabel(upAtk, upHp, 1);
     }
 
     public TestPlayer[] GetPlayer() {

@@ -102,7 +102,7 @@ public class PlayerSkillMgr : MonoBehaviour {
         {
             var hp = GameMgr.Instance.player[playerId].GetMyDmg();
             hp *= (DataMgr.Instance.GetPlayerData(playerId).GetSkill2().getValue() / 100);
-            GameMgr.Instance.player[playerId].myTarget.HitMe(hp);
+            GameMgr.Instance.player[playerId].myTarget.HitMe(hp, DmgLabel.E_DMG_TYPE.NORMAL);
             var per = Random.Range(1.0f, 100.0f);
 
             if (per < DataMgr.Instance.GetPlayerData(playerId).GetSkill2().getCCPer())
@@ -129,7 +129,7 @@ public class PlayerSkillMgr : MonoBehaviour {
             {
                 if (GameMgr.Instance.monster[i].myState)
                 {                    
-                    GameMgr.Instance.monster[i].HitMe(atkSum);
+                    GameMgr.Instance.monster[i].HitMe(atkSum, DmgLabel.E_DMG_TYPE.NORMAL);
                 }
             }
         }
@@ -138,7 +138,7 @@ public class PlayerSkillMgr : MonoBehaviour {
         {
             double atkSum = GameMgr.Instance.player[playerId].GetMyDmg();
             atkSum *= DataMgr.Instance.GetPlayerData(playerId).GetSkill2().getValue() / 100;
-            GameMgr.Instance.player[playerId].myTarget.HitMe(atkSum);
+            GameMgr.Instance.player[playerId].myTarget.HitMe(atkSum, DmgLabel.E_DMG_TYPE.NORMAL);
         }
 
         else if (skillIdx.Equals(8)) // 그룹
@@ -184,7 +184,7 @@ public class PlayerSkillMgr : MonoBehaviour {
             {
                 if (GameMgr.Instance.monster[i].myState)
                 {
-                    GameMgr.Instance.monster[i].HitMe(atkSum);
+                    GameMgr.Instance.monster[i].HitMe(atkSum, DmgLabel.E_DMG_TYPE.NORMAL);
                     per = Random.Range(1.0f, 100.0f);
                     if (per < DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCPer())
                     {
@@ -203,7 +203,7 @@ public class PlayerSkillMgr : MonoBehaviour {
             {
                 if (GameMgr.Instance.monster[i].myState)
                 {
-                    GameMgr.Instance.monster[i].HitMe(atkSum);
+                    GameMgr.Instance.monster[i].HitMe(atkSum, DmgLabel.E_DMG_TYPE.NORMAL);
                     per = Random.Range(1.0f, 100.0f);
                     if (per < DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCPer())
                     {
@@ -217,7 +217,7 @@ public class PlayerSkillMgr : MonoBehaviour {
         {
             double atkSum = GameMgr.Instance.player[playerId].GetMyDmg();
             atkSum *= (DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getValue() / 100);
-            GameMgr.Instance.player[playerId].myTarget.HitMe(atkSum);
+            GameMgr.Instance.player[playerId].myTarget.HitMe(atkSum, DmgLabel.E_DMG_TYPE.NORMAL);
             var per = Random.Range(1.0f, 100.0f);
             if (per < DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCPer())
             {

@@ -53,7 +53,7 @@ public class Block : MonoBehaviour
             dontMove ||
             GameMgr.Instance.attackCheck ||
             GameMgr.Instance.macroChk ||
-            GameMgr.Instance.playerState != E_ACT_STATE.NONE)
+            GameMgr.Instance.playerState != GameMgr.PLAYERSTATE.IDLE)
         {
             return;
         }

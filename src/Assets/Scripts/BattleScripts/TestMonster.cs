@@ -696,7 +696,7 @@ public class TestMonster : CharactersMgr
             //アイコンを外す
             if (provo < 1)
             {
-                SetSkillStateIcon(PlayerSkillMgr.SkillState.PROVO.GetHashCode());
+                SetSkillStateIcon(PlayerSkillMgr.SkillState.PROVOKE.GetHashCode());
             }
         }
         //スタンが切れたら-1する
@@ -870,7 +870,7 @@ public class TestMonster : CharactersMgr
             if (GetSkillState(skillStateID) < turn)
             {
                 //挑発効果
-                if (skillStateID.Equals(PlayerSkillMgr.SkillState.PROVO.GetHashCode()))
+                if (skillStateID.Equals(PlayerSkillMgr.SkillState.PROVOKE.GetHashCode()))
                 {
                     _SetProvoChk(turn);
                     provoTargetId = playerId;
@@ -906,7 +906,7 @@ public class TestMonster : CharactersMgr
             if (turn == 0)
             {
                 //挑発効果
-                if (skillStateID.Equals(PlayerSkillMgr.SkillState.PROVO.GetHashCode()))
+                if (skillStateID.Equals(PlayerSkillMgr.SkillState.PROVOKE.GetHashCode()))
                 {
                     _SetProvoChk(turn);
                     provoTargetId = playerId;
@@ -938,7 +938,7 @@ public class TestMonster : CharactersMgr
     public int GetSkillState(int skillID)
     {
         //挑発確認
-        if (skillID.Equals(PlayerSkillMgr.SkillState.PROVO.GetHashCode()))
+        if (skillID.Equals(PlayerSkillMgr.SkillState.PROVOKE.GetHashCode()))
         {
             return _GetProvoChk();
         }

@@ -1811,7 +1811,7 @@ public class TestPlayer : CharactersMgr
 	}
 
 	public void SetPos(GameMgr.GAMESTATE gState, bool noAnim = false){
-		if (gState.Equals (GameMgr.GAMESTATE.RUN)) {
+		if (gState.Equals (GameMgr.GAMESTATE.MAIN)) {
 			if (noAnim) {
 				transform.localPosition = gameMgr.playerRunPoint [myId].transform.localPosition;
                 SetSpriteRen();

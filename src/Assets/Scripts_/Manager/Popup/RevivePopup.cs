@@ -133,9 +133,9 @@ public class RevivePopup : MonoBehaviour
 			DataMgr.Instance.InitPet3StageData( false );
 			for (int i=1; i<itemStage; i++)
 			{
-				clearPoint 	+= GameMgr.Instance.GetStageData( i ).GetClearRebirth();
-				clearCash	+= GameMgr.Instance.GetStageData( i ).GetClearCash();
-				clearGold	+= GameMgr.Instance.GetStageData( i ).GetClearGold();
+				clearPoint 	+= (long)GameMgr.Instance.GetStageData( i ).GetClearRebirth();
+				clearCash	+= (long)GameMgr.Instance.GetStageData( i ).GetClearCash();
+				clearGold	+= (long)GameMgr.Instance.GetStageData( i ).GetClearGold();
 				
 				if ( 100 < i)
 				{
@@ -190,7 +190,7 @@ public class RevivePopup : MonoBehaviour
 		int max 	= (int)( DataMgr.Instance.GetStage() / 100f * DataMgr.Instance.GetReviveItemPer() );
 		for (int i=1; i<max; i++)
 		{
-			price 	+= GameMgr.Instance.GetStageData( i ).GetClearCash();
+			price 	+= (long)GameMgr.Instance.GetStageData( i ).GetClearCash();
 		}
 		return (int)price * 2;
 	}

@@ -37,7 +37,7 @@ public class AlertPopup : MonoBehaviour
 
 		sprIcon.MakePixelPerfect();
 
-		if( type == PopupType.Ok )
+		if( type == PopupType.OneBtn )
 		{
 			btnOK.gameObject.SetActive( true );
 			btnOK.normalSprite =  "btn_ok_off";

@@ -460,7 +460,7 @@ public class ShopBox : MonoBehaviour
 		    {
 		        PopupMgr.Instance.ShowAlertPopup(PopupType.OneBtn, PopupIcon.Default, "お知らせ", _shopInfo.getName(),
 		            "アイテム購入に成功しました。", null, null);
-		        DataMgr.Instance.SetJewel(_shopInfo.getCount());
+		        DataMgr.Instance.SetJewel((long)_shopInfo.getCount());
 		    }
 
             if( _shopInfo.getId() == E_SHOP.PACKAGE_1 )//スターターパック

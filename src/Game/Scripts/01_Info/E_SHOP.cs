@@ -1,0 +1,35 @@
+// Shop item serial (ShopInfo idx). ShopInfo.SetType: 1001-1015 JEWEL, 2001-2002 GOLD, 3002-3007 ITEM, else ETC;
+// ShopUI shows the ETC items 1 (gold tab) and 2 (jewel tab), and 3 only while inspecting.
+public enum E_SHOP
+{
+	ADS_GOLD = 1,
+	ADS_JEWEL = 2,
+	ADS_JEWEL_FREE = 3,
+
+	JEWEL1 = 1001,
+	JEWEL2,
+	JEWEL3,
+	JEWEL4,
+	JEWEL5,
+	JEWEL6,
+	LIMIT_JEWEL1,
+	LIMIT_JEWEL2,
+	LIMIT_JEWEL3,
+	LIMIT_JEWEL4,
+	LIMIT_JEWEL5,
+	LIMIT_JEWEL6,
+	DAILYJEWEL,
+	PACKAGE_1,
+	PACKAGE_2,
+
+	GOLD1 = 2001,
+	GOLD2,
+
+	ITEM_ADS_SPEED = 3001,
+	ITEM_REVIVE_1,
+	ITEM_REVIVE_2,
+	ITEM_PIECE,
+	ITEM_GOLD_BUFF,
+	ITEM_SPEED_BUFF,
+	ITEM_ATTACK_BUFF
+}

@@ -1,0 +1,7 @@
+public enum E_SHOP_TYPE
+{
+	JEWEL,
+	GOLD,
+	ITEM,
+	ETC
+}

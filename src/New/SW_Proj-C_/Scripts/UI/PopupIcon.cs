@@ -1,0 +1,6 @@
+public enum PopupIcon
+{
+	Default,
+	Report,
+	Gold
+}

@@ -1,0 +1,2 @@
+// Callback of a popup button (OK / cancel).
+public delegate void ReturnFunc();
