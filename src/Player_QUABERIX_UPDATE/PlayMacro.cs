@@ -9,4 +9,11 @@ public class PlayMacro : MonoBehaviour
 
     public GameObject popUp;
     public UILabel popUpLabel;
+
+    public void OnClick_Macro()
+    {
+        GameMgr.Instance.macroChk = !GameMgr.Instance.macroChk;
+        GameMgr.Instance.macroCnt = GameMgr.Instance.macroChk ? 1 : 0;
+        sprite.spriteName = GameMgr.Instance.macroChk ? "btn_auto_on" : "btn_auto_off";
+    }
 }

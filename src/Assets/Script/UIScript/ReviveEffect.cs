@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The rebirth effect that MainUI.ShowReviveEffect shows.
+public class ReviveEffect : MonoBehaviour
+{
+}
