@@ -15,5 +15,6 @@ public class PlayMacro : MonoBehaviour
         GameMgr.Instance.macroChk = !GameMgr.Instance.macroChk;
         GameMgr.Instance.macroCnt = GameMgr.Instance.macroChk ? 1 : 0;
         sprite.spriteName = GameMgr.Instance.macroChk ? "btn_auto_on" : "btn_auto_off";
+        if (GameMgr.Instance.tutorialNum == 12) GameMgr.Instance.blockTuto.SetTutoStep(12, false);
     }
 }
