@@ -352,7 +352,7 @@ public class ShopBox : MonoBehaviour
 				PopupMgr.Instance.ShowMiniAlertPopup( PopupType.OneBtn, "お知らせ", "スピードアイテムを既に使用中です。", null, null );
 				return;
 			}
-			if(DataMgr.Instance.GetAdsSpeedDelay() > 0){
+			if(DataMgr.Instance.GetAdsReviveDelay() > 0){
 				return;
 			}
 			PopupMgr.Instance.ShowNetworkPopup();
@@ -497,7 +497,9 @@ public class ShopBox : MonoBehaviour
     }
 
     private void SpeedAdsCB(int result){
-
+		PopupMgr.Instance.HideNetworkPopup();
+		DataMgr.Instance.SetTimeBuffSpeed(DataMgr.Instance.GetTimeBuffSpeed() + (int)_shopInfo.getCount());
+		DataMgr.Instance.SetAdsReviveDelay(1200);
 	}
 
 	private void ReviveAdsCB(int result){
