@@ -31,6 +31,7 @@ public class GameServer
 		public Raid Raid = new Raid();
 		public Pass Pass = new Pass();
 		public int RankSize = 10;
+		public Dictionary<string, Player> Players = new Dictionary<string, Player>();	// players known before the start (keyed by id)
 	}
 
 	// What the server keeps per player.
@@ -87,6 +88,10 @@ public class GameServer
 	{
 		dataFile = dataFile ?? Path.Combine(AppContext.BaseDirectory, "serverdata.json");
 		Settings = JsonSerializer.Deserialize<Data>(File.ReadAllText(dataFile), readOptions);
+		foreach (KeyValuePair<string, Player> kv in Settings.Players) {
+			kv.Value.Id = kv.Key;
+			Players[kv.Key] = kv.Value;
+		}
 		started = Clock();
 		listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -219,7 +224,7 @@ public class GameServer
 		}
 
 		case "/game/comebacktime":
-			return Json("_time", away, "_revive", p.Revive, "_stage", p.Stage);
+			return Json("_time", away, "_revive", p.Revive, "_stage", Math.Max(1, p.Stage));	// stage 1 before the first connect check
 
 		case "/game/dungeon_check":
 			return Json("enable", Settings.Raid.Open, "notice", Settings.Raid.Open ? "" : Settings.Raid.Notice, "time", (int)now.TimeOfDay.TotalSeconds);
