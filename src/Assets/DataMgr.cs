@@ -126,6 +126,26 @@ public class DataMgr : MonoBehaviour
 		LoadTables();
 		InitData();
 		PrefsMgr.Instance.LoadData();
+
+		// the time away since the game was last left, paid at start (MainUI.SetOutGold): the missing intro's part
+		string left = SecurityPlayerPrefs.GetString("LeaveTime", string.Empty);
+		if (left != string.Empty)
+		{
+			SetComebackTime((int)(System.DateTime.Now - new System.DateTime(long.Parse(left))).TotalSeconds);
+			SetComebackStage(GetStage());
+			SecurityPlayerPrefs.SetString("LeaveTime", string.Empty);
+		}
+	}
+
+	// left: now; back (the server's comeback time pays that): none
+	void OnApplicationPause(bool pause)
+	{
+		SecurityPlayerPrefs.SetString("LeaveTime", pause ? System.DateTime.Now.Ticks.ToString() : string.Empty);
+	}
+
+	void OnApplicationQuit()
+	{
+		OnApplicationPause(true);
 	}
 
 	static RankInfo[] NewRank()
