@@ -7,7 +7,6 @@ public class QuestPopup : MonoBehaviour {
 	public UITable table;
 
 	private List<QuestBox> _listBox = new List<QuestBox>();
-	private float _fTime;
 
 	// one box per quest kind, showing the kind's current level
 	public void SetQuestBox()
@@ -47,14 +46,10 @@ public class QuestPopup : MonoBehaviour {
 		PopupMgr.Instance.ShowMiniAlertPopup(PopupType.OneBtn, "クエスト", "クエスト報酬を受け取りました。", null, null);
 	}
 
+	// every frame: a claimed box shows its next level at once, so the same level cannot be claimed twice
 	void Update()
 	{
-		_fTime += Time.deltaTime;
-		if (_fTime >= 1f)
-		{
-			_fTime = 0;
-			RedrawQuestBox();
-		}
+		RedrawQuestBox();
 	}
 
 	void RedrawQuestBox()
