@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 
-// A fresh world for one test: the stand-in server in-process on a free port (GAME_SERVER set), PlayerPrefs in the given file
+// A fresh world for one test: the stand-in server in-process on a free port (GAME_SERVER set; its data file if given), PlayerPrefs in the given file
 // (a fresh temporary one unless given), the example's scenes, scene 0 loaded and run until scene 1 is up.
 // The player's taps, waits and looks go through the example's command interpreter.
 public sealed class World : IDisposable
@@ -13,13 +13,13 @@ public sealed class World : IDisposable
 	public readonly GameServer Server = new GameServer();
 	public readonly string PrefsFile;
 
-	public World(string prefsFile = null, string prefs = null)
+	public World(string prefsFile = null, string prefs = null, string serverData = null)
 	{
 		PrefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
 		if (prefs != null) File.WriteAllText(PrefsFile, prefs);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", PrefsFile);
 		int port = GameServer.FreePort();
-		Server.Start(port);
+		Server.Start(port, serverData);
 		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
 		Scenes.Register();
 		Scenes.Start();
