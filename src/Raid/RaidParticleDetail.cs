@@ -93,15 +93,15 @@ public class RaidParticleDetail : MonoBehaviour
 
 		if (parType.Equals(0))
 		{
-			count = DataMgr.Instance.arrParticle_1[parType].Count;
+			count = DataMgr.Instance.arrParticle_1[prType].Count;
 		}
 		else if (parType.Equals(1))
 		{
-			count = DataMgr.Instance.arrParticle_2[parType].Count;
+			count = DataMgr.Instance.arrParticle_2[prType].Count;
 		}
 		else if (parType.Equals(2))
 		{
-			count = DataMgr.Instance.arrParticle_3[parType].Count;
+			count = DataMgr.Instance.arrParticle_3[prType].Count;
 		}
 
 		if (createCount < count)
