@@ -129,10 +129,22 @@ public static class Scenes
 		foreach (string f in new[] { "objBackBG", "spBurn", "objStage_x", "objMenu_x", "objNavi", "objRaidQuest", "objRaidPoint" })
 			typeof(MainUI).GetField(f).SetValue(ui, Hidden(f, ui.gameObject));
 		ui.btnBack = Hidden("btnBack", ui.gameObject).AddComponent<UIButton>();
-		Hidden<CharacterUI>("CharacterUI");
+		CharacterUI chars = Hidden<CharacterUI>("CharacterUI");	// its popups open on taps
+		chars.detailPopup = Hidden<CharacterDetailPopup>("CharacterDetailPopup", chars.gameObject);
+		chars.evolPopup = Hidden<CharacterEvolPopup>("CharacterEvolPopup", chars.gameObject);
+		chars.evolPopup.evolBox = Child(prefabs, "EvolBox").AddComponent<EvolBox>();
+		CharacterBox charBox = Child(prefabs, "CharacterBox").AddComponent<CharacterBox>();	// the fast level-up shows after a few level-ups
+		charBox.btnUpgrade_2 = Hidden("btnUpgrade_2", charBox.gameObject).AddComponent<UIButton>();
+		charBox.btnUpgrade_2.gameObject.AddComponent<BoxCollider>();
+		chars.characterBox = charBox.gameObject;
 		Hidden<CharacterSkillUI>("CharacterSkillUI");
 		Hidden<CharacterEquipUI>("CharacterEquipUI");
-		Hidden<TreasureUI>("TreasureUI");
+		TreasureUI treasure = Hidden<TreasureUI>("TreasureUI");	// its popups and the sell effect open on taps
+		treasure.pickPopup = Hidden<TreasurePickPopup>("TreasurePickPopup", treasure.gameObject);
+		treasure.sellPopup = Hidden<TreasureSellPopup>("TreasureSellPopup", treasure.gameObject);
+		treasure.revivePopup = Hidden<RevivePopup>("RevivePopup", treasure.gameObject);
+		treasure.sellEffect = Hidden<TreasureSellEffect>("TreasureSellEffect", treasure.gameObject);
+		treasure.illustratedPopup = Hidden<IllustratedPopup>("IllustratedPopup", treasure.gameObject);
 		PetDetailPopup petDetail = Hidden<PetDetailPopup>("PetDetailPopup", Hidden<PetUI>("PetUI").gameObject);	// three skills a pet
 		petDetail.spSkillIcon = new UISprite[3];
 		petDetail.spSkillLock = new UISprite[3];
