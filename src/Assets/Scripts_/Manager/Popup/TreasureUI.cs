@@ -39,6 +39,11 @@ public class TreasureUI : MonoBehaviour
 		reviveTable.Reposition();
 
 		ChangeList(0);
+	}
+
+	// the revive crystals follow the stage
+	void OnEnable()
+	{
 		RedrawButtonLabel();
 	}
 
@@ -97,6 +102,7 @@ public class TreasureUI : MonoBehaviour
 		}
 		btnTab[tab].enabled = false;
 		btnTab[tab].SetState(UIButtonColor.State.Disabled, true);
+		RedrawButtonLabel();
 	}
 
 	public void RedrawTableView()
@@ -163,7 +169,6 @@ public class TreasureUI : MonoBehaviour
 		pickPopup.SetDisplay(info);
 
 		ChangeList((int)info.GetClass());
-		RedrawButtonLabel();
 	}
 
 	public void ShowSellPopup(TreasureInfo info)
