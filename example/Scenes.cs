@@ -132,7 +132,11 @@ public static class Scenes
 		Hidden<CharacterUI>("CharacterUI");
 		Hidden<CharacterSkillUI>("CharacterSkillUI");
 		Hidden<CharacterEquipUI>("CharacterEquipUI");
-		Hidden<TreasureUI>("TreasureUI");
+		TreasureUI treasure = Hidden<TreasureUI>("TreasureUI");	// its popups open on taps
+		treasure.pickPopup = Hidden<TreasurePickPopup>("TreasurePickPopup", treasure.gameObject);
+		treasure.sellPopup = Hidden<TreasureSellPopup>("TreasureSellPopup", treasure.gameObject);
+		treasure.revivePopup = Hidden<RevivePopup>("RevivePopup", treasure.gameObject);
+		treasure.illustratedPopup = Hidden<IllustratedPopup>("IllustratedPopup", treasure.gameObject);
 		PetDetailPopup petDetail = Hidden<PetDetailPopup>("PetDetailPopup", Hidden<PetUI>("PetUI").gameObject);	// three skills a pet
 		petDetail.spSkillIcon = new UISprite[3];
 		petDetail.spSkillLock = new UISprite[3];
@@ -148,7 +152,11 @@ public static class Scenes
 		Hidden<RaidParticleDetail>("RaidParticleDetail", Hidden<RaidCharEffUI>("RaidCharEffUI", raid.gameObject).gameObject).exPlayerAnim = new Animator[4];
 		Hidden<RaidShopUI>("RaidShopUI", raid.gameObject);
 		Hidden<RaidCharCostume>("RaidCharCostume", raid.gameObject);
-		Hidden<StoryPopup>("StoryPopup", Hidden<MenuPopup>("MenuPopup").gameObject).btnStory = new StoryButton[Enum.GetValues(typeof(E_STORYCOMIC)).Length];
+		MenuPopup menu = Hidden<MenuPopup>("MenuPopup");	// its popups open one at a time, each its own
+		Hidden<StoryPopup>("StoryPopup", menu.gameObject).btnStory = new StoryButton[Enum.GetValues(typeof(E_STORYCOMIC)).Length];
+		menu.couponPopup = Hidden<CouponPopup>("CouponPopup", menu.gameObject);
+		menu.helpPopup = Hidden<HelpPopup>("HelpPopup", menu.gameObject);
+		menu.capturePopup = Hidden<HelpPopup>("CapturePopup", menu.gameObject);
 		Hidden<TutorialPopup>("TutorialPopup");
 		Hidden<ComicPopup>("ComicPopup");
 		Hidden<PackagePopup>("PackagePopup").arrPackObj = new GameObject[4];

@@ -42,6 +42,12 @@ public class TreasureUI : MonoBehaviour
 		RedrawButtonLabel();
 	}
 
+	// the guide that asked for the treasure button goes on
+	void OnEnable()
+	{
+		MainUI.Instance.NextTutorial();
+	}
+
 	public void OnClick_Menu(string name)
 	{
 		SoundMgr.Instance.PlayEFT("effect_02", 1, false);
