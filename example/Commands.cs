@@ -10,6 +10,7 @@ using UnityEngine;
 //                             may go on through fields first, e.g. Board.blocks[3,4].OnBtnDown (the block at column 3, row 4:
 //                             NGUI's press message reaches that private handler too).
 //   tap                       a touch on the screen (mouse button down, then up one frame later): "tap to go on"
+//   key K                     a key press (KeyCode K, e.g. Escape: the device's back key), taken in one frame
 //   wait S                    S seconds of game time pass
 //   show Type.field[.member]  what that label (text), sprite (sprite name) or object (active/inactive) shows, or a plain value
 // Arguments are words ("quoted" when they hold spaces), converted to the method's parameter types (string, numbers, bool, enum).
@@ -27,6 +28,7 @@ public static class Commands
 		{
 			case "wait": EngineHost.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return null;
 			case "tap": TapScreen(); return null;
+			case "key": EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); EngineHost.Step(); return null;
 			case "show": return words[1] + " = " + Show(words[1]);
 		}
 		Tap(words[0], words.Skip(1).ToArray());
