@@ -160,7 +160,11 @@ public static class Scenes
 		Hidden<RaidParticleDetail>("RaidParticleDetail", Hidden<RaidCharEffUI>("RaidCharEffUI", raid.gameObject).gameObject).exPlayerAnim = new Animator[4];
 		Hidden<RaidShopUI>("RaidShopUI", raid.gameObject);
 		Hidden<RaidCharCostume>("RaidCharCostume", raid.gameObject);
-		Hidden<StoryPopup>("StoryPopup", Hidden<MenuPopup>("MenuPopup").gameObject).btnStory = new StoryButton[Enum.GetValues(typeof(E_STORYCOMIC)).Length];
+		MenuPopup menu = Hidden<MenuPopup>("MenuPopup");	// its popups open one at a time, each its own
+		Hidden<StoryPopup>("StoryPopup", menu.gameObject).btnStory = new StoryButton[Enum.GetValues(typeof(E_STORYCOMIC)).Length];
+		menu.couponPopup = Hidden<CouponPopup>("CouponPopup", menu.gameObject);
+		menu.helpPopup = Hidden<HelpPopup>("HelpPopup", menu.gameObject);
+		menu.capturePopup = Hidden<HelpPopup>("CapturePopup", menu.gameObject);
 		Hidden<TutorialPopup>("TutorialPopup");
 		Hidden<ComicPopup>("ComicPopup");
 		Hidden<PackagePopup>("PackagePopup").arrPackObj = new GameObject[4];

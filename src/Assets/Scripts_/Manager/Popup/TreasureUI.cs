@@ -41,10 +41,11 @@ public class TreasureUI : MonoBehaviour
 		ChangeList(0);
 	}
 
-	// the revive crystals follow the stage
+	// the revive crystals follow the stage, and the guide that asked for the treasure button goes on
 	void OnEnable()
 	{
 		RedrawButtonLabel();
+		MainUI.Instance.NextTutorial();
 	}
 
 	public void OnClick_Menu(string name)
