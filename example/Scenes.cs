@@ -182,6 +182,7 @@ public static class Scenes
 		body.AddComponent<AnimAttacktoIdle>().myAnim = hero.myAnim;
 		hero.myTarget = None<TestMonster>();
 		hero.prAttackTarget = None<TestPlayer>();
+		hero.btnAds = Hidden("btnAds", root);	// the ad bubble shows only at times
 		GameObject ui = Child(root, "PlayUI");
 		hero.playUi = ui.AddComponent<PlayUI>();
 		hero.playUi.myPlayer = hero;
