@@ -2,7 +2,8 @@ using UnityEngine;
 
 // One of the six skill slots under the board. EffectMgr.SetSkillSpriteEff fills it (slotSkillChk, playerID,
 // skillNum, skillID, iconMove) and SkillSpriteEff lands its icon (OnSkillIcon). A press arms it (skillPress);
-// GameMgr.SetSkillSlotCheck fires the armed slots with the next block match and empties them.
+// GameMgr.SetSkillSlotCheck fires the armed slots with the next block match and empties them; one skill is armed once
+// (GameMgr.OverlapSkillCheck).
 public class SkillSlot : MonoBehaviour {
 
 	public UISprite spIcon;
@@ -65,7 +66,7 @@ public class SkillSlot : MonoBehaviour {
 	public void OnClick_Slot()
 	{
 		if (!SlotOpenCheck() || !slotSkillChk || iconMove) return;
-		if (!skillPress && !PlayerStateCheck()) return;
+		if (!skillPress && (!PlayerStateCheck() || GameMgr.Instance.OverlapSkillCheck(skillID))) return;
 
 		SoundMgr.Instance.PlayEFT("ButtonClick");
 		skillPress = !skillPress;
