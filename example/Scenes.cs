@@ -120,6 +120,7 @@ public static class Scenes
 		tuto.step7Cut[0].SetActive(true);
 		tuto.step8Text = Hiddens(tuto.tutoStep[7], "Text", 3);
 		tuto.step2Text2 = Hidden("Text2", tuto.tutoStep[1]);	// second texts: shown by the first tap
+		tuto.step3Text2 = Hidden("Text2", tuto.tutoStep[2]);	// shown by the skill slot's press
 		tuto.step6Text2 = Hidden("Text2", tuto.tutoStep[5]);
 		tuto.step8Mask = Hidden("Mask", tuto.tutoStep[7]);
 		Hidden<BossAlarms>("BossAlarms");

@@ -76,6 +76,9 @@ public class BattleTests
 			Assert.True(Step(w, 2));
 			Taps(2);
 			Assert.True(Step(w, 3, 1f));
+			Taps(1);	// step 3 waits for the slot's press
+			Assert.False(Step(w, 4, 1f));
+			Assert.True(Game.blockTuto.tutoStep[2].activeSelf);
 			w.Tap("SkillUI.slot[0].OnClick_Slot");
 			Taps(1);
 			Assert.True(Step(w, 4, 1f));
