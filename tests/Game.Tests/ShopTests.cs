@@ -140,6 +140,7 @@ public class ShopTests
 		w.Wait(1f);
 		Assert.InRange(Jewel, 20, 30);
 		Assert.InRange(DataMgr.Instance.GetAdsJewelDelay(), 1198, 1200);
+		Assert.Equal("inactive", w.Show("PopupMgr.networkPopup"));
 
 		long before = Jewel;
 		w.Tap(Box(w, "肉広告") + ".OnBuyFree1");

@@ -526,6 +526,7 @@ public class ShopBox : MonoBehaviour
 	private IEnumerator JewelAdsCBCoroutine( int result )
 	{
 		yield return new WaitForSeconds(0.5f);
+		PopupMgr.Instance.HideNetworkPopup();
 		var getJewel = UnityEngine.Random.Range(20, 31);
 		DataMgr.Instance.SetJewel( getJewel );
 		DataMgr.Instance.SetAdsJewelDelay(1200);
