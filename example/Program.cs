@@ -13,7 +13,7 @@ public static class Program
 		{
 			int port = GameServer.FreePort();
 			server = new GameServer();
-			server.Start(port);
+			server.Start(port, Environment.GetEnvironmentVariable("GAME_SERVER_DATA"));
 			Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
 		}
 		Console.WriteLine("Game server: " + Environment.GetEnvironmentVariable("GAME_SERVER"));
