@@ -163,7 +163,7 @@ public class PlayerInfo
         }
 
         int nowlevel = GetLevel();
-        nowlevel = nowlevel + level;
+        nowlevel = Mathf.Min(nowlevel + level, GetMaxLevel());
         SetLevel(nowlevel);
     }
 

@@ -52,7 +52,7 @@ public class AttendPopup : MonoBehaviour
 	{
 		PopupMgr.Instance.ShowNetworkPopup();
 		FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST,
-												"http://game-server.example:5000/game/attend");
+												"https://game-server.example:5000/game/attend");
 		FenvotroHttp.Instance.Send(SetAttendCheck, true);
 	}
 

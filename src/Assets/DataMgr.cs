@@ -534,6 +534,7 @@ public class DataMgr : MonoBehaviour
 
 	// minutes played in this session; the setter adds
 	public void SetCurrentPlayTime(int seconds) { _iCurrentPlayTime += seconds; }
+	public int GetCurrentPlayTime() { return _iCurrentPlayTime; }
 
 	public int GetComebackStage() { return _iComebackStage; }
 	public void SetComebackStage(int stage) { _iComebackStage = stage; }

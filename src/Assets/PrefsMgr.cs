@@ -646,7 +646,7 @@ public class PrefsMgr : MonoBehaviour
 		string str2 = string.Empty;
 		for(int i=0; i<DataMgr.Instance.arrQuest.Length; i++)
 		{
-			str += DataMgr.Instance.GetQuestValue((E_QUEST_TYPE)i)+ ",";
+			str += DataMgr.Instance.GetQuestValue((E_QUEST_TYPE)i).ToString(System.Globalization.CultureInfo.InvariantCulture)+ ",";
 			str2 += DataMgr.Instance.GetQuestLevel((E_QUEST_TYPE)i)+ ",";
 		}
 		if(str.Length > 0) 
@@ -673,13 +673,13 @@ public class PrefsMgr : MonoBehaviour
 				int idx = str.IndexOf(",");
 				if(idx >= 0)
 				{	
-					double nValue = System.Convert.ToDouble(str.Substring(0, idx));
+					double nValue = System.Convert.ToDouble(str.Substring(0, idx), System.Globalization.CultureInfo.InvariantCulture);
 					str = str.Substring(idx+1);
 					DataMgr.Instance.SetInitQuestValue((E_QUEST_TYPE)i, nValue);
 				}
 				else
 				{
-					double nValue = System.Convert.ToDouble(str);
+					double nValue = System.Convert.ToDouble(str, System.Globalization.CultureInfo.InvariantCulture);
 					DataMgr.Instance.SetInitQuestValue((E_QUEST_TYPE)i, nValue);
 					break;	
 				}

@@ -1,4 +1,4 @@
-// Stand-in for the FenvotroAdfurikun plug-in (Adfurikun rewarded movie ads): an ad is always there, shows nothing, reports it watched on a later frame.
+// Stand-in for the FenvotroAdfurikun plug-in (Adfurikun rewarded movie ads): an ad is there (unless a test says none), shows nothing, reports it watched on a later frame.
 using System.Collections;
 using UnityEngine;
 
@@ -20,7 +20,10 @@ public class FenvotroAdfurikun : MonoBehaviour
 
 	public void InitializeSdk() { Debug.Log("FenvotroAdfurikun.InitializeSdk"); }
 
-	public bool IsAvailable() { return true; }
+	// Whether an ad is there: yes unless a test's own call says none.
+	public static bool TestAvailable = true;
+
+	public bool IsAvailable() { return TestAvailable; }
 
 	// result 1: the movie was watched to the end
 	public void ShowMovieReword(MovieRewardCB callback)

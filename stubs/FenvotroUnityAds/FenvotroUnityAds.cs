@@ -1,4 +1,4 @@
-// Stand-in for the FenvotroUnityAds plug-in (Unity Ads rewarded video): an ad is always there, shows nothing, reports it watched on a later frame.
+// Stand-in for the FenvotroUnityAds plug-in (Unity Ads rewarded video): an ad is there (unless a test says none), shows nothing, reports it watched on a later frame.
 using System.Collections;
 using UnityEngine;
 
@@ -18,7 +18,10 @@ public class FenvotroUnityAds : MonoBehaviour
 		}
 	}
 
-	public bool IsUnityAdsAvailable() { return true; }
+	// Whether an ad is there: yes unless a test's own call says none.
+	public static bool TestAvailable = true;
+
+	public bool IsUnityAdsAvailable() { return TestAvailable; }
 
 	// result 1: the video was watched to the end
 	public void ShowUnityAds(UnityAdsCB callback)

@@ -171,9 +171,13 @@ public class DailyTests
 		w.Tap("MainUI.OnClick_TopMenu", "Button-Rank");
 		Assert.Equal("active", w.Show("MainUI.objNickNamePopup"));
 		NickNamePopup nick = MainUI.Instance.objNickNamePopup;
+		w.Tap("NickNamePopup.OnClick_OK");	// nothing typed: the prompt is no nickname
+		w.Wait(1f);
+		Assert.Equal("使用できないニックネームです。", nick.lbCommend.text);
+		Assert.Null(w.Server.Players["player1"].Nick);
 		foreach (string typed in new[] { "", "a b", "a~b", "Taken", "Hero" })
 		{
-			nick.lbNick.text = typed;	// what the player typed
+			nick.uiInput.value = typed;	// what the player typed
 			nick.lbCommend.text = "";
 			w.Tap("NickNamePopup.OnClick_OK");
 			w.Wait(1f);
@@ -232,17 +236,18 @@ public class DailyTests
 		Assert.Equal(3600, DataMgr.Instance.GetClearSoulBoxTime());
 
 		DataMgr.Instance.SetDropSoulBox();	// what a stage clear does one time in ten
-		DataMgr.Instance.SetSoulBoxReward(0, (int)E_SOULBOXREWARD.GOLD, true);
+		DataMgr.Instance.SetSoulBoxReward(0, (int)E_SOULBOXREWARD.POINT, true);
+		DataMgr.Instance.SetPlayerSoulCount(0, 1000, true);	// the warrior's soul is full: a crystal box stays crystals
 		w.Wait(1.1f);
 		SoulBoxInfo box = DataMgr.Instance.GetSoulBoxInfo((E_SOULBOX)DataMgr.Instance.GetSoulType(0));
 		Assert.Equal(box.GetName(), w.Show("SoulPopup.soulBox[0].lbName"));
 		DataMgr.Instance.SetJewel(1000, true);
-		double gold = DataMgr.Instance.GetGold();
+		double point = DataMgr.Instance.GetPoint();
 		w.Tap("SoulPopup.soulBox[0].OnClick_Open");
 		w.Tap("SoulOpenBoxPopup.OnClick_Yes");
 		Assert.Equal(1000 - box.GetPrice(), DataMgr.Instance.GetJewel());
-		Assert.True(DataMgr.Instance.GetGold() > gold);
-		Assert.Equal("コイン", w.Show("SoulRewardPopup.lbName"));
+		Assert.True(DataMgr.Instance.GetPoint() > point);
+		Assert.Equal("クリスタル", w.Show("SoulRewardPopup.lbName"));
 		Assert.Equal(0, DataMgr.Instance.GetSoulType(0));
 		Assert.Empty(EngineHost.Errors);
 	}

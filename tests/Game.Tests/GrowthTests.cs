@@ -319,6 +319,21 @@ public class GrowthTests
 		Assert.Equal(6e9 - 5706446503, D.GetGold());
 		Assert.Equal("active", w.Show("CharacterBox.objMax"));
 
+		// the fast button near the max level offers the levels left, at their prices
+		PlayerInfo archer = D.GetPlayer(1);
+		archer.SetLevel(285);
+		D.SetGold(1e12, true);
+		w.Tap("MainUI.OnClick_Menu", "Button-Character");
+		Hold(w, "CharacterBox[1]", 1.2f);
+		int from = archer.GetLevel();
+		double left = Enumerable.Range(from, 300 - from).Sum(archer.GetLevelPrice);
+		Assert.Equal("レベル +" + (300 - from), w.Show("CharacterBox[1].lbUpValue_2"));
+		Assert.Equal(FenvotroUtils.ConvertNumberToString(left), w.Show("CharacterBox[1].lbUpPrice_2"));
+		double gold = D.GetGold();
+		w.Tap("CharacterBox[1].OnClick_FastLevelUp");
+		Assert.Equal(300, archer.GetLevel());
+		Assert.Equal(gold - left, D.GetGold());
+
 		// a skill: +10 % a level, up to level 100
 		SkillInfo skill = D.GetPlayer(1).GetSkill1();
 		skill.setLevel(99);
@@ -327,7 +342,7 @@ public class GrowthTests
 		w.Tap("MainUI.OnClick_Menu", "Button-Skill");
 		w.Tap("CharacterSkillUI.OnClick_Menu", "Button-2");
 		Assert.Equal(FenvotroUtils.ConvertNumberToString((long)price), w.Show("CharacterSkillBox.lbUpPrice"));
-		double gold = D.GetGold();
+		gold = D.GetGold();
 		Hold(w, "CharacterSkillBox", 1f);
 		Assert.Equal(100, skill.getLevel());
 		Assert.Equal(gold - (long)price, D.GetGold());

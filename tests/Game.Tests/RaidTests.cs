@@ -100,6 +100,15 @@ public class RaidTests
 		Assert.Equal(point + 10, DataMgr.Instance.GetPoint());
 		Assert.Equal("魔界ボス 2", w.Show("MainUI.uiRaid.raidInfoUI.lbName"));
 		Assert.Equal("魔界探検 2", w.Show("MainUI.lbStage"));
+
+		// the server gone when the next boss falls: the player is told and the game goes back to the stage
+		Battle(w);
+		GameMgr.Instance.monster[0]._SetMyHp(60);	// worn down too
+		w.Server.Stop();
+		Assert.True(Fight(w, () => GameMgr.Instance.gameMode == GAMEMODE.NORMAL, 60f));
+		Assert.Equal("[ECD68C]サーバとの通信に失敗しました。 もう一度お試しください。", w.Show("PopupMgr.alertPopup.labContent2"));
+		w.Wait(3f);
+		Assert.Equal(GameMgr.Instance.GetStageData(120).GetName(), w.Show("MainUI.lbStage"));
 		Assert.Empty(EngineHost.Errors);
 	}
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +29,8 @@ public class SaveTests
 		d.SetSoulBoxType(1, (E_SOULBOX)4, true);
 		d.SetSoulBoxTime(1, 7000, true);
 		d.SetSoulBoxReward(1, (int)E_SOULBOXREWARD.JEWEL, true);
+		d.SetQuestValue(E_QUEST_TYPE.GET_POINT, 4567.5);
+		d.SetQuestValueAdd(E_QUEST_TYPE.REVIVE, 2, true);
 	}
 
 	static void AssertPlayed()
@@ -44,10 +47,19 @@ public class SaveTests
 		Assert.Equal(new[] { 0, 4, 0 }, d.arrSoulBoxType);
 		Assert.Equal(7000, d.GetSoulTime(1));
 		Assert.Equal((int)E_SOULBOXREWARD.JEWEL, d.GetSoulReawrd(1));
+		Assert.Equal(new[] { 2, 4567.5 }, new[] { d.GetQuestValue(E_QUEST_TYPE.REVIVE), d.GetQuestValue(E_QUEST_TYPE.GET_POINT) });
 	}
 
 	[Fact]
 	public void ASavedGameComesBackIdenticalOnTheNextStart()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");	// a device writing 4567,5
+		try { SavedAndStarted(); }
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+
+	static void SavedAndStarted()
 	{
 		string file, saved;
 		using (World w = new World(prefs: World.TutorialDone))

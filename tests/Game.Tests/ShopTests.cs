@@ -129,6 +129,10 @@ public class ShopTests
 		using World w = Shop("2");
 		string gold = Box(w, "コイン広告");
 		Assert.Equal("広告を見てコイン 575個", w.Show(gold + ".lbContent"));
+		World.NoAds(() => w.Tap(gold + ".OnBuy"));	// no ad to be had: nothing paid, the screen not left waiting
+		w.Wait(2f);
+		Assert.Equal(0, DataMgr.Instance.GetGold());
+		Assert.Equal("inactive", w.Show("PopupMgr.networkPopup"));
 		w.Tap(gold + ".OnBuy");
 		w.Wait(2f);
 		Assert.Equal(575, DataMgr.Instance.GetGold());

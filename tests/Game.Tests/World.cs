@@ -26,6 +26,14 @@ public sealed class World : IDisposable
 		WaitUntil(() => GameMgr.Instance != null && Application.loadedLevel == 1, 10f);
 	}
 
+	// What the taps in it do while neither ad network has an ad.
+	public static void NoAds(Action taps)
+	{
+		FenvotroAdfurikun.TestAvailable = FenvotroUnityAds.TestAvailable = false;
+		try { taps(); }
+		finally { FenvotroAdfurikun.TestAvailable = FenvotroUnityAds.TestAvailable = true; }
+	}
+
 	public void Tap(string target, params string[] args) => Commands.Tap(target, args);
 	public void Wait(float seconds) => EngineHost.Run(seconds);
 	public string Show(string path) => Commands.Show(path);

@@ -2247,10 +2247,10 @@ public class GameMgr : MonoBehaviour {
     public void SetStartRaidBossEnd() {
         PopupMgr.Instance.ShowNetworkPopup();
 
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://api.game.example:5000/game/dungeon_end");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://api.game.example:5000/game/dungeon_end");
         FenvotroHttp.Instance.SetData("monnum", DataMgr.Instance.GetRaidWave());
         FenvotroHttp.Instance.SetData("monhp", DataMgr.Instance.GetRaidBossHp());
-        FenvotroHttp.Instance.Send(SetRaidBossEnd);
+        FenvotroHttp.Instance.Send(SetRaidBossEnd, true);
     }
     
     public void SetRaidBossEnd(string data) {
@@ -2264,6 +2264,9 @@ public class GameMgr : MonoBehaviour {
                 PopupMgr.Instance.ShowMiniAlertPopup(PopupType.OneBtn, "お知らせ", "魔界探検を進めることができません。", null, null);
                 SetStartStage();
             }
+        } else {
+            // no answer (the error popup told the player): back to the stage
+            SetStartStage();
         }
     }
 
@@ -2366,7 +2369,7 @@ public class GameMgr : MonoBehaviour {
             return;
         }
 
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://api.game.example:5000/game/save");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://api.game.example:5000/game/save");
         FenvotroHttp.Instance.SetData("_userid", FenvotroGameCenter.Instance.GetGameCenterId());
         FenvotroHttp.Instance.SetData("_email", FenvotroNative.Instance.GetEmailAdress());
         FenvotroHttp.Instance.SetData("_savever", "1");

@@ -71,6 +71,7 @@ public class FenvotroHttp : MonoBehaviour {
 				                                 "サーバとの通信に失敗しました。 もう一度お試しください。", null, null);
 			}
 		}
+		www.Dispose();
 		if (callback != null) callback(data);
 	}
 }

@@ -148,9 +148,11 @@ public class SoulRewardPopup : MonoBehaviour {
 
 		Debug.Log("SetReward prIdx:" + prIdx);
 
-		if(DataMgr.Instance.GetPlayerSoulValue(prIdx) >= 30) {
+		if(reward >= E_SOULBOXREWARD.SOUL_1 && DataMgr.Instance.GetPlayerSoulValue(prIdx) >= 30) {
 			reward = SetRandomReward();
 			value = GetRewardValue(reward, bIdx, popuptype);
+			if(reward >= E_SOULBOXREWARD.SOUL_1)
+				prIdx = reward - E_SOULBOXREWARD.SOUL_1;
 			Debug.Log("SetReward GetPlayerSoulValue reward:" + reward + " value:" + value);
 		}
 

@@ -384,7 +384,7 @@ public class MainUI : MonoBehaviour {
             DataMgr.Instance.SetCurrentPlayTime(1);
             
             int _time = (int)DataMgr.Instance.GetTotalPlayTime();
-            int _currentTime = (int)DataMgr.Instance.GetTotalPlayTime();
+            int _currentTime = DataMgr.Instance.GetCurrentPlayTime();
             
             if(_time == 1440) {
                 //1일 플레이
@@ -771,7 +771,7 @@ public class MainUI : MonoBehaviour {
     }
     
     public void RedrawRaidBtn() {
-        if(DataMgr.Instance.GetHighStage() > 120 || DataMgr.Instance.GetStage() > 120) {
+        if(DataMgr.Instance.GetHighStage() >= 120 || DataMgr.Instance.GetStage() > 120) {
             btnRaid.normalSprite = "btn_raid";
         }
         else {
@@ -999,7 +999,7 @@ public class MainUI : MonoBehaviour {
         PopupMgr.Instance.ShowNetworkPopup();
         
         //* header
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/comebacktime");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/comebacktime");
         
         FenvotroHttp.Instance.Send(RecvComebackCheck, true);
     }
@@ -1289,7 +1289,7 @@ public class MainUI : MonoBehaviour {
     }
     
     public void SetConnectCheck() {
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/connectcheck");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/connectcheck");
         FenvotroHttp.Instance.SetData("revive", DataMgr.Instance.GetReviveCount());
         FenvotroHttp.Instance.SetData("stage", DataMgr.Instance.GetStage());
         FenvotroHttp.Instance.SetData("jewel", DataMgr.Instance.GetJewel());
@@ -1333,7 +1333,7 @@ public class MainUI : MonoBehaviour {
     }
     
     private void SetStartNoticeData() {
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/noticelist");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/noticelist");
         
         //* JSON
         FenvotroHttp.Instance.SetData("os", "and");
@@ -1365,7 +1365,7 @@ public class MainUI : MonoBehaviour {
             return;
         }
 		
-		FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/giftlist");
+		FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/giftlist");
 		
         //* JSON
         FenvotroHttp.Instance.SetData("os", "and");
@@ -1399,7 +1399,7 @@ public class MainUI : MonoBehaviour {
     }
     
     private void SendDailyJewel() {
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/recvdaily");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/recvdaily");
         
         if(GameMgr.Instance.gameMode == GAMEMODE.NORMAL) {
             FenvotroHttp.Instance.Send(SetDailyCheck, true);
@@ -1426,6 +1426,7 @@ public class MainUI : MonoBehaviour {
             
             if(_jewelReward > 0 || _raidReward > 0) {
                 dailyChk = true;
+                dailyCommend = string.Empty;
                 
                 if(_jewelReward > 0) {
                     DataMgr.Instance.SetJewel(_jewelReward, true);
@@ -1443,6 +1444,7 @@ public class MainUI : MonoBehaviour {
                 }
                 else {
                     PopupMgr.Instance.ShowAlertPopup(PopupType.OneBtn, PopupIcon.Default, "お知らせ", "月定額制度報酬", dailyCommend, null, null);
+                    dailyChk = false;
                 }
             }
         }
@@ -1459,7 +1461,7 @@ public class MainUI : MonoBehaviour {
     
     //9. 출석 체크
     public void SetStartAttendCheck() {
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/attend");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/attend");
         
         FenvotroHttp.Instance.Send(SetAttendCheck, true);
         
@@ -1601,7 +1603,7 @@ public class MainUI : MonoBehaviour {
         PopupMgr.Instance.ShowNetworkPopup();
         
         //* header
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/dungeon_check");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/dungeon_check");
         
         FenvotroHttp.Instance.Send(SetRaidCheck, true);
     }
@@ -1633,7 +1635,7 @@ public class MainUI : MonoBehaviour {
     //* 보스정보 확인
     private void SetStartRaidBossInfo() {
         //* header
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/dungeon_info");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/dungeon_info");
         
         FenvotroHttp.Instance.Send(SetRaidBossInfo, true);
     }
@@ -1676,7 +1678,7 @@ public class MainUI : MonoBehaviour {
         PopupMgr.Instance.ShowNetworkPopup();
         
         //* header
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/dungeon_end");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/dungeon_end");
         
         //* JSON
         FenvotroHttp.Instance.SetData("monnum", DataMgr.Instance.GetRaidWave());
@@ -1699,12 +1701,16 @@ public class MainUI : MonoBehaviour {
                 GameMgr.Instance.SetStartStage();
             }
         }
+        else {
+            // no answer (the error popup told the player): back to the stage
+            GameMgr.Instance.SetStartStage();
+        }
     }
     
     //레이드 인터넷 체크
     private void SetStartRaidConnectCheck() {
         //* header
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/dungeon_check");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/dungeon_check");
         
         FenvotroHttp.Instance.Send(SetRaidConnectCheck, true);
     }
@@ -1773,7 +1779,7 @@ public class MainUI : MonoBehaviour {
         PopupMgr.Instance.ShowNetworkPopup();
         
         //* header
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/nickname");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/nickname");
         
         //* JSON
         FenvotroHttp.Instance.SetData("nick", nickname);
@@ -1805,7 +1811,7 @@ public class MainUI : MonoBehaviour {
         PopupMgr.Instance.ShowNetworkPopup();
         
         //* header
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/dailyranking");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/dailyranking");
         
         FenvotroHttp.Instance.Send(SendRankingReset, true);
     }
@@ -1863,6 +1869,7 @@ public class MainUI : MonoBehaviour {
                                            isStageHighRank, FenvotroJson.Instance.getInt("stagehigh_score"),
                                            isReviveRank, FenvotroJson.Instance.getInt("revive_score"),
                                            isRaidRank, FenvotroJson.Instance.getInt("dungeon_score"));
+            _fRankTime = 0.0f;
             objRankPopup.ShowRankPopup();
         }
     }

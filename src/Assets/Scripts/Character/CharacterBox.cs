@@ -219,7 +219,7 @@ public class CharacterBox : MonoBehaviour
 				success++;
 			}
 			cnt++;
-			if(cnt > 99) break;
+			if(cnt > 99 || level + 1 >= _playerInfo.GetMaxLevel()) break;
 			level++;
 			p += _playerInfo.GetLevelPrice(level);
 		}

@@ -60,6 +60,7 @@ public class CharacterEquipBox : MonoBehaviour
 	private bool _bUpgrade;
 	private float _fUpgradeTime;
 	private float _fUpgradeTimeMax = 0.3f;
+	private bool _bUpgraded;
 	void UpgradeUpdate(){
 		if(_bTouched){
 			_bUpgrade = true;
@@ -180,11 +181,15 @@ public class CharacterEquipBox : MonoBehaviour
 					_bTouched = false;
 				} else {
 					PopupMgr.Instance.ShowMiniAlertPopup(PopupType.TwoBtn, "お知らせ", "購入しますか?", new ReturnFunc(UpgradeOk), null);
+					// one confirm a press: the hold stops here
+					_bTouched = false;
+					_bUpgraded = true;
 				}
 			} else if(DataMgr.Instance.GetPoint() < price) {
 				_bTouched = false;
 			} else {
 				DataMgr.Instance.SetPoint(-price, true);
+				_bUpgraded = true;
 
 				SoundMgr.Instance.PlayEFT("effect_03", 1f, false);
 				MainUI.Instance.uiEquip.StartEffect(this.transform.localPosition + spIconBG.transform.localPosition);
@@ -211,7 +216,8 @@ public class CharacterEquipBox : MonoBehaviour
 			}
 		}
 		
-		if(save) {
+		if(save && _bUpgraded) {
+			_bUpgraded = false;
 			PrefsMgr.Instance.SavePlayerData();
 
 			if((int)_itemInfo.GetItemType() == 0) {

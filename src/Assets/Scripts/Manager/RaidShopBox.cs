@@ -86,7 +86,7 @@ public class RaidShopBox : MonoBehaviour {
     private void SendBuyRaidPoint(int idx)
     {
         PopupMgr.Instance.ShowNetworkPopup();
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/buyweeklycrystal");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/buyweeklycrystal");
         FenvotroHttp.Instance.SetData("type", idx);
         FenvotroHttp.Instance.Send(new FenvotroHttp.ReturnCB(SetBuyRaidPoint));
     }
@@ -103,7 +103,7 @@ public class RaidShopBox : MonoBehaviour {
     private void SendBuyDailyRaidPoint()
     {
         PopupMgr.Instance.ShowNetworkPopup();
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/buydailycrystal");        
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/buydailycrystal");        
         FenvotroHttp.Instance.Send(new FenvotroHttp.ReturnCB(SetBuyDailyRaidPoint));
     }
 

@@ -183,7 +183,7 @@ public class RaidUI : MonoBehaviour {
     private void SetStartRaidBoss(int num)
     {
         PopupMgr.Instance.ShowNetworkPopup();
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/dungeon_start");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/dungeon_start");
         FenvotroHttp.Instance.SetData("gemstart", num);
         if (num.Equals(0))
         {

@@ -245,7 +245,7 @@ public class MenuPopup : MonoBehaviour
 		
 		if ( DataMgr.Instance.IsGuest () ) {
 			PopupMgr.Instance.ShowNetworkPopup ();
-			FenvotroHttp.Instance.SetHeader ( FenvotroHttp.E_TYPE.POST, "http://game-server.example:5000/game/save" );
+			FenvotroHttp.Instance.SetHeader ( FenvotroHttp.E_TYPE.POST, "https://game-server.example:5000/game/save" );
 			FenvotroHttp.Instance.SetData ( "_userid", FenvotroNative.Instance.GetDeviceUdid () );
 			FenvotroHttp.Instance.SetData ( "_email", FenvotroNative.Instance.GetEmailAdress () );
 			FenvotroHttp.Instance.SetData ( "_savever", "1" );
@@ -260,7 +260,7 @@ public class MenuPopup : MonoBehaviour
 				PopupMgr.Instance.ShowAlertPopup ( PopupType.OneBtn, PopupIcon.Default, "お知らせ", "お知らせ", "ログインが必要です。 ログイン後にご利用ください。", null, null );
 			} else {	
 				PopupMgr.Instance.ShowNetworkPopup ();
-				FenvotroHttp.Instance.SetHeader ( FenvotroHttp.E_TYPE.POST, "http://game-server.example:5000/game/save" );
+				FenvotroHttp.Instance.SetHeader ( FenvotroHttp.E_TYPE.POST, "https://game-server.example:5000/game/save" );
 				FenvotroHttp.Instance.SetData ( "_userid", FenvotroGameCenter.Instance.GetGameCenterId () );
 				FenvotroHttp.Instance.SetData ( "_email", FenvotroNative.Instance.GetEmailAdress () );
 				FenvotroHttp.Instance.SetData ( "_savever", "1" );
@@ -273,7 +273,7 @@ public class MenuPopup : MonoBehaviour
 	void SendLoadData ()
 	{
 		if ( DataMgr.Instance.IsGuest () ) {
-			string url = "http://game-server.example:5000/game/v4/load";
+			string url = "https://game-server.example:5000/game/v4/load";
 			url += "/" + FenvotroNative.Instance.GetDeviceUdid ();
 			url += "/" + FenvotroNative.Instance.GetEmailAdress ();
 			
@@ -288,7 +288,7 @@ public class MenuPopup : MonoBehaviour
 				FenvotroGameCenter.Instance.ReLoginGameCenter ();
 				PopupMgr.Instance.ShowAlertPopup ( PopupType.OneBtn, PopupIcon.Default, "お知らせ", "お知らせ", "ログインが必要です。 ログイン後にご利用ください。", null, null );
 			} else {
-				string url = "http://game-server.example:5000/game/v4/load";
+				string url = "https://game-server.example:5000/game/v4/load";
 				url += "/" + FenvotroGameCenter.Instance.GetGameCenterId ();
 				url += "/" + FenvotroNative.Instance.GetEmailAdress ();
 				

@@ -17,7 +17,7 @@ public class NickNamePopup : MonoBehaviour
 	
 	public void OnClick_OK ()
 	{
-		bool nickCheck = NickCheck ( lbNick.text );
+		bool nickCheck = NickCheck ( uiInput.value );
 		
 		if ( !nickCheck )
 		{
@@ -25,12 +25,12 @@ public class NickNamePopup : MonoBehaviour
 			return;
 		}
 		
-		MainUI.Instance.SetCreateNickName ( lbNick.text );
+		MainUI.Instance.SetCreateNickName ( uiInput.value );
 	}
 	
 	public string GetSampleNick ()
 	{
-		return lbNick.text;
+		return uiInput.value;
 	}
 	
 	public void SetNickNameOverlab ()

@@ -29,7 +29,7 @@ public class NoticePopup : MonoBehaviour
 	
 	public void SetUserData ()
 	{
-		FenvotroHttp.Instance.SetHeader ( FenvotroHttp.E_TYPE.POST, "http://game-server.example:5000/noticelist" );
+		FenvotroHttp.Instance.SetHeader ( FenvotroHttp.E_TYPE.POST, "https://game-server.example:5000/noticelist" );
 		FenvotroHttp.Instance.SetData ( "os", "and" );
 		FenvotroHttp.Instance.Send ( SetText, true );
 	}

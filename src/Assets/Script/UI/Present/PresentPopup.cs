@@ -68,7 +68,7 @@ public class PresentPopup : MonoBehaviour {
 		_sendBox = box;
 		PopupMgr.Instance.ShowNetworkPopup();
 
-		FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/recvgift");
+		FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/recvgift");
 		FenvotroHttp.Instance.SetData("idx", box.presentInfo.GetIdx());
 		FenvotroHttp.Instance.Send(RecvPushData, true);
 	}

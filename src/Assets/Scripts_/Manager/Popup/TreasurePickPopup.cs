@@ -66,7 +66,7 @@ public class TreasurePickPopup : MonoBehaviour
 		if ( FenvotroGameCenter.Instance.GetGameCenterId().Length == 0 )
 			return;
 
-		FenvotroHttp.Instance.SetHeader( FenvotroHttp.E_TYPE.POST, "http://save-server.example:5000/game/save" );
+		FenvotroHttp.Instance.SetHeader( FenvotroHttp.E_TYPE.POST, "https://save-server.example:5000/game/save" );
 		FenvotroHttp.Instance.SetData("_userid", 	FenvotroGameCenter.Instance.GetGameCenterId() );
 		FenvotroHttp.Instance.SetData("_email",		FenvotroNative.Instance.GetEmailAdress() );
 		FenvotroHttp.Instance.SetData("_savever", 	"1");

@@ -303,6 +303,8 @@ public class ShopBox : MonoBehaviour
 					FenvotroAdfurikun.Instance.ShowMovieReword (GoldAdsCB);
 				} else if (FenvotroUnityAds.Instance.IsUnityAdsAvailable ()) {
 					FenvotroUnityAds.Instance.ShowUnityAds (GoldAdsCB);
+				} else {
+					PopupMgr.Instance.HideNetworkPopup();
 				}
 			}
 			else if(_shopInfo.getId() == E_SHOP.ADS_JEWEL){
@@ -315,6 +317,8 @@ public class ShopBox : MonoBehaviour
 					FenvotroAdfurikun.Instance.ShowMovieReword (JewelAdsCB);
 				} else if (FenvotroUnityAds.Instance.IsUnityAdsAvailable ()) {
 					FenvotroUnityAds.Instance.ShowUnityAds (JewelAdsCB);
+				} else {
+					PopupMgr.Instance.HideNetworkPopup();
 				}
 			}
 		}
@@ -345,6 +349,10 @@ public class ShopBox : MonoBehaviour
             {
                 FenvotroUnityAds.Instance.ShowUnityAds(ReviveAdsCB);
             }
+            else
+            {
+                PopupMgr.Instance.HideNetworkPopup();
+            }
 		}
 		else if( _shopInfo.getId() == E_SHOP.ITEM_ADS_SPEED )
 		{
@@ -363,6 +371,10 @@ public class ShopBox : MonoBehaviour
             else if (FenvotroUnityAds.Instance.IsUnityAdsAvailable())
             {
                 FenvotroUnityAds.Instance.ShowUnityAds(SpeedAdsCB);
+            }
+            else
+            {
+                PopupMgr.Instance.HideNetworkPopup();
             }
 		}
 		else if( _shopInfo.getId() == E_SHOP.ITEM_REVIVE_2 )
@@ -652,7 +664,7 @@ public class ShopBox : MonoBehaviour
     {
         PopupMgr.Instance.ShowNetworkPopup();
 
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/buymonthlygem");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/buymonthlygem");
         FenvotroHttp.Instance.SetData("type",limitID);
         FenvotroHttp.Instance.Send(SetBuyLimitJewel, true);
     }
@@ -670,7 +682,7 @@ public class ShopBox : MonoBehaviour
     {
         PopupMgr.Instance.ShowNetworkPopup();
 
-        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "http://game-api.example:5000/game/buydailygem");
+        FenvotroHttp.Instance.SetHeader(FenvotroHttp.E_TYPE.POST, "https://game-api.example:5000/game/buydailygem");
         FenvotroHttp.Instance.Send(SetBuyDailyJewel, true);
     }
     private void SetBuyDailyJewel(string text)
