@@ -301,7 +301,7 @@ public class TutorialPopup : MonoBehaviour
 		{
 			MainUI.Instance.objComicPopup.ShowComic(E_COMIC.REVIVE, false);
 		}
-		if (_tuto.Equals(E_TUTORIAL.MAIN_7) && _num == 1)
+		if (_tuto.Equals(E_TUTORIAL.MAIN_7) && _num == 2)
 		{
 			MainUI.Instance.objComicPopup.ShowComic(E_COMIC.RAID, false);
 		}

@@ -22,7 +22,8 @@ public class RaidParticleDetail : MonoBehaviour
 		{
 			long tmpJewel = this._saveRaidPoint;
 			this._saveRaidPoint = DataMgr.Instance.GetRaidPoint();
-			DOTween.To(() => tmpJewel, x => tmpJewel = x, this._saveRaidPoint, 1f)
+			DOTween.Kill(this.lbRaidPoint);
+			DOTween.To(() => tmpJewel, x => tmpJewel = x, this._saveRaidPoint, 1f).SetId(this.lbRaidPoint)
 				.OnUpdate(delegate
 				{
 					this.lbRaidPoint.text = MafUtils.ConvertNumberToString(tmpJewel);

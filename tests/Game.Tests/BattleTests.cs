@@ -308,6 +308,14 @@ public class BattleTests
 		int hero = Array.FindIndex(Game.player, p => p.btnAds.activeSelf);
 		long jewel = Data.GetJewel();
 		w.Tap("PopupMgr.miniAlertPopup.Click_AlertOK");	// the day's attendance reward, seen
+		World.NoAds(() => w.Tap($"GameMgr.player[{hero}].On_Click_Ads"));	// no ad to be had: nothing, and the screen not left waiting
+		w.Wait(2f);
+		Assert.Equal(jewel, Data.GetJewel());
+		Assert.Equal("inactive", w.Show("PopupMgr.networkPopup"));
+		EngineHost.FrameStep = 0.5f;	// the bubble comes again five minutes on
+		w.Wait(300f);
+		EngineHost.FrameStep = 1f / 30f;
+		hero = Array.FindIndex(Game.player, p => p.btnAds.activeSelf);
 		w.Tap($"GameMgr.player[{hero}].On_Click_Ads");
 		Assert.True(w.WaitUntil(() => PopupMgr.Instance.isMiniAlertPopup(), 3f));
 		long paid = Data.GetJewel() - jewel;

@@ -165,7 +165,7 @@ public class BlockMgr : MonoBehaviour
             }
             hintBlockList.Clear();
             FindHInt();
-            if (board.hintCount == 0 && HintMatchingCheckBlocks())
+            if (!gameMgr.tutorialChk && (board.hintCount == 0 || HintMatchingCheckBlocks()))
             {
             }
             else
@@ -183,7 +183,7 @@ public class BlockMgr : MonoBehaviour
         {
             SwapBlockMove(selectBlock1, selectBlock2);
         }
-        else if( hintBlockChk && gameMgr.gameState == GameMgr.GAMESTATE.PLAY && hintTime < Time.time - hintStartTime )
+        else if( hintBlockChk && gameMgr.gameState == GameMgr.GAMESTATE.PLAY && hintTime < Time.time - hintStartTime && hintBlock != null )
         {
             if(hintBlockList.Count > 0) hintBlock = hintBlockList[UnityEngine.Random.Range(0, hintBlockList.Count)];
             board.hintEff.transform.position = hintBlock.transform.position;
@@ -645,7 +645,7 @@ public class BlockMgr : MonoBehaviour
             mousePos = Input.mousePosition;
             dragChk = true;
             hintBlockChk = false;
-            hintBlock.selecteObj.color = Color.white;
+            if (hintBlock != null) hintBlock.selecteObj.color = Color.white;
         }
     }
 

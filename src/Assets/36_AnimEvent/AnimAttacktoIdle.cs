@@ -184,14 +184,14 @@ public class AnimAttacktoIdle : MonoBehaviour
         // 짧은 공격스킬
         if (player.skillChk1)
         {
-            EffectMgr.Instance.StopCoroutine(EffectMgr.Instance.SetMagicianEff1());
-            EffectMgr.Instance.StartCoroutine(EffectMgr.Instance.SetMagicianEff1());
+            EffectMgr.Instance.StopCoroutine("SetMagicianEff1");
+            EffectMgr.Instance.StartCoroutine("SetMagicianEff1");
         }
         // 긴 공격스킬
         else if (player.skillChk2)
         {
-            EffectMgr.Instance.StopCoroutine(EffectMgr.Instance.SetMagicianEff1());
-            EffectMgr.Instance.StartCoroutine(EffectMgr.Instance.SetMagicianEff1());
+            EffectMgr.Instance.StopCoroutine("SetMagicianEff1");
+            EffectMgr.Instance.StartCoroutine("SetMagicianEff1");
         }
 
         else if (player.skillChk3)

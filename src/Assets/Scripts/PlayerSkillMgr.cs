@@ -243,7 +243,7 @@ public class PlayerSkillMgr : MonoBehaviour {
 
             if (per < perVal) // 펫 부활 턴 감소
             {
-                GameMgr.Instance.PetTurnMin(E_PET.PET_2, 99);
+                GameMgr.Instance.PetTurnMin(E_PET.PET_3, 99);
             }
             GameMgr.Instance.SavePlayerInfo();
         }

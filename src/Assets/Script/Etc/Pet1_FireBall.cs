@@ -47,7 +47,8 @@ public class Pet1_FireBall : MonoBehaviour {
 
 	void SetOffParticle()
 	{
-		particle.startSize = 0;
+		if(particle!=null)
+			particle.startSize = 0;
 
 		EffectMgr.Instance.SetPet1_Hit(targetPos);
 		GameMgr.Instance.pet[0].SetPet1_Skill(target);

@@ -27,11 +27,11 @@ public class LevelUpEff : MonoBehaviour
 		
 		
 		DOTween.To(()=> beUpAtk, x=> beUpAtk = x, upAtk, 0.3f)
-			.SetEase(Ease.OutQuad)
+			.SetEase(Ease.OutQuad).SetId(this)
 				.OnUpdate(()=> atkLabel.text = string.Format("攻撃力 + {0}", beUpAtk));
 		
 		DOTween.To(()=> beUpHp, x=> beUpHp = x, upHp, 0.3f)
-			.SetEase(Ease.OutQuad)
+			.SetEase(Ease.OutQuad).SetId(this)
 				.OnUpdate(()=> hpLabel.text = string.Format("体力 + {0}", beUpHp));
 		
 		
@@ -40,6 +40,7 @@ public class LevelUpEff : MonoBehaviour
 	
 	public void SetInitUpInfo()
 	{
+		DOTween.Kill(this);
 		upAtk = 0;
 		upHp = 0;
 		upLevel = 0;

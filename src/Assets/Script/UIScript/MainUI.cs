@@ -256,11 +256,12 @@ public class MainUI : MonoBehaviour {
             long loadNumber = _saveRaidPoint;
             _saveRaidPoint = DataMgr.Instance.GetRaidPoint();
 
+            DOTween.Kill(lbRaidPoint);
             DOTween.To(() => {
                 return loadNumber;
             }, x => {
                 loadNumber = x;
-            }, _saveRaidPoint, 1.0f).OnUpdate(()=> {
+            }, _saveRaidPoint, 1.0f).SetId(lbRaidPoint).OnUpdate(()=> {
                 lbRaidPoint.text = FenvotroUtils.ConvertNumberToString(loadNumber);
             }).OnComplete(()=> {
                 lbRaidPoint.text = FenvotroUtils.ConvertNumberToString(_saveRaidPoint);

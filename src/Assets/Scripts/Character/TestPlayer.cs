@@ -1932,6 +1932,10 @@ public class TestPlayer : CharactersMgr
         {
             FenvotroUnityAds.Instance.ShowUnityAds(PlayerAdsCB);
         }
+        else
+        {
+            PopupMgr.Instance.HideNetworkPopup();
+        }
     }
 
     public void SetShowAdsBtn(bool chk)

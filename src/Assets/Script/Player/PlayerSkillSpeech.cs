@@ -41,6 +41,7 @@ public class PlayerSkillSpeech : MonoBehaviour
 		{
 			label.text = skillText;
 			gameObject.SetActive(true);
+			myTweener.Kill();
 			myTweener = transform.DOScaleY(1f, 0.1f / GameMgr.Instance.gameSpeed).SetEase(Ease.Linear);
 		}
 		else
