@@ -50,12 +50,12 @@ public class TutorialPopup : MonoBehaviour
 		Vector2 txSize = new Vector2(0.0f, 0.0f);
 		string txTextStr = string.Empty;
 		Vector3 txTextPos = new Vector3(0.0f, 0.0f, 0.0f);
-		bool flag = false;
+		bool isIPhoneX = false;
 
 
 		if ((Screen.width == 1125) && (Screen.height == 2436))
 		{
-			flag = true;
+			isIPhoneX = true;
 		}
 
 
@@ -200,7 +200,7 @@ public class TutorialPopup : MonoBehaviour
 		{
 			{
 				txPos		= new Vector3(-350f, 593f, 0f);
-				if (flag)
+				if (isIPhoneX)
 				{
 					txPos = new Vector3(-350f, 710f, 0f);
 				}
@@ -215,7 +215,7 @@ public class TutorialPopup : MonoBehaviour
 		{
 			{
 				txPos		= new Vector3(-350f, 593f, 0f);
-				if (flag)
+				if (isIPhoneX)
 				{
 					txPos = new Vector3(-350f, 710f, 0f);
 				}
@@ -231,7 +231,7 @@ public class TutorialPopup : MonoBehaviour
 			if (_num == 1)
 			{
 				txPos = new Vector3(MainUI.Instance.btnRaid.transform.localPosition.x, 575.0f, 0f);
-				if (flag)
+				if (isIPhoneX)
 				{
 					txPos = new Vector3(MainUI.Instance.btnRaid.transform.localPosition.x, 660.0f, 0f);
 				}
@@ -244,7 +244,7 @@ public class TutorialPopup : MonoBehaviour
 			else if (_num == 2)
 			{
 				txPos = new Vector3(MainUI.Instance.btnRaid.transform.localPosition.x, 575.0f, 0f);
-				if (flag)
+				if (isIPhoneX)
 				{
 					txPos = new Vector3(MainUI.Instance.btnRaid.transform.localPosition.x, 660.0f, 0f);
 				}
