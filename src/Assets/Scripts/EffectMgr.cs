@@ -118,7 +118,7 @@ public class EffectMgr : MonoBehaviour {
 
 
 	#region Enum
-	public enum SKillEffect
+	public enum SkillEffect
 	{
 		Sword = 0,
 		Bow = 1,
