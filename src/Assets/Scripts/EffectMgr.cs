@@ -466,9 +466,9 @@ public class EffectMgr : MonoBehaviour {
 	}
 	public void SetGoldEff(Vector3 pos)
 	{
-		int go = 0;
+		int maxCnt = 0;
 		int cnt = 0;
-		go = 10;
+		maxCnt = 10;
 		for (int i = 0; i < goldEff.Length; i++)
 		{
 			if (!goldEff[i].activeSelf)
@@ -479,7 +479,7 @@ public class EffectMgr : MonoBehaviour {
 				goldEff[i].SetActive(true);
 				goldEff[i].GetComponent<Rigidbody2D>().AddForce(new Vector2(rnX,rnY));
 				cnt++;
-				if (cnt >= go)
+				if (cnt >= maxCnt)
 					break;
 			}
 		}
@@ -847,8 +847,8 @@ public class EffectMgr : MonoBehaviour {
 		int spriteCnt = 0;
 		if (DataMgr.Instance.SetParticleValueCheck(1, (GameMgr.PLAYER)(playerID), 4) > 0)
 		{
-			float dodge = Random.Range(0, 100);
-			if (dodge < DataMgr.Instance.SetParticleValueCheck(1, (GameMgr.PLAYER)(playerID), 4) * 100)
+			float roll = Random.Range(0, 100);
+			if (roll < DataMgr.Instance.SetParticleValueCheck(1, (GameMgr.PLAYER)(playerID), 4) * 100)
 			{
 				maxSprite += 1;
 			}
@@ -871,13 +871,13 @@ public class EffectMgr : MonoBehaviour {
 				}
 				else
 				{
-					int num = GameMgr.Instance.skillUI.GetEmptySlotNum();
-					GameMgr.Instance.skillUI.slot[num].slotSkillChk = true;
-					GameMgr.Instance.skillUI.slot[num].playerID = playerID;
-					GameMgr.Instance.skillUI.slot[num].skillNum = skillNum;
-					GameMgr.Instance.skillUI.slot[num].iconMove = true;
-					GameMgr.Instance.skillUI.slot[num].skillID = skill.GetHashCode();
-					SkillSpriteEff[i].transform.parent = GameMgr.Instance.skillUI.slot[num].transform;
+					int slotNum = GameMgr.Instance.skillUI.GetEmptySlotNum();
+					GameMgr.Instance.skillUI.slot[slotNum].slotSkillChk = true;
+					GameMgr.Instance.skillUI.slot[slotNum].playerID = playerID;
+					GameMgr.Instance.skillUI.slot[slotNum].skillNum = skillNum;
+					GameMgr.Instance.skillUI.slot[slotNum].iconMove = true;
+					GameMgr.Instance.skillUI.slot[slotNum].skillID = skill.GetHashCode();
+					SkillSpriteEff[i].transform.parent = GameMgr.Instance.skillUI.slot[slotNum].transform;
 					SkillSpriteEff[i].mySprite.spriteName = GameData.GetSkillIconPath(skill);
 					SkillSpriteEff[i].mySprite.MakePixelPerfect();
 					SkillSpriteEff[i].transform.localScale = Vector2.one;
@@ -885,7 +885,7 @@ public class EffectMgr : MonoBehaviour {
 					SkillSpriteEff[i].transform.position = pos;
 
 					SkillSpriteEff[i].gameObject.SetActive(true);
-					SkillSpriteEff[i].StartSkillSpriteEff(num);
+					SkillSpriteEff[i].StartSkillSpriteEff(slotNum);
 				}
 				spriteCnt++;
 				if(maxSprite <= spriteCnt)break;
