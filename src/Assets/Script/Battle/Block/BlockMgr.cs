@@ -784,14 +784,14 @@ public class BlockMgr : MonoBehaviour
 	}
     public void SetBlockListGroup(List<Block> matchList)
     {
-        int num = 0;
+        int groupId = 0;
         for (int i = 0; i < matchList.Count; i++)
         {
-            num = matchList[i].matchingID;
-            if (num != 0)
+            groupId = matchList[i].matchingID;
+            if (groupId != 0)
                 break;
         }
-        if (num == 0)
+        if (groupId == 0)
         {
             for (int i = 0; i < matchList.Count; i++)
             {
@@ -803,7 +803,7 @@ public class BlockMgr : MonoBehaviour
         {
             for (int i = 0; i < matchList.Count; i++)
             {
-                matchList[i].matchingID = num;
+                matchList[i].matchingID = groupId;
             }
         }
         gList.Clear();
