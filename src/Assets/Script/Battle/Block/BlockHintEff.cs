@@ -3,14 +3,14 @@ using UnityEngine;
 public class BlockHintEff : MonoBehaviour 
 {
     private int hintCnt = 0;
-    private int _hintCnt = 3;
+    private int maxHintCnt = 3;
 	
     // 힌트발생후 서로 다른 블럭 3개 이상까지 체크
     public void SetHintCntCheck()
     {
         hintCnt++;
 
-        if (hintCnt >= _hintCnt)
+        if (hintCnt >= maxHintCnt)
         {
             this.gameObject.SetActive(false);
         }
