@@ -35,14 +35,14 @@ public class PlayerSkillMgr : MonoBehaviour {
                 {
                     if (GameMgr.Instance.tutorialChk)
                     {
-                        GameMgr.Instance.monster[i].SetSkillState(0, DataMgr.Instance.GetPlayerData(playerId).GetSkill1().getCCTurn(), playerId);
+                        GameMgr.Instance.monster[i].SetSkillState(SkillState.PROVOKE.GetHashCode(), DataMgr.Instance.GetPlayerData(playerId).GetSkill1().getCCTurn(), playerId);
                     }
                     else
                     {
                         var per = Random.Range(1.0f, 100.0f);
                         if (per < DataMgr.Instance.GetPlayerData(playerId).GetSkill1().getCCPer())
                         {
-                            GameMgr.Instance.monster[i].SetSkillState(0, DataMgr.Instance.GetPlayerData(playerId).GetSkill1().getCCTurn(), playerId);
+                            GameMgr.Instance.monster[i].SetSkillState(SkillState.PROVOKE.GetHashCode(), DataMgr.Instance.GetPlayerData(playerId).GetSkill1().getCCTurn(), playerId);
                         }
                     }
                 }                
@@ -107,7 +107,7 @@ public class PlayerSkillMgr : MonoBehaviour {
 
             if (per < DataMgr.Instance.GetPlayerData(playerId).GetSkill2().getCCPer())
             {
-                GameMgr.Instance.player[playerId].myTarget.SetSkillState(1, DataMgr.Instance.GetPlayerData(playerId).GetSkill2().getCCTurn(),0);
+                GameMgr.Instance.player[playerId].myTarget.SetSkillState(SkillState.STUN.GetHashCode(), DataMgr.Instance.GetPlayerData(playerId).GetSkill2().getCCTurn(),0);
             }
         }
 
@@ -188,7 +188,7 @@ public class PlayerSkillMgr : MonoBehaviour {
                     per = Random.Range(1.0f, 100.0f);
                     if (per < DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCPer())
                     {
-                        GameMgr.Instance.monster[i].SetSkillState(1, DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCTurn(), 0);
+                        GameMgr.Instance.monster[i].SetSkillState(SkillState.STUN.GetHashCode(), DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCTurn(), 0);
                     }                  
                 }
             }
@@ -207,7 +207,7 @@ public class PlayerSkillMgr : MonoBehaviour {
                     per = Random.Range(1.0f, 100.0f);
                     if (per < DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCPer())
                     {
-                        GameMgr.Instance.monster[i].SetSkillState(4, DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCTurn(), playerId);
+                        GameMgr.Instance.monster[i].SetSkillState(SkillState.POISON.GetHashCode(), DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCTurn(), playerId);
                     }
                 }
             }
@@ -221,7 +221,7 @@ public class PlayerSkillMgr : MonoBehaviour {
             var per = Random.Range(1.0f, 100.0f);
             if (per < DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCPer())
             {
-                GameMgr.Instance.player[playerId].myTarget.SetSkillState(3, DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCTurn(), 0);
+                GameMgr.Instance.player[playerId].myTarget.SetSkillState(SkillState.CHAOS.GetHashCode(), DataMgr.Instance.GetPlayerData(playerId).GetSkill3().getCCTurn(), 0);
             }
         }
 
