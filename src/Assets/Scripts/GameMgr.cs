@@ -409,7 +409,7 @@ public class GameMgr : MonoBehaviour {
                         playerState = PLAYERSTATE.ATTACK;
                         for (var i = 0; i < player.Length; i++) {
                             if (player[i].myState) {
-                                if (player[i].getId.Equals(3)) {
+                                if (player[i].getId.Equals(PLAYER.PRIEST.GetHashCode())) {
                                     player[i].StartHealChk();
                                 }
                                 else {
@@ -1222,7 +1222,7 @@ public class GameMgr : MonoBehaviour {
                         
             for (int i = 0; i < player.Length; i++) {
                 if (player[i].myState) {
-                    if (player[i].getId.Equals(3)) {
+                    if (player[i].getId.Equals(PLAYER.PRIEST.GetHashCode())) {
                         player[i].StartHealChk();
                     } else {
                         player[i].StartAttackChk();
@@ -1505,7 +1505,7 @@ public class GameMgr : MonoBehaviour {
             player[i].SaveTempHp();
 
             if (player[i].GetPlayerSkillIconChk(PlayerSkillMgr.SkillState.CHAOS.GetHashCode()) && player[i].myState) {
-                if (player[i].getId.Equals(3)) {
+                if (player[i].getId.Equals(PLAYER.PRIEST.GetHashCode())) {
                     player[i].StartMonsterHeal();
                     priestAtkChk = true;
                     attackStart = true;
