@@ -1135,9 +1135,9 @@ public class GameMgr : MonoBehaviour {
         }
 
         if (targetMobList.Count > 0) {
-            int num = 0;            
-            num = UnityEngine.Random.Range(0, targetMobList.Count);            
-            return targetMobList[num];
+            int ranIdx = 0;            
+            ranIdx = UnityEngine.Random.Range(0, targetMobList.Count);            
+            return targetMobList[ranIdx];
         }
 
         return null;
@@ -1204,9 +1204,9 @@ public class GameMgr : MonoBehaviour {
         }
 
         if (targetPrList.Count > 0) {
-            int num = 0;            
-            num = UnityEngine.Random.Range(0, targetPrList.Count);            
-            return targetPrList[num];
+            int ranIdx = 0;            
+            ranIdx = UnityEngine.Random.Range(0, targetPrList.Count);            
+            return targetPrList[ranIdx];
         }
 
         return null;
@@ -1713,7 +1713,7 @@ public class GameMgr : MonoBehaviour {
         }
     }
 
-    IEnumerator DestryBlocks(bool reStart) {        
+    IEnumerator DestroyBlocks(bool reStart) {        
         destroyBlockChk = true;
         blockMgr.InitBlocks();
         blockMgr.hintBlockChk = false;
