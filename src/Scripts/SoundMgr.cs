@@ -26,7 +26,7 @@ public class SoundMgr : MonoBehaviour
     void Awake()
     {
         transform.gameObject.AddComponent<AudioListener>();
-        Object[] sounds = ( Resources.LoadAll( "Sound" ) as Object[] );
+        Object[] sounds = Resources.LoadAll( "Sound" );
         for( int i = 0 ; i < sounds.Length ; i++ )
         {
             AudioSource sound = new AudioSource();
