@@ -409,7 +409,7 @@ public class GameMgr : MonoBehaviour {
                         playerState = PLAYERSTATE.ATTACK;
                         for (var i = 0; i < player.Length; i++) {
                             if (player[i].myState) {
-                                if (player[i].getId.Equals(3)) {
+                                if (player[i].getId.Equals(PLAYER.PRIEST.GetHashCode())) {
                                     player[i].StartHealChk();
                                 }
                                 else {
@@ -1135,9 +1135,9 @@ public class GameMgr : MonoBehaviour {
         }
 
         if (targetMobList.Count > 0) {
-            int num = 0;            
-            num = UnityEngine.Random.Range(0, targetMobList.Count);            
-            return targetMobList[num];
+            int ranIdx = 0;            
+            ranIdx = UnityEngine.Random.Range(0, targetMobList.Count);            
+            return targetMobList[ranIdx];
         }
 
         return null;
@@ -1204,9 +1204,9 @@ public class GameMgr : MonoBehaviour {
         }
 
         if (targetPrList.Count > 0) {
-            int num = 0;            
-            num = UnityEngine.Random.Range(0, targetPrList.Count);            
-            return targetPrList[num];
+            int ranIdx = 0;            
+            ranIdx = UnityEngine.Random.Range(0, targetPrList.Count);            
+            return targetPrList[ranIdx];
         }
 
         return null;
@@ -1222,7 +1222,7 @@ public class GameMgr : MonoBehaviour {
                         
             for (int i = 0; i < player.Length; i++) {
                 if (player[i].myState) {
-                    if (player[i].getId.Equals(3)) {
+                    if (player[i].getId.Equals(PLAYER.PRIEST.GetHashCode())) {
                         player[i].StartHealChk();
                     } else {
                         player[i].StartAttackChk();
@@ -1505,7 +1505,7 @@ public class GameMgr : MonoBehaviour {
             player[i].SaveTempHp();
 
             if (player[i].GetPlayerSkillIconChk(PlayerSkillMgr.SkillState.CHAOS.GetHashCode()) && player[i].myState) {
-                if (player[i].getId.Equals(3)) {
+                if (player[i].getId.Equals(PLAYER.PRIEST.GetHashCode())) {
                     player[i].StartMonsterHeal();
                     priestAtkChk = true;
                     attackStart = true;
@@ -1713,7 +1713,7 @@ public class GameMgr : MonoBehaviour {
         }
     }
 
-    IEnumerator DestryBlocks(bool reStart) {        
+    IEnumerator DestroyBlocks(bool reStart) {        
         destroyBlockChk = true;
         blockMgr.InitBlocks();
         blockMgr.hintBlockChk = false;
