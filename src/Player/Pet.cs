@@ -166,7 +166,7 @@ public class Pet : MonoBehaviour
 
     public void SetBuyPet(){
         gameObject.SetActive(true);
-        if((int)GameMgr.Instance.playerState == 0 || GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.ATTACK){
+        if(GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.IDLE || GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.ATTACK){
             SetAnimState((int)E_PETSTATE.IDLE);
         }else{
             SetAnimState((int)E_PETSTATE.WALK);
@@ -178,7 +178,7 @@ public class Pet : MonoBehaviour
         if (DataMgr.Instance.GetPet(GetIdx()).getLevel() < 1 && DataMgr.Instance.GetPet(GetIdx()).getUnlockStage() < DataMgr.Instance.GetStage()){
             DataMgr.Instance.GetPet(GetIdx()).LevelUp();
             gameObject.SetActive(true);
-            if((int)GameMgr.Instance.playerState == 0 || GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.ATTACK){
+            if(GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.IDLE || GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.ATTACK){
                 SetAnimState((int)E_PETSTATE.IDLE);
             }else{
                 SetAnimState((int)E_PETSTATE.WALK);
