@@ -160,7 +160,7 @@ public class Pet : MonoBehaviour
         if (DataMgr.Instance.GetPet(GetIdx()).getLevel() > 0 && GetTurn() < 1)
         {
             SetTurn(99, true);
-            SetAnimState(3);
+            SetAnimState((int)E_PETSTATE.ATTACK);
         }
     }
 
@@ -264,7 +264,7 @@ public class Pet : MonoBehaviour
         if(GameMgr.Instance.gameMode == GAMEMODE.NORMAL){
             if (SetPet4_SkillCheck_2())
             {
-                SetAnimState(3);
+                SetAnimState((int)E_PETSTATE.ATTACK);
                 for (int i = 0; i < GameMgr.Instance.monster.Length; i++)
                 {
                     if (GameMgr.Instance.monster[i].myState)
@@ -286,7 +286,7 @@ public class Pet : MonoBehaviour
                 {
                     return;
                 }
-                SetAnimState(3);
+                SetAnimState((int)E_PETSTATE.ATTACK);
                 for (int i = 0; i < GameMgr.Instance.monster.Length; i++)
                 {
                     if (GameMgr.Instance.monster[i].myState)
