@@ -264,14 +264,14 @@ public class TestPlayer : CharactersMgr
             {
                 if (myEID.Equals(GameMgr.PLAYER.ARCHER))
                 {
-                    float goldValue = ((float)(GameMgr.Instance.GetBlockGoldCnt() / 100.0f)) + DataMgr.Instance.SetParticleValueCheck(2, myEID, 2);
+                    float goldValue = (GameMgr.Instance.GetBlockGoldCnt() / 100.0f) + DataMgr.Instance.SetParticleValueCheck(2, myEID, 2);
                     rDmg = rDmg + (rDmg * goldValue);
 
                     GameMgr.Instance.SetBlockGoldCnt(0);
                 }
                 else if (myEID.Equals(GameMgr.PLAYER.MAGICIAN))
                 {
-                    float goldValue = ((float)(GameMgr.Instance.GetBlockGoldCnt() / 100.0f)) + DataMgr.Instance.SetParticleValueCheck(2, myEID, 2);
+                    float goldValue = (GameMgr.Instance.GetBlockGoldCnt() / 100.0f) + DataMgr.Instance.SetParticleValueCheck(2, myEID, 2);
                     rDmg = rDmg + (rDmg * goldValue);
                     GameMgr.Instance.SetBlockGoldCnt(0);
 
