@@ -853,11 +853,11 @@ public class TestPlayer : CharactersMgr
 		result = Vector3.Distance (gameMgr.playerAttackPoint [myId].localPosition, myTarget.playerHerePos - here);
 		rDis = Vector3.Distance (transform.localPosition, myTarget.playerHerePos - here);
 		rPercent = ((result - rDis) / result) * 100;
-		float orignalSpeed = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
+		float moveTime = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
 
         movePos = myTarget.playerHerePos - here;
 
-		moveTweener = transform.DOLocalMove(movePos, orignalSpeed).SetEase(Ease.InOutQuad).OnStart(() => {
+		moveTweener = transform.DOLocalMove(movePos, moveTime).SetEase(Ease.InOutQuad).OnStart(() => {
 			mySpriteRen.transform.localScale = Vector2.one * mySpriteScale;
 			playerObj.transform.localScale = Vector2.one;
 			movePosChk = true;
@@ -883,7 +883,7 @@ public class TestPlayer : CharactersMgr
 
     public void StartSkillMove(bool centerChk){
         moveTweener.Kill();
-        float result, rDis, rPercent, orignalSpeed;
+        float result, rDis, rPercent, moveTime;
         Vector3 here = Vector3.zero;
         if (myId.Equals(1))
         {
@@ -895,7 +895,7 @@ public class TestPlayer : CharactersMgr
             result = Vector3.Distance(gameMgr.playerAttackPoint[myId].localPosition, gameMgr.centerPos.transform.localPosition);
             rDis = Vector3.Distance(transform.localPosition, gameMgr.centerPos.transform.localPosition);
             rPercent = ((result - rDis) / result) * 100;
-            orignalSpeed = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
+            moveTime = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
 
             movePos = gameMgr.centerPos.transform.localPosition;
         }
@@ -907,12 +907,12 @@ public class TestPlayer : CharactersMgr
             result = Vector3.Distance(gameMgr.playerAttackPoint[myId].localPosition, target.playerHerePos - here);
             rDis = Vector3.Distance(transform.localPosition, target.playerHerePos - here);
             rPercent = ((result - rDis) / result) * 100;
-            orignalSpeed = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
+            moveTime = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
 
             movePos = target.playerHerePos - here;
         }
 
-        moveTweener = transform.DOLocalMove(movePos, orignalSpeed).SetEase(Ease.InOutQuad).OnStart(() =>
+        moveTweener = transform.DOLocalMove(movePos, moveTime).SetEase(Ease.InOutQuad).OnStart(() =>
         {
             mySpriteRen.transform.localScale = Vector2.one * mySpriteScale;
             movePosChk = true;
