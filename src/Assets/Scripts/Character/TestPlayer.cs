@@ -1327,7 +1327,7 @@ public class TestPlayer : CharactersMgr
             if (_GetStunChk() < 1 && _GetChaosChk() < 1)
             {
                 //archer data set
-                int atkCnt = matchList.Count - 2;
+                int addAtkCnt = matchList.Count - 2;
 
                 //archer best friend passive
                 if (DataMgr.Instance.SetParticleValueCheck(0, myEID, 4) > 0)
@@ -1335,12 +1335,12 @@ public class TestPlayer : CharactersMgr
                     float rArchRan = UnityEngine.Random.Range(0, 100);
                     if (rArchRan < DataMgr.Instance.SetParticleValueCheck(0, myEID, 4) * 100)
                     {
-                        atkCnt += 1;
+                        addAtkCnt += 1;
                     }
                 }
 
 
-                for (int i = 0; i < atkCnt; i++)
+                for (int i = 0; i < addAtkCnt; i++)
                 {
                     saveAttackList.Add(ab);
                 }
