@@ -160,13 +160,13 @@ public class Pet : MonoBehaviour
         if (DataMgr.Instance.GetPet(GetIdx()).getLevel() > 0 && GetTurn() < 1)
         {
             SetTurn(99, true);
-            SetAnimState(3);
+            SetAnimState((int)E_PETSTATE.ATTACK);
         }
     }
 
     public void SetBuyPet(){
         gameObject.SetActive(true);
-        if((int)GameMgr.Instance.playerState == 0 || GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.ATTACK){
+        if(GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.IDLE || GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.ATTACK){
             SetAnimState((int)E_PETSTATE.IDLE);
         }else{
             SetAnimState((int)E_PETSTATE.WALK);
@@ -178,7 +178,7 @@ public class Pet : MonoBehaviour
         if (DataMgr.Instance.GetPet(GetIdx()).getLevel() < 1 && DataMgr.Instance.GetPet(GetIdx()).getUnlockStage() < DataMgr.Instance.GetStage()){
             DataMgr.Instance.GetPet(GetIdx()).LevelUp();
             gameObject.SetActive(true);
-            if((int)GameMgr.Instance.playerState == 0 || GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.ATTACK){
+            if(GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.IDLE || GameMgr.Instance.playerState == GameMgr.PLAYERSTATE.ATTACK){
                 SetAnimState((int)E_PETSTATE.IDLE);
             }else{
                 SetAnimState((int)E_PETSTATE.WALK);
@@ -264,7 +264,7 @@ public class Pet : MonoBehaviour
         if(GameMgr.Instance.gameMode == GAMEMODE.NORMAL){
             if (SetPet4_SkillCheck_2())
             {
-                SetAnimState(3);
+                SetAnimState((int)E_PETSTATE.ATTACK);
                 for (int i = 0; i < GameMgr.Instance.monster.Length; i++)
                 {
                     if (GameMgr.Instance.monster[i].myState)
@@ -286,7 +286,7 @@ public class Pet : MonoBehaviour
                 {
                     return;
                 }
-                SetAnimState(3);
+                SetAnimState((int)E_PETSTATE.ATTACK);
                 for (int i = 0; i < GameMgr.Instance.monster.Length; i++)
                 {
                     if (GameMgr.Instance.monster[i].myState)

@@ -264,14 +264,14 @@ public class TestPlayer : CharactersMgr
             {
                 if (myEID.Equals(GameMgr.PLAYER.ARCHER))
                 {
-                    float goldValue = ((float)(GameMgr.Instance.GetBlockGoldCnt() / 100.0f)) + DataMgr.Instance.SetParticleValueCheck(2, myEID, 2);
+                    float goldValue = (GameMgr.Instance.GetBlockGoldCnt() / 100.0f) + DataMgr.Instance.SetParticleValueCheck(2, myEID, 2);
                     rDmg = rDmg + (rDmg * goldValue);
 
                     GameMgr.Instance.SetBlockGoldCnt(0);
                 }
                 else if (myEID.Equals(GameMgr.PLAYER.MAGICIAN))
                 {
-                    float goldValue = ((float)(GameMgr.Instance.GetBlockGoldCnt() / 100.0f)) + DataMgr.Instance.SetParticleValueCheck(2, myEID, 2);
+                    float goldValue = (GameMgr.Instance.GetBlockGoldCnt() / 100.0f) + DataMgr.Instance.SetParticleValueCheck(2, myEID, 2);
                     rDmg = rDmg + (rDmg * goldValue);
                     GameMgr.Instance.SetBlockGoldCnt(0);
 
@@ -853,11 +853,11 @@ public class TestPlayer : CharactersMgr
 		result = Vector3.Distance (gameMgr.playerAttackPoint [myId].localPosition, myTarget.playerHerePos - here);
 		rDis = Vector3.Distance (transform.localPosition, myTarget.playerHerePos - here);
 		rPercent = ((result - rDis) / result) * 100;
-		float orignalSpeed = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
+		float moveTime = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
 
         movePos = myTarget.playerHerePos - here;
 
-		moveTweener = transform.DOLocalMove(movePos, orignalSpeed).SetEase(Ease.InOutQuad).OnStart(() => {
+		moveTweener = transform.DOLocalMove(movePos, moveTime).SetEase(Ease.InOutQuad).OnStart(() => {
 			mySpriteRen.transform.localScale = Vector2.one * mySpriteScale;
 			playerObj.transform.localScale = Vector2.one;
 			movePosChk = true;
@@ -883,7 +883,7 @@ public class TestPlayer : CharactersMgr
 
     public void StartSkillMove(bool centerChk){
         moveTweener.Kill();
-        float result, rDis, rPercent, orignalSpeed;
+        float result, rDis, rPercent, moveTime;
         Vector3 here = Vector3.zero;
         if (myId.Equals(1))
         {
@@ -895,7 +895,7 @@ public class TestPlayer : CharactersMgr
             result = Vector3.Distance(gameMgr.playerAttackPoint[myId].localPosition, gameMgr.centerPos.transform.localPosition);
             rDis = Vector3.Distance(transform.localPosition, gameMgr.centerPos.transform.localPosition);
             rPercent = ((result - rDis) / result) * 100;
-            orignalSpeed = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
+            moveTime = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
 
             movePos = gameMgr.centerPos.transform.localPosition;
         }
@@ -907,12 +907,12 @@ public class TestPlayer : CharactersMgr
             result = Vector3.Distance(gameMgr.playerAttackPoint[myId].localPosition, target.playerHerePos - here);
             rDis = Vector3.Distance(transform.localPosition, target.playerHerePos - here);
             rPercent = ((result - rDis) / result) * 100;
-            orignalSpeed = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
+            moveTime = gameMgr.prAtkMoveSpeed * 0.01f * (100 - rPercent);
 
             movePos = target.playerHerePos - here;
         }
 
-        moveTweener = transform.DOLocalMove(movePos, orignalSpeed).SetEase(Ease.InOutQuad).OnStart(() =>
+        moveTweener = transform.DOLocalMove(movePos, moveTime).SetEase(Ease.InOutQuad).OnStart(() =>
         {
             mySpriteRen.transform.localScale = Vector2.one * mySpriteScale;
             movePosChk = true;
@@ -1327,7 +1327,7 @@ public class TestPlayer : CharactersMgr
             if (_GetStunChk() < 1 && _GetChaosChk() < 1)
             {
                 //archer data set
-                int atkCnt = matchList.Count - 2;
+                int addAtkCnt = matchList.Count - 2;
 
                 //archer best friend passive
                 if (DataMgr.Instance.SetParticleValueCheck(0, myEID, 4) > 0)
@@ -1335,12 +1335,12 @@ public class TestPlayer : CharactersMgr
                     float rArchRan = UnityEngine.Random.Range(0, 100);
                     if (rArchRan < DataMgr.Instance.SetParticleValueCheck(0, myEID, 4) * 100)
                     {
-                        atkCnt += 1;
+                        addAtkCnt += 1;
                     }
                 }
 
 
-                for (int i = 0; i < atkCnt; i++)
+                for (int i = 0; i < addAtkCnt; i++)
                 {
                     saveAttackList.Add(ab);
                 }
