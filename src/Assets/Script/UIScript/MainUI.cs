@@ -237,17 +237,14 @@ public class MainUI : MonoBehaviour {
 	private float _fTime = 0.0f;
 	private void Update () {
         if(_saveJewel != DataMgr.Instance.GetJewel()) {
-            long num = _saveJewel;
             _saveJewel = DataMgr.Instance.GetJewel();
             lbJewel.text = FenvotroUtils.ConvertNumberToString(_saveJewel);
         }
         if(_saveGold != DataMgr.Instance.GetGold()) {
-            double num = _saveGold;
             _saveGold = DataMgr.Instance.GetGold();
             lbGold.text = FenvotroUtils.ConvertNumberToString(_saveGold);
         }
         if(_savePoint != DataMgr.Instance.GetPoint()) {
-            double num = _savePoint;
             _savePoint = DataMgr.Instance.GetPoint();
             lbPoint.text = FenvotroUtils.ConvertNumberToString(_savePoint);
         }
@@ -362,7 +359,7 @@ public class MainUI : MonoBehaviour {
     }
     
     private float _fPlayTime = 0.0f;
-    private float _fpresentTIme = 0.0f;
+    private float _fPresentTime = 0.0f;
     private float _fOutTime = 0.0f;
     private float _fDailyTime = 0.0f;
     private float _fRaidTime = 0.0f;
@@ -370,7 +367,7 @@ public class MainUI : MonoBehaviour {
 
     private void Update_Time() {
         _fPlayTime += Time.deltaTime;
-        _fpresentTIme += Time.deltaTime;
+        _fPresentTime += Time.deltaTime;
         _fOutTime += Time.deltaTime;
         _fDailyTime += Time.deltaTime;
         _fRaidTime += Time.deltaTime;
@@ -384,7 +381,7 @@ public class MainUI : MonoBehaviour {
             DataMgr.Instance.SetTotalPlayTime(1, true);
             DataMgr.Instance.SetCurrentPlayTime(1);
             
-            int _time = (int)DataMgr.Instance.GetTotalPlayTime();
+            int _time = DataMgr.Instance.GetTotalPlayTime();
             int _currentTime = DataMgr.Instance.GetCurrentPlayTime();
             
             if(_time == 1440) {
@@ -399,8 +396,8 @@ public class MainUI : MonoBehaviour {
             FenvotroGameCenter.Instance.IncrementImmediateAchievement("YOUR_ACHIEVEMENT_ID_PLAYTIME_4", _currentTime, 6000);
             FenvotroGameCenter.Instance.IncrementImmediateAchievement("YOUR_ACHIEVEMENT_ID_PLAYTIME_5", _currentTime/60, 1000);
         }
-        if(_fpresentTIme >= 60.0f) {
-            _fpresentTIme = 0.0f;
+        if(_fPresentTime >= 60.0f) {
+            _fPresentTime = 0.0f;
             SetConnectCheck();
             objPresentPopup.RedrawPresent();
         }
@@ -476,31 +473,31 @@ public class MainUI : MonoBehaviour {
     }
     
     //* TIMEBUFF
-    private bool[] _bBuffProgrss = new bool[3] { false, false, false };
+    private bool[] _bBuffProgress = new bool[3] { false, false, false };
 	private void TimeBuffSchedule() {
         if(DataMgr.Instance.GetTimeBuffAtk() > 0) {
             DataMgr.Instance.SetTimeBuffAtk(DataMgr.Instance.GetTimeBuffAtk() - 1, false);
-            if(!_bBuffProgrss[0]) {
-                _bBuffProgrss[0] = true;
+            if(!_bBuffProgress[0]) {
+                _bBuffProgress[0] = true;
                 RedrawCharacterBox();
             }
         }
         else {
-            if(_bBuffProgrss[0]) {
-                _bBuffProgrss[0] = false;
+            if(_bBuffProgress[0]) {
+                _bBuffProgress[0] = false;
                 RedrawCharacterBox();
             }
         }
         
         if(DataMgr.Instance.GetTimeBuffGold() > 0) {
             DataMgr.Instance.SetTimeBuffGold(DataMgr.Instance.GetTimeBuffGold() - 1, false);
-            if(!_bBuffProgrss[1]) {
-                _bBuffProgrss[1] = true;
+            if(!_bBuffProgress[1]) {
+                _bBuffProgress[1] = true;
             }
         }
         else {
-            if(_bBuffProgrss[1]) {
-                _bBuffProgrss[1] = false;
+            if(_bBuffProgress[1]) {
+                _bBuffProgress[1] = false;
                 
                 if(PlayerPrefs.GetInt("TimeGoldBuffOffChk", 0) == 0) {
                     PopupMgr.Instance.ShowMiniAlertPopup(PopupType.OneBtn, "お知らせ", "コイン2倍上昇が終了しました。\nコイン2倍上昇はショップで購入できます。", null, null);
@@ -511,14 +508,14 @@ public class MainUI : MonoBehaviour {
         
         if(DataMgr.Instance.GetTimeBuffSpeed() > 0) {
             DataMgr.Instance.SetTimeBuffSpeed(DataMgr.Instance.GetTimeBuffSpeed() - 1, false);
-            if(!_bBuffProgrss[2]) {
-                _bBuffProgrss[2] = true;
+            if(!_bBuffProgress[2]) {
+                _bBuffProgress[2] = true;
                 GameMgr.Instance.SetGameSpeed(2.3f);
             }
         }
         else {
-            if(_bBuffProgrss[2]) {
-                _bBuffProgrss[2] = false;
+            if(_bBuffProgress[2]) {
+                _bBuffProgress[2] = false;
                 GameMgr.Instance.SetGameSpeed(1.5f);
                 
                 if(PlayerPrefs.GetInt("TimeSpeedBuffOffChk", 0) == 0) {
@@ -528,7 +525,7 @@ public class MainUI : MonoBehaviour {
             }
         }
         
-        if(_bBuffProgrss[0] || _bBuffProgrss[1] || _bBuffProgrss[2]) {
+        if(_bBuffProgress[0] || _bBuffProgress[1] || _bBuffProgress[2]) {
             PrefsMgr.Instance.SaveTimeBuffData();
             RedrawBuffUI();
         }
@@ -1008,11 +1005,11 @@ public class MainUI : MonoBehaviour {
     private void RecvComebackCheck(string data) {
         PopupMgr.Instance.HideNetworkPopup();
         if(FenvotroJson.Instance.IsJsonData(data)) {
-            int check		= FenvotroJson.Instance.getInt ("_time");
+            int comebackTime	= FenvotroJson.Instance.getInt ("_time");
             int _revive		= FenvotroJson.Instance.getInt ("_revive");
             int _stage		= FenvotroJson.Instance.getInt ("_stage");
             
-            SetBackGroundGold(check, _stage);
+            SetBackGroundGold(comebackTime, _stage);
         }
     }
     
