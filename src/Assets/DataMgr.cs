@@ -127,7 +127,7 @@ public class DataMgr : MonoBehaviour
 		InitData();
 		PrefsMgr.Instance.LoadData();
 
-		// the time away since the game was last left, paid at start (MainUI.SetOutGold): the missing intro's part
+		// the time away since the game was last left, paid at start (MainUI.SetOutGold)
 		string left = SecurityPlayerPrefs.GetString("LeaveTime", string.Empty);
 		if (left != string.Empty)
 		{
@@ -526,14 +526,14 @@ public class DataMgr : MonoBehaviour
 
 	// minutes played; the setter adds
 	public int GetTotalPlayTime() { return _iTotalPlayTime; }
-	public void SetTotalPlayTime(int seconds, bool isSave = false)
+	public void SetTotalPlayTime(int minutes, bool isSave = false)
 	{
-		_iTotalPlayTime += seconds;
+		_iTotalPlayTime += minutes;
 		if (isSave) PrefsMgr.Instance.SavePlayData();
 	}
 
 	// minutes played in this session; the setter adds
-	public void SetCurrentPlayTime(int seconds) { _iCurrentPlayTime += seconds; }
+	public void SetCurrentPlayTime(int minutes) { _iCurrentPlayTime += minutes; }
 	public int GetCurrentPlayTime() { return _iCurrentPlayTime; }
 
 	public int GetComebackStage() { return _iComebackStage; }
