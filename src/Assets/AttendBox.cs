@@ -58,25 +58,25 @@ public class AttendBox : MonoBehaviour
 		}
 	}
 
-	private string GetDailyIconPath(int num)
+	private string GetDailyIconPath(int valueType)
 	{
-		if (num.Equals(0)) // speed
+		if (valueType.Equals(0)) // speed
 		{
 			return "attend_speed_double";
 		}
-		else if (num.Equals(1)) // atk
+		else if (valueType.Equals(1)) // atk
 		{
 			return "attend_attack_double";
 		}
-		else if (num.Equals(2)) // reborn
+		else if (valueType.Equals(2)) // reborn
 		{
 			return "attend_reborn";
 		}
-		else if (num.Equals(3)) // gem
+		else if (valueType.Equals(3)) // gem
 		{
 			return "attend_gem";
 		}
-		else if (num.Equals(4)) // meet
+		else if (valueType.Equals(4)) // meet
 		{
 			return "attend_jewel";
 		}

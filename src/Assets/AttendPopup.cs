@@ -30,7 +30,7 @@ public class AttendPopup : MonoBehaviour
 			float distY = 136f;
 			for (int i = 0; i < DataMgr.Instance.arrDaily.Count; i++)
 			{
-				GameObject gObj = NGUITools.AddChild(boxParent, attendBox) as GameObject;
+				GameObject gObj = NGUITools.AddChild(boxParent, attendBox);
 				AttendBox box = gObj.GetComponent<AttendBox>();
 				listAttendBox.Add(box);
 				box.transform.localPosition = new Vector2(lengthX + (i % 7) * distX, lengthY - (i / 7) * distY);
@@ -77,39 +77,39 @@ public class AttendPopup : MonoBehaviour
 				int value = DataMgr.Instance.GetDaily(attendCode - 1).GetValue();
 				//받은 출석체크보상-타입
 				int valueType = DataMgr.Instance.GetDaily(attendCode - 1).GetValueType();
-				string text = string.Empty;
+				string rewardText = string.Empty;
 				// speed
 				if (valueType.Equals(0))
 				{
 					DataMgr.Instance.SetTimeBuffSpeed(DataMgr.Instance.GetTimeBuffSpeed() + value * 60, true); //speed
-					text = "速度上昇 : " + value + " 分";
+					rewardText = "速度上昇 : " + value + " 分";
 				}
 				// atk
 				else if (valueType.Equals(1))
 				{
 					DataMgr.Instance.SetTimeBuffAtk(DataMgr.Instance.GetTimeBuffAtk() + value * 60, true); //atk
-					text = "攻撃力上昇 : " + value + " 分";
+					rewardText = "攻撃力上昇 : " + value + " 分";
 				}
 				// coin
 				else if (valueType.Equals(2))
 				{
 					DataMgr.Instance.SetPoint(value, true);
-					text = "クリスタル : " + value + " 個";
+					rewardText = "クリスタル : " + value + " 個";
 				}
 				// cash
 				else if (valueType.Equals(3))
 				{
 					DataMgr.Instance.SetJewel(value, true);
-					text = "肉 : " + value + " 個";
+					rewardText = "肉 : " + value + " 個";
 				}
 				// raidkey
 				else if (valueType.Equals(4))
 				{
 					DataMgr.Instance.SetRaidPoint(value, true);
-					text = "魔界石 : " + value + " 個";
+					rewardText = "魔界石 : " + value + " 個";
 				}
 
-				PopupMgr.Instance.ShowMiniAlertPopup(PopupType.OneBtn, "ログインボーナス", attendCode + "日目\nログイン報酬を受け取りました。\n" + text, null, null);
+				PopupMgr.Instance.ShowMiniAlertPopup(PopupType.OneBtn, "ログインボーナス", attendCode + "日目\nログイン報酬を受け取りました。\n" + rewardText, null, null);
 				ShowDailyPopup();
 			}
 			else
