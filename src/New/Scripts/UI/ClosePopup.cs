@@ -31,19 +31,19 @@ public class ClosePopup : MonoBehaviour
 		}
 	}
 
-	private string GetAppSpriteName(int num)
+	private string GetAppSpriteName(int appIdx)
 	{
-		if (num.Equals(0))
+		if (appIdx.Equals(0))
 		{
 			return "advertise_close_1";
 		}
 
-		if (num.Equals(1))
+		if (appIdx.Equals(1))
 		{
 			return "advertise_close_2";
 		}
 
-		if (num.Equals(2))
+		if (appIdx.Equals(2))
 		{
 			return "advertise_close_3";
 		}
