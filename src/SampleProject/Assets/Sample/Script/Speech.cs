@@ -21,9 +21,9 @@ public class Speech : MonoBehaviour {
 
 	public void OnSpeech(){
 		this.transform.localScale = Vector2.zero;
-		int num = Random.Range(1, GameMgr.Instance.speechJs.Count);
-		int playerIdx = GameMgr.Instance.speechJs[num]["Char"].AsInt;
-		this.label.text = GameMgr.Instance.speechJs[num]["Content"];
+		int speechIdx = Random.Range(1, GameMgr.Instance.speechJs.Count);
+		int playerIdx = GameMgr.Instance.speechJs[speechIdx]["Char"].AsInt;
+		this.label.text = GameMgr.Instance.speechJs[speechIdx]["Content"];
 		Debug.Log("OnSpeech!! " + this.label.text);
 
 		this.dispSpeech = this.label.text;
