@@ -62,21 +62,21 @@ public class ComicPopup : MonoBehaviour
 		}
 		if( _eComic.Equals( E_COMIC.INTRO_2 ) )
 		{
-			int a = 5;
+			int max = 5;
 			if( isMenu )
 			{
-				a = 4;
+				max = 4;
 			}
-			return a;
+			return max;
 		}
 		if( _eComic.Equals( E_COMIC.INTRO_3 ) )
 		{
-			int a = 5;
+			int max = 5;
 			if( isMenu )
 			{
-				a = 4;
+				max = 4;
 			}
-			return a;
+			return max;
 		}
 		if( _eComic.Equals( E_COMIC.INTRO_4 ) )
 		{
