@@ -32,7 +32,7 @@ public class IllustratedBox : MonoBehaviour {
 	  
 	  btnIcon.normalSprite = GameData.GetTreasureIconPath(_info.GetClass(), _info.GetId ());
 	  
-	  if((int)info.GetClass() == 0 && info.GetId() == E_TREASURE.IDX_1) {
+	  if(info.GetClass() == GameMgr.PLAYER.WARRIOR && info.GetId() == E_TREASURE.IDX_1) {
 	    OnClick_Icon();
 	  }
 	  

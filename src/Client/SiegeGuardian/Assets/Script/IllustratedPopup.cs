@@ -75,18 +75,18 @@ public class IllustratedPopup : MonoBehaviour {
 	void SetDisplay() {
 	  int warriorCount = DataMgr.Instance.GetTreasureExistCount(GameMgr.PLAYER.WARRIOR);
 	  int archerCount = DataMgr.Instance.GetTreasureExistCount(GameMgr.PLAYER.ARCHER);
-	  int magicanCount = DataMgr.Instance.GetTreasureExistCount(GameMgr.PLAYER.MAGICIAN);
+	  int magicianCount = DataMgr.Instance.GetTreasureExistCount(GameMgr.PLAYER.MAGICIAN);
 	  int priestCount = DataMgr.Instance.GetTreasureExistCount(GameMgr.PLAYER.PRIEST);
 	  int allCount = DataMgr.Instance.GetTreasureExistCount(GameMgr.PLAYER.ALL);
 	  
 	  
-	  lbTotalCount.text = string.Empty + (warriorCount+archerCount+magicanCount+priestCount+allCount);
+	  lbTotalCount.text = string.Empty + (warriorCount+archerCount+magicianCount+priestCount+allCount);
 	  
 	  
 	  lbCount[0].text = string.Empty + allCount;	  
 	  lbCount[1].text = string.Empty + warriorCount;
       lbCount[2].text = string.Empty + archerCount;;
-      lbCount[3].text = string.Empty + magicanCount;
+      lbCount[3].text = string.Empty + magicianCount;
       lbCount[4].text = string.Empty + priestCount;
       
 		lbName[0].text = "共用";
