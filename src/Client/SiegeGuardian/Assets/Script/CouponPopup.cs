@@ -34,12 +34,12 @@ public class CouponPopup : MonoBehaviour {
 	}
 	
 	public void OnOkClick() {
-		RequestCounpon();
+		RequestCoupon();
 	}
 	
 	
 	
-	void RequestCounpon() {
+	void RequestCoupon() {
 	  string txtCoupon = lbCouponText.text;
 	  
 	  if(txtCoupon.Length < 4) {
