@@ -383,7 +383,7 @@ public class SkillInfo
         }
         else if (GameMgr.Instance.gameMode == GAMEMODE.RAID)
         {
-            value += SetRaidTresureValue();
+            value += GetRaidTreasureValue();
         }
         return value;
     }
@@ -511,7 +511,7 @@ public class SkillInfo
     /// <summary>
     /// Add the value of the raid treasure
     /// </summary>
-    private double SetRaidTresureValue()
+    private double GetRaidTreasureValue()
     {
         UnityEngine.Debug.Log(getId());
         if (getId() == E_SKILL.IDX_1)
