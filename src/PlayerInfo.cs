@@ -177,7 +177,7 @@ public class PlayerInfo
     {
         double totalatk = GetDefaultAtk();
         totalatk += (double)(DataMgr.Instance.GetLevelData(level).GetAttack(GetClass()));
-        totalatk += (double)(GetWeapon().getValue());
+        totalatk += GetWeapon().getValue();
 
         double percentValue = 0;
         switch (GetId())
@@ -186,11 +186,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.WARRIOR, E_TREASURE.IDX_1).GetValue() / 100.0;
                 totalatk += totalatk * percentValue;
 
-                totalatk += totalatk * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetAtk() / 100.0;
+                totalatk += totalatk * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetAtk() / 100.0;
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 홀리나이트 공격력 상승 소울효과
-                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 홀리나이트 공격력 상승 파티클효과
                 totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
@@ -204,11 +204,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.ARCHER, E_TREASURE.IDX_1).GetValue() / 100.0;
                 totalatk += totalatk * percentValue;
 
-                totalatk += totalatk * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetAtk() / 100.0;
+                totalatk += totalatk * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetAtk() / 100.0;
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 본캐방망이 공격력 상승 소울효과
-                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 본캐방망이 공격력 상승 파티클효과
                 totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
@@ -222,11 +222,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.MAGICIAN, E_TREASURE.IDX_1).GetValue() / 100.0;
                 totalatk += totalatk * percentValue;
 
-                totalatk += totalatk * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetAtk() / 100.0;
+                totalatk += totalatk * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetAtk() / 100.0;
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 마법소녀 공격력 상승 소울효과
-                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 마법소녀 공격력 상승 파티클효과
                 totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
@@ -240,11 +240,11 @@ public class PlayerInfo
             	percentValue = DataMgr.Instance.GetTreasure (GameMgr.PLAYER.PRIEST, E_TREASURE.IDX_1).GetValue () / 100.0;
             	totalatk += totalatk * percentValue;
                         
-            	totalatk += totalatk * DataMgr.Instance.GetEvolData ((int)GetClassIdx (), DataMgr.Instance.GetPlayerEvol ((int)GetClassIdx ())).GetAtk () / 100.0;
+            	totalatk += totalatk * DataMgr.Instance.GetEvolData (GetClassIdx (), DataMgr.Instance.GetPlayerEvol (GetClassIdx ())).GetAtk () / 100.0;
             	totalatk += totalatk * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 성모 공격력 상승 소울효과
-                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 성모 공격력 상승 파티클효과
                 totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
@@ -281,7 +281,7 @@ public class PlayerInfo
     {
         double totalatk = GetDefaultAtk();
         totalatk += (double)(DataMgr.Instance.GetLevelData(1).GetAttack(GetClass()));
-        totalatk += (double)(GetWeapon().getValue());
+        totalatk += GetWeapon().getValue();
 
         double percentValue = 0;
         switch (GetId())
@@ -290,11 +290,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.WARRIOR, E_TREASURE.IDX_1).GetValue() / 100.0;
                 totalatk += totalatk * percentValue;
 
-                totalatk += totalatk * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetAtk() / 100.0;
+                totalatk += totalatk * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetAtk() / 100.0;
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 홀리나이트 공격력 상승 소울효과
-                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 홀리나이트 공격력 상승 파티클효과
                 totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
@@ -309,11 +309,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.ARCHER, E_TREASURE.IDX_1).GetValue() / 100.0;
                 totalatk += totalatk * percentValue;
 
-                totalatk += totalatk * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetAtk() / 100.0;
+                totalatk += totalatk * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetAtk() / 100.0;
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 본캐방망이 공격력 상승 소울효과
-                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 본캐방망이 공격력 상승 파티클효과
                 totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
@@ -327,11 +327,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.MAGICIAN, E_TREASURE.IDX_1).GetValue() / 100.0;
                 totalatk += totalatk * percentValue;
 
-                totalatk += totalatk * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetAtk() / 100.0;
+                totalatk += totalatk * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetAtk() / 100.0;
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 마법소녀 공격력 상승 소울효과
-                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 마법소녀 공격력 상승 파티클효과
                 totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
@@ -345,11 +345,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure (GameMgr.PLAYER.PRIEST, E_TREASURE.IDX_1).GetValue () / 100.0;
                 totalatk += totalatk * percentValue;
                         
-                totalatk += totalatk * DataMgr.Instance.GetEvolData ((int)GetClassIdx (), DataMgr.Instance.GetPlayerEvol ((int)GetClassIdx ())).GetAtk () / 100.0;
+                totalatk += totalatk * DataMgr.Instance.GetEvolData (GetClassIdx (), DataMgr.Instance.GetPlayerEvol (GetClassIdx ())).GetAtk () / 100.0;
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 성모 공격력 상승 소울효과
-                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 성모 공격력 상승 파티클효과
                 totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
@@ -385,7 +385,7 @@ public class PlayerInfo
     {
         double totalHp = GetDefaultHp();
         totalHp += (double)(DataMgr.Instance.GetLevelData(level).GetDefence(GetClass()));
-        totalHp += (double)(GetDefence().getValue());
+        totalHp += GetDefence().getValue();
 
         double percentValue = 0;
         switch (GetId())
@@ -394,11 +394,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.WARRIOR, E_TREASURE.IDX_2).GetValue() / 100.0;
                 totalHp += totalHp * percentValue;
 
-                totalHp += totalHp * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetHp() / 100.0;
+                totalHp += totalHp * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetHp() / 100.0;
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 홀리나이트 체력 상승 소울효과
-                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 홀리나이트 체력 상승 파티클효과
                 totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
@@ -409,11 +409,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.ARCHER, E_TREASURE.IDX_2).GetValue() / 100.0;
                 totalHp += totalHp * percentValue;
 
-                totalHp += totalHp * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetHp() / 100.0;
+                totalHp += totalHp * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetHp() / 100.0;
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 본캐방망이 체력 상승 소울효과
-                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 본캐방망이 체력 상승 파티클효과
                 totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
@@ -424,11 +424,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.MAGICIAN, E_TREASURE.IDX_2).GetValue() / 100.0;
                 totalHp += totalHp * percentValue;
 
-                totalHp += totalHp * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetHp() / 100.0;
+                totalHp += totalHp * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetHp() / 100.0;
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 마법소녀 체력 상승 소울효과
-                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 마법소녀 체력 상승 파티클효과
                 totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
@@ -439,11 +439,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure (GameMgr.PLAYER.PRIEST, E_TREASURE.IDX_2).GetValue () / 100.0;
                 totalHp += totalHp * percentValue;
                         
-                totalHp += totalHp * DataMgr.Instance.GetEvolData ((int)GetClassIdx (), DataMgr.Instance.GetPlayerEvol ((int)GetClassIdx ())).GetHp () / 100.0;
+                totalHp += totalHp * DataMgr.Instance.GetEvolData (GetClassIdx (), DataMgr.Instance.GetPlayerEvol (GetClassIdx ())).GetHp () / 100.0;
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 성모 체력 상승 소울효과
-                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 성모 체력 상승 파티클효과
                 totalHp += totalHp * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
@@ -469,7 +469,7 @@ public class PlayerInfo
     {
         double totalHp = GetDefaultHp();
         totalHp += (double)(DataMgr.Instance.GetLevelData(1).GetDefence(GetClass()));
-        totalHp += (double)(GetDefence().getValue());
+        totalHp += GetDefence().getValue();
 
         double percentValue = 0;
         switch (GetId())
@@ -478,11 +478,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.WARRIOR, E_TREASURE.IDX_2).GetValue() / 100.0;
                 totalHp += totalHp * percentValue;
 
-                totalHp += totalHp * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetHp() / 100.0;
+                totalHp += totalHp * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetHp() / 100.0;
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 홀리나이트 체력 상승 소울효과
-                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 홀리나이트 체력 상승 파티클효과
                 totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
@@ -493,11 +493,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.ARCHER, E_TREASURE.IDX_2).GetValue() / 100.0;
                 totalHp += totalHp * percentValue;
 
-                totalHp += totalHp * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetHp() / 100.0;
+                totalHp += totalHp * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetHp() / 100.0;
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 본캐방망이 체력 상승 소울효과
-                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 본캐방망이 체력 상승 파티클효과
                 totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
@@ -508,11 +508,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.MAGICIAN, E_TREASURE.IDX_2).GetValue() / 100.0;
                 totalHp += totalHp * percentValue;
 
-                totalHp += totalHp * DataMgr.Instance.GetEvolData((int)GetClassIdx(), DataMgr.Instance.GetPlayerEvol((int)GetClassIdx())).GetHp() / 100.0;
+                totalHp += totalHp * DataMgr.Instance.GetEvolData(GetClassIdx(), DataMgr.Instance.GetPlayerEvol(GetClassIdx())).GetHp() / 100.0;
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 마법소녀 체력 상승 소울효과
-                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 마법소녀 체력 상승 파티클효과
                 totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId (), (int)E_PARTICLE.EP_IDX_1);
@@ -523,11 +523,11 @@ public class PlayerInfo
                 percentValue = DataMgr.Instance.GetTreasure (GameMgr.PLAYER.PRIEST, E_TREASURE.IDX_2).GetValue () / 100.0;
                 totalHp += totalHp * percentValue;
                         
-                totalHp += totalHp * DataMgr.Instance.GetEvolData ((int)GetClassIdx (), DataMgr.Instance.GetPlayerEvol ((int)GetClassIdx ())).GetHp () / 100.0;
+                totalHp += totalHp * DataMgr.Instance.GetEvolData (GetClassIdx (), DataMgr.Instance.GetPlayerEvol (GetClassIdx ())).GetHp () / 100.0;
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerStatueTotalStat() / 100.0);
 
                 // 성모 체력 상승 소울효과
-                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue((int)GetClassIdx()) / 100.0);
+                totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 성모 체력 상승 파티클효과
                 totalHp += totalHp * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
