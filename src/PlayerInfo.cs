@@ -633,16 +633,16 @@ public class PlayerInfo
 
     public double GetLevelUpHp(int level)
     {
-        double iBeforHp = GetHp(level-1);
-        double iAfterHp = GetHp(level);
-        return iAfterHp - iBeforHp;
+        double beforeHp = GetHp(level-1);
+        double afterHp = GetHp(level);
+        return afterHp - beforeHp;
     }
 
     public double GetLevelUpAtk( int level )
     {
-        double iBeforAtk = GetAtk(level-1);
-        double iAfterAtk = GetAtk(level);
-        return iAfterAtk - iBeforAtk;
+        double beforeAtk = GetAtk(level-1);
+        double afterAtk = GetAtk(level);
+        return afterAtk - beforeAtk;
     }
     #endregion ====== 업그레이드 확인 부분 ======
 
