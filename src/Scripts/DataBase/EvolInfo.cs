@@ -3,7 +3,7 @@ using UnityEngine;
 public class EvolInfo
 {
     private int     _Idx;
-    private int     _sChar;
+    private int     _iChar;
     private string  _sEvolType;
     private string  _sName;
     private string  _sAtk;
@@ -19,7 +19,7 @@ public class EvolInfo
     public void SetInfo(int idx, int character, int type, string name, int atk, int hp, int need, int per)
     {
         _Idx         = idx;
-        _sChar       = character;
+        _iChar       = character;
         _sEvolType   = FenvotroEncrypt.XorEncrypt(type);
         _sName       = name;
         _sAtk        = FenvotroEncrypt.XorEncrypt(atk);
@@ -35,7 +35,7 @@ public class EvolInfo
 
     public int GetCharacterType()
     {
-        return _sChar;
+        return _iChar;
     }
 
     public int GetEvolType()

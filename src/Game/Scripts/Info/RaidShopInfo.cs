@@ -1,10 +1,10 @@
 public class RaidShopInfo
 {
-    private int _sIdx; //Index of Shop.
+    private int _iIdx; //Index of Shop.
 
     private string _sName; //Name of shop information.
     private string _sValue; //Item value
-    private int _sPrice; //Item price
+    private int _iPrice; //Item price
 
     private string _sIOSPrice; //Item prices (in USD) (for IOS)
 
@@ -15,10 +15,10 @@ public class RaidShopInfo
     // Constructor of RaidShopinfo
     public RaidShopInfo(int idx, string name, int value, int price, string iosPrice, int type, string content)
     {
-        _sIdx = idx;
+        _iIdx = idx;
         _sName = name;
         _sValue = FenvotroEncrypt.XorEncrypt(value);
-        _sPrice = price;
+        _iPrice = price;
         _sIOSPrice = iosPrice;
         _sType = FenvotroEncrypt.XorEncrypt(type);
         _sContent = content;
@@ -27,13 +27,13 @@ public class RaidShopInfo
     // Call Shop index
     public int GetIdx()
     {
-        return _sIdx;
+        return _iIdx;
     }
 
     // Call Shop index using E_ENUM
     public E_RAIDSHOP GetE_Idx()
     {
-        return (E_RAIDSHOP)_sIdx;
+        return (E_RAIDSHOP)_iIdx;
     }
 
     // Call shop name
@@ -45,7 +45,7 @@ public class RaidShopInfo
     // Price with currency sign
     public string GetPrice()
     {
-        return FenvotroUtils.ConvertNumberToString(_sPrice) + "円";
+        return FenvotroUtils.ConvertNumberToString(_iPrice) + "円";
     }
 
     public string GetIosPrice()
