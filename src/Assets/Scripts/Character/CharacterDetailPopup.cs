@@ -37,7 +37,7 @@ public class CharacterDetailPopup : MonoBehaviour {
 		SetSelectSkillInfo(1);
 
 		bool unlock = info.IsStoryLock();
-		if((int)info.GetId() == 0) {
+		if(info.GetId() == GameMgr.PLAYER.WARRIOR) {
 			if(MainUI.Instance.objComicPopup.ShowComicCheck(E_COMIC.INTRO_1)) {
 				unlock = false;
 			}
@@ -77,7 +77,7 @@ public class CharacterDetailPopup : MonoBehaviour {
 
 	public void OnClick_Story() {
 		//Comic_intro 재생한다
-		if((int)_info.GetId() == 0) {
+		if(_info.GetId() == GameMgr.PLAYER.WARRIOR) {
 			MainUI.Instance.objComicPopup.ShowComic(E_COMIC.BEGIN, true);
 		} else if(_info.GetId() == GameMgr.PLAYER.ARCHER) {
 			MainUI.Instance.objComicPopup.ShowComic(E_COMIC.INTRO_2, true);

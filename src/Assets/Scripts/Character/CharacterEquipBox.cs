@@ -103,7 +103,7 @@ public class CharacterEquipBox : MonoBehaviour
 			lbValue.text = FenvotroUtils.ConvertNumberToString(info.getValue());
 		}
 
-		if((int)info.GetItemType() == 0) {
+		if(info.GetItemType() == E_ITEM.WEAPON) {
 			spTypeIcon.spriteName = "icon_attack";
 		} else {
 			spTypeIcon.spriteName = "icon_hp";
@@ -199,7 +199,7 @@ public class CharacterEquipBox : MonoBehaviour
 					MainUI.Instance.uiEquip.StartUpgradeEffect(this.transform.localPosition + spIconBG.transform.localPosition);
 				}
 				
-				if((int)_itemInfo.GetItemType() == 0) {
+				if(_itemInfo.GetItemType() == E_ITEM.WEAPON) {
 					DataMgr.Instance.GetPlayer(_itemInfo.GetClass()).SetWeaponIdx(_itemInfo.GetIdx() + 1);
 					_itemInfo = DataMgr.Instance.GetPlayer(_itemInfo.GetClass()).GetWeapon();
 				} else if(_itemInfo.GetItemType() == E_ITEM.DEFENCE) {
@@ -220,7 +220,7 @@ public class CharacterEquipBox : MonoBehaviour
 			_bUpgraded = false;
 			PrefsMgr.Instance.SavePlayerData();
 
-			if((int)_itemInfo.GetItemType() == 0) {
+			if(_itemInfo.GetItemType() == E_ITEM.WEAPON) {
 				FenvotroAnalytics.Instance.SendTracking("Main", "Equip", "Weapon_" + _itemInfo.GetClass(), 1);
 			} else if(_itemInfo.GetItemType() == E_ITEM.DEFENCE) {
 				FenvotroAnalytics.Instance.SendTracking("Main", "Equip", "Defence_" + _itemInfo.GetClass(), 1);
@@ -253,7 +253,7 @@ public class CharacterEquipBox : MonoBehaviour
 			MainUI.Instance.uiEquip.StartUpgradeEffect(this.transform.localPosition + spIconBG.transform.localPosition);
 		}
 		
-		if((int)_itemInfo.GetItemType() == 0) {
+		if(_itemInfo.GetItemType() == E_ITEM.WEAPON) {
 			DataMgr.Instance.GetPlayer(_itemInfo.GetClass()).SetWeaponIdx(_itemInfo.GetIdx() + 1);
 			_itemInfo = DataMgr.Instance.GetPlayer(_itemInfo.GetClass()).GetWeapon();
 		} else if(_itemInfo.GetItemType() == E_ITEM.DEFENCE) {
