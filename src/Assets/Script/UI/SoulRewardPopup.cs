@@ -129,7 +129,7 @@ public class SoulRewardPopup : MonoBehaviour {
 			reward = SetRandomReward();
 
 		Debug.Log("SetReward 1 reward:" + reward);
-		if(reward == 0) {
+		if(reward == E_SOULBOXREWARD.NONE) {
 			reward = SetRandomReward();
 		}
 		Debug.Log("SetReward 2 reward:" + reward);
@@ -242,9 +242,7 @@ public class SoulRewardPopup : MonoBehaviour {
 		int tier = (stage - 1) / 10 + 1;
 		int targetStage = tier * 10;
 
-		double value = GameMgr.Instance.GetStageData(targetStage).GetClearGold();
-
-		return value;
+		return GameMgr.Instance.GetStageData(targetStage).GetClearGold();
 	}
 
 	private double GetPointValue() {
