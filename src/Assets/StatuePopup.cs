@@ -45,7 +45,7 @@ public class StatuePopup : MonoBehaviour
 	{
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject gObj = NGUITools.AddChild(table.gameObject, statueBox.gameObject) as GameObject;
+			GameObject gObj = NGUITools.AddChild(table.gameObject, statueBox.gameObject);
 			StatueBox box = gObj.GetComponent<StatueBox>();
 			listBox.Add(box);
 			box.SetInfo(DataMgr.Instance.GetStatueData(DataMgr.Instance.GetPlayerStatue(i)), i);
