@@ -62,28 +62,28 @@ public class ShopUI : MonoBehaviour {
 
 	public void OnClick_Menu(string name) {
 		SoundMgr.Instance.PlayEFT("effect_02", 1, false);
-		int num = 0;
+		int tab = 0;
 
 		if(name.Equals("Button-1"))
-			num = 0;
+			tab = 0;
 		else if(name.Equals("Button-2"))
-			num = 1;
+			tab = 1;
 		else if(name.Equals("Button-3"))
-			num = 2;
+			tab = 2;
 
-		ChangeList(num);
+		ChangeList(tab);
 	}
 
-	void ChangeList(int num) {
-		_selectTab = num;
+	void ChangeList(int tab) {
+		_selectTab = tab;
 		for (int i = 0; i < 3; i++) {
 			btnTab[i].enabled = true;
 			shopTable[i].gameObject.SetActive(false);
 		}
-		btnTab[num].enabled = false;
-        btnTab[num].SetState(UIButtonColor.State.Disabled, true);
-        shopTable[num].gameObject.SetActive(true);
-		spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnTab[num].transform.localPosition.y, 0);
+		btnTab[tab].enabled = false;
+        btnTab[tab].SetState(UIButtonColor.State.Disabled, true);
+        shopTable[tab].gameObject.SetActive(true);
+		spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnTab[tab].transform.localPosition.y, 0);
 	}
 	
 	public void RedrawSelectTable() {

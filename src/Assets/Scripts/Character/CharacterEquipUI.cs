@@ -53,31 +53,31 @@ public class CharacterEquipUI : MonoBehaviour
 	}
 
 	public void OnClick_Menu(string name) {
-		int num = 0;
+		int playerIdx = 0;
 		btnTab[0].enabled = true;
 		btnTab[1].enabled = true;
 		btnTab[2].enabled = true;
 		btnTab[3].enabled = true;
 		if(name.Equals("Button-1")) {
-			num = 0;
+			playerIdx = 0;
 		} else if(name.Equals("Button-2")) {
-			num = 1;
+			playerIdx = 1;
 		} else if(name.Equals("Button-3")) {
-			num = 2;
+			playerIdx = 2;
 		} else if(name.Equals("Button-4")) {
-			num = 3;
+			playerIdx = 3;
 		}
-		ChangeInfo(num);
+		ChangeInfo(playerIdx);
 	}
 
-	private void ChangeInfo(int num) {
-		equipBox[0].SetEquipInfo(DataMgr.Instance.GetPlayer(num).GetWeapon());
-		equipBox[1].SetEquipInfo(DataMgr.Instance.GetPlayer(num).GetDefence());
-		equipBox[2].SetEquipInfo(DataMgr.Instance.GetPlayer(num).GetAccessory());
-		btnTab[num].enabled = false;
-		btnTab[num].SetState(UIButtonColor.State.Disabled, true);
-		spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnTab[num].transform.localPosition.y, 0);
-		objParticle.transform.localPosition = new Vector3(btnTab[num].transform.localPosition.x, btnTab[num].transform.localPosition.y, 0);
+	private void ChangeInfo(int playerIdx) {
+		equipBox[0].SetEquipInfo(DataMgr.Instance.GetPlayer(playerIdx).GetWeapon());
+		equipBox[1].SetEquipInfo(DataMgr.Instance.GetPlayer(playerIdx).GetDefence());
+		equipBox[2].SetEquipInfo(DataMgr.Instance.GetPlayer(playerIdx).GetAccessory());
+		btnTab[playerIdx].enabled = false;
+		btnTab[playerIdx].SetState(UIButtonColor.State.Disabled, true);
+		spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnTab[playerIdx].transform.localPosition.y, 0);
+		objParticle.transform.localPosition = new Vector3(btnTab[playerIdx].transform.localPosition.x, btnTab[playerIdx].transform.localPosition.y, 0);
 	}
 
 	public void StartUpgradeEffect(Vector3 pos) {

@@ -95,19 +95,19 @@ public class CharacterSkillUI : MonoBehaviour
 		ChangeInfo( idx );
 	}
 
-	public void ChangeInfo( int num )
+	public void ChangeInfo( int playerIdx )
 	{
-		skillBox[0].SetSkillInfo( DataMgr.Instance.GetPlayer( num ).GetSkill1( ) );
-		skillBox[1].SetSkillInfo( DataMgr.Instance.GetPlayer( num ).GetSkill2( ) );
-		skillBox[2].SetSkillInfo( DataMgr.Instance.GetPlayer( num ).GetSkill3( ) );
+		skillBox[0].SetSkillInfo( DataMgr.Instance.GetPlayer( playerIdx ).GetSkill1( ) );
+		skillBox[1].SetSkillInfo( DataMgr.Instance.GetPlayer( playerIdx ).GetSkill2( ) );
+		skillBox[2].SetSkillInfo( DataMgr.Instance.GetPlayer( playerIdx ).GetSkill3( ) );
 
 
-		btnTab[num].enabled = false;
-		btnTab[num].SetState( UIButtonColor.State.Disabled, true );
+		btnTab[playerIdx].enabled = false;
+		btnTab[playerIdx].SetState( UIButtonColor.State.Disabled, true );
 
 
-		spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnTab[num].transform.localPosition.y, 0);
-		objParticle.transform.localPosition = new Vector3(btnTab[num].transform.localPosition.x, btnTab[num].transform.localPosition.y, 0);
+		spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnTab[playerIdx].transform.localPosition.y, 0);
+		objParticle.transform.localPosition = new Vector3(btnTab[playerIdx].transform.localPosition.x, btnTab[playerIdx].transform.localPosition.y, 0);
 	}
 
 
