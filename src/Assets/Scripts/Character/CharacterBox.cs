@@ -139,14 +139,14 @@ public class CharacterBox : MonoBehaviour
 		if(_playerInfo.IsMaxLevel()) {
 			return;
 		}
-		double p = RedrawFastLevelUpBtn(true);
-		double l = RedrawFastLevelUpBtn();
-		if(DataMgr.Instance.GetGold() < p) {
+		double price = RedrawFastLevelUpBtn(true);
+		double levels = RedrawFastLevelUpBtn();
+		if(DataMgr.Instance.GetGold() < price) {
 			return;
 		}
 
-		DataMgr.Instance.SetGold(-p, true);
-		_playerInfo.SetLevelUp((int)l);
+		DataMgr.Instance.SetGold(-price, true);
+		_playerInfo.SetLevelUp((int)levels);
 		RedrawInfo();
 		DataMgr.Instance.QuestAllPlayerLevel();
 		DataMgr.Instance.QuestPlayerStat(_playerInfo.GetClass());
@@ -170,11 +170,11 @@ public class CharacterBox : MonoBehaviour
 		if(_playerInfo.IsMaxLevel()) {
 			_bTouched = false;
 		} else {
-			double p = _playerInfo.GetLevelUpPrice();
-			if(DataMgr.Instance.GetGold() < p) {
+			double price = _playerInfo.GetLevelUpPrice();
+			if(DataMgr.Instance.GetGold() < price) {
 				_bTouched = false;
 			} else {
-				DataMgr.Instance.SetGold(-p, true);
+				DataMgr.Instance.SetGold(-price, true);
 				_playerInfo.LevelUp();
 				MainUI.Instance.uiCharacter.StartEffect(new Vector3(transform.localPosition.x + btnChar.transform.localPosition.x, transform.localPosition.y + btnChar.transform.localPosition.y, 0));
 
@@ -207,28 +207,28 @@ public class CharacterBox : MonoBehaviour
 		int success = 0;
 		int level = _playerInfo.GetLevel();
 		
-		double p = _playerInfo.GetLevelPrice(level);
+		double price = _playerInfo.GetLevelPrice(level);
 		for(int i = level; i < _playerInfo.GetMaxLevel(); i++) {
-			if(DataMgr.Instance.GetGold() < p) {
+			if(DataMgr.Instance.GetGold() < price) {
 				if(cnt > 9) {
-					p -= _playerInfo.GetLevelPrice(level);
+					price -= _playerInfo.GetLevelPrice(level);
 					break;
 				}
 			}
-			if(DataMgr.Instance.GetGold() >= p) {
+			if(DataMgr.Instance.GetGold() >= price) {
 				success++;
 			}
 			cnt++;
 			if(cnt > 99 || level + 1 >= _playerInfo.GetMaxLevel()) break;
 			level++;
-			p += _playerInfo.GetLevelPrice(level);
+			price += _playerInfo.GetLevelPrice(level);
 		}
 
-		lbUpPrice_2.text = FenvotroUtils.ConvertNumberToString(p);
+		lbUpPrice_2.text = FenvotroUtils.ConvertNumberToString(price);
 		lbUpValue_2.text = string.Format("レベル +{0}", cnt);
 
 		if(priceReturn) {
-			return p;
+			return price;
 		}
 
 		if(success < 10) {
