@@ -10,7 +10,7 @@ public static class GameData
 	public static string GetCharSoulIconPath(int playerIdx) { return "soul_" + playerIdx; }
 	// The caller appends the costume number.
 	public static string GetCostumeIconPath(int playerIdx) { return "costume_" + playerIdx + "_"; }
-	public static string GetEvolBtnIconPath(int playerIdx) { return "evol_btn_" + playerIdx; }
+	public static string GetEvolBtnIconPath(int evolType) { return "evol_btn_" + evolType; }
 	// The caller appends the evolution type.
 	public static string GetEvolPopupIconPath(int playerIdx) { return "evol_" + playerIdx + "_"; }
 

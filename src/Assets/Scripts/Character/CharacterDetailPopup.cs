@@ -88,18 +88,18 @@ public class CharacterDetailPopup : MonoBehaviour {
 		}
 	}
 
-	private void SetSelectSkillInfo(int num) {
+	private void SetSelectSkillInfo(int skillNum) {
 		SkillInfo info = null;
-		if(num == 1) {
+		if(skillNum == 1) {
 			info = _info.GetSkill1();
-		} else if(num == 2) {
+		} else if(skillNum == 2) {
 			info = _info.GetSkill2();
-		} else if(num == 3) {
+		} else if(skillNum == 3) {
 			info = _info.GetSkill3();
 		}
-		spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnSkill[num-1].transform.localPosition.y, 0);
+		spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnSkill[skillNum-1].transform.localPosition.y, 0);
 		lbSkillName.text = info.getName();
-		lbSkillInfo.text = _info.GetSkillContent(num);
+		lbSkillInfo.text = _info.GetSkillContent(skillNum);
 	}
 
 }

@@ -101,14 +101,14 @@ public class EvolBox : MonoBehaviour
 		}
 	}
 
-	void SetButtonSpriteIcon(int idx)
+	void SetButtonSpriteIcon(int evolType)
 	{
-		if(idx == 0)
+		if(evolType == 0)
 		{
 			spBtnIcon.gameObject.SetActive(false);
 		}
 		
-		spBtnIcon.spriteName = GameData.GetEvolBtnIconPath(idx);
+		spBtnIcon.spriteName = GameData.GetEvolBtnIconPath(evolType);
 	}
 
 	void SetButtonCount()
