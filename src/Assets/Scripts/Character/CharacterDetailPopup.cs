@@ -37,7 +37,7 @@ public class CharacterDetailPopup : MonoBehaviour {
 		SetSelectSkillInfo(1);
 
 		bool unlock = info.IsStoryLock();
-		if((int)info.GetId() == 0) {
+		if(info.GetId() == GameMgr.PLAYER.WARRIOR) {
 			if(MainUI.Instance.objComicPopup.ShowComicCheck(E_COMIC.INTRO_1)) {
 				unlock = false;
 			}
@@ -77,7 +77,7 @@ public class CharacterDetailPopup : MonoBehaviour {
 
 	public void OnClick_Story() {
 		//Comic_intro 재생한다
-		if((int)_info.GetId() == 0) {
+		if(_info.GetId() == GameMgr.PLAYER.WARRIOR) {
 			MainUI.Instance.objComicPopup.ShowComic(E_COMIC.BEGIN, true);
 		} else if(_info.GetId() == GameMgr.PLAYER.ARCHER) {
 			MainUI.Instance.objComicPopup.ShowComic(E_COMIC.INTRO_2, true);
@@ -88,18 +88,18 @@ public class CharacterDetailPopup : MonoBehaviour {
 		}
 	}
 
-	private void SetSelectSkillInfo(int num) {
+	private void SetSelectSkillInfo(int skillNum) {
 		SkillInfo info = null;
-		if(num == 1) {
+		if(skillNum == 1) {
 			info = _info.GetSkill1();
-		} else if(num == 2) {
+		} else if(skillNum == 2) {
 			info = _info.GetSkill2();
-		} else if(num == 3) {
+		} else if(skillNum == 3) {
 			info = _info.GetSkill3();
 		}
-		spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnSkill[num-1].transform.localPosition.y, 0);
+		spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnSkill[skillNum-1].transform.localPosition.y, 0);
 		lbSkillName.text = info.getName();
-		lbSkillInfo.text = _info.GetSkillContent(num);
+		lbSkillInfo.text = _info.GetSkillContent(skillNum);
 	}
 
 }
