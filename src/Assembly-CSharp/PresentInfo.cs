@@ -4,18 +4,18 @@ public class PresentInfo : MonoBehaviour
 {
     private int _Idx;
 
-    private int _TIme;
+    private int _Time;
     private string _Type;
     private string _Value;
-    private string _TItle;
+    private string _Title;
     private string _Text;
     public void SetPresentInfo(int idx, int type, int time, int value, string title, string text)
     {
         _Idx = idx;
         _Type = MafEncrypt.XorEncrypt(type);
-        _TIme = time;
+        _Time = time;
         _Value = MafEncrypt.XorEncrypt(value);
-        _TItle = title;
+        _Title = title;
         _Text = text;
     }
     public int GetIdx() {
@@ -69,7 +69,7 @@ public class PresentInfo : MonoBehaviour
     	}
     }
     public int GetTime() {
-            return this._TIme;
+            return this._Time;
     }
     public int GetValue() {
         return MafEncrypt.XorDecryptInt(this._Value);

@@ -15,11 +15,11 @@ public class RaidCharCostume : MonoBehaviour
     void Awake()
     {
         CreateCostumeBox();
-        Color nomal = new Color(0.6f, 0.6f, 0.6f);
+        Color normal = new Color(0.6f, 0.6f, 0.6f);
         for (int i = 0; i < btnTab.Length; i++)
         {
-            btnTab[i].defaultColor = nomal;
-            btnTab[i].hover = nomal;
+            btnTab[i].defaultColor = normal;
+            btnTab[i].hover = normal;
             btnTab[i].disabledColor = Color.white;
         }
     }

@@ -16,11 +16,11 @@ public class RaidCharEffUI : MonoBehaviour
     void Awake()
     {
         CreateParticleBox();
-        Color nomal = new Color(0.6f, 0.6f, 0.6f);
+        Color normal = new Color(0.6f, 0.6f, 0.6f);
         for (int i = 0; i < btnTab.Length; i++)
         {
-            btnTab[i].defaultColor = nomal;
-            btnTab[i].hover = nomal;
+            btnTab[i].defaultColor = normal;
+            btnTab[i].hover = normal;
             btnTab[i].disabledColor = Color.white;
         }
     }

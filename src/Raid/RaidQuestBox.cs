@@ -61,9 +61,9 @@ public class RaidQuestBox : MonoBehaviour
     #region Bool
     public bool ClearCheck()
     {
-        int type = DataMgr.Instance.GetRaidQuestValue((E_RAIDQUEST_TYPE)raidQuestInfo.GetQuestType());
+        int count = DataMgr.Instance.GetRaidQuestValue((E_RAIDQUEST_TYPE)raidQuestInfo.GetQuestType());
 
-        if (type >= raidQuestInfo.GetQuestValue())
+        if (count >= raidQuestInfo.GetQuestValue())
         {
             if (DataMgr.Instance.GetRaidQuestLevel((E_RAIDQUEST_TYPE)raidQuestInfo.GetQuestType()) < raidQuestInfo.GetIdx())
             {

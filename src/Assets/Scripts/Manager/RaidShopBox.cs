@@ -196,9 +196,9 @@ public class RaidShopBox : MonoBehaviour {
         }
     }
 
-    private void SetRaidPointBtnSprite(int raidPpintID)
+    private void SetRaidPointBtnSprite(int raidPointID)
     {
-        if (DataMgr.Instance.GetRaidPointShop(raidPpintID) == 0)
+        if (DataMgr.Instance.GetRaidPointShop(raidPointID) == 0)
         {
             SetButtonSprite(true);
         }
