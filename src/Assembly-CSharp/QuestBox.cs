@@ -204,33 +204,33 @@ public class QuestBox : MonoBehaviour {
         DataMgr.Instance.SetClearQuestValue((E_QUEST_TYPE)questInfo.GetQuestType(),true);
     }
     public void SetGiftItem() {
-        int met = questInfo.GetValueType();
-        int val = questInfo.GetValue();
+        int rewardType = questInfo.GetValueType();
+        int reward = questInfo.GetValue();
         string text;
 
-        if (met.Equals(1)) {
-            DataMgr.Instance.SetGold(val, true);
-            text = string.Format("コイン\n {0}個を受け取りました。",val);
-        } else if (met.Equals(3)) {
-            DataMgr.Instance.SetPoint(val, true);
-            text = string.Format("クリスタル\n {0}個を受け取りました。",val);
+        if (rewardType.Equals((int)E_PRESENT_TYPE.GOLD)) {
+            DataMgr.Instance.SetGold(reward, true);
+            text = string.Format("コイン\n {0}個を受け取りました。",reward);
+        } else if (rewardType.Equals((int)E_PRESENT_TYPE.POINT)) {
+            DataMgr.Instance.SetPoint(reward, true);
+            text = string.Format("クリスタル\n {0}個を受け取りました。",reward);
         } else {
-            DataMgr.Instance.SetJewel(val, true);
-            text = string.Format("肉\n {0}個を受け取りました。",val);
+            DataMgr.Instance.SetJewel(reward, true);
+            text = string.Format("肉\n {0}個を受け取りました。",reward);
         }
 
         PopupMgr.Instance.ShowMiniAlertPopup(PopupType.OneBtn, "クエスト", text, null, null);
     }
 
     public void SetGiftItemNoPopup() {
-        int met = questInfo.GetValueType();
-        int val = questInfo.GetValue();
-        if (met.Equals(1)) {
-            DataMgr.Instance.SetGold(val, true);
-        } else if (met.Equals(3)) {
-            DataMgr.Instance.SetPoint(val, true);
+        int rewardType = questInfo.GetValueType();
+        int reward = questInfo.GetValue();
+        if (rewardType.Equals((int)E_PRESENT_TYPE.GOLD)) {
+            DataMgr.Instance.SetGold(reward, true);
+        } else if (rewardType.Equals((int)E_PRESENT_TYPE.POINT)) {
+            DataMgr.Instance.SetPoint(reward, true);
         } else {
-            DataMgr.Instance.SetJewel(val, true);
+            DataMgr.Instance.SetJewel(reward, true);
         }
     }
 }
