@@ -53,7 +53,7 @@ public class RaidCharCostume : MonoBehaviour
 
 public void OnClick_Menu(string name)
     {
-        int num = 0;
+        int tab = 0;
 
         this.btnTab[0].enabled = true;
         this.btnTab[1].enabled = true;
@@ -61,28 +61,28 @@ public void OnClick_Menu(string name)
         this.btnTab[3].enabled = true;
 
         if (name.Equals("Button-1")){
-            num = 0;
+            tab = 0;
         } else if (name.Equals("Button-2")) {
-            num = 1;
+            tab = 1;
         } else if (name.Equals("Button-3")) {
-            num = 2;
+            tab = 2;
         } else if (name.Equals("Button-4")) {
-            num = 3;
+            tab = 3;
         }
-        ChangeInfo(num);
+        ChangeInfo(tab);
     }
 
     
 
-    private void ChangeInfo(int num)
+    private void ChangeInfo(int playerType)
     {
         
-        this.btnTab[num].enabled = false;
-        this.btnTab[num].SetState(UIButtonColor.State.Disabled, true);
+        this.btnTab[playerType].enabled = false;
+        this.btnTab[playerType].SetState(UIButtonColor.State.Disabled, true);
 
-        spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnTab[num].transform.localPosition.y, 0f);
-        objParticle.transform.localPosition = new Vector3(btnTab[num].transform.localPosition.x, btnTab[num].transform.localPosition.y, 0f);
-        AllRedrawEquipBox(num);
+        spChoice.transform.localPosition = new Vector3(spChoice.transform.localPosition.x, btnTab[playerType].transform.localPosition.y, 0f);
+        objParticle.transform.localPosition = new Vector3(btnTab[playerType].transform.localPosition.x, btnTab[playerType].transform.localPosition.y, 0f);
+        AllRedrawEquipBox(playerType);
     }
     public void AllRedrawEquipBox(int selectNum)
     {

@@ -20,20 +20,20 @@ public class RaidCharCostumeBox : MonoBehaviour
         this._idx = idx;
     }
     
-    public void SetRedrawBox(int num)
+    public void SetRedrawBox(int playerType)
     {
-        this._prId = num;
+        this._prId = playerType;
 
-        if (DataMgr.Instance.GetCostumeData(num).Count >= _idx + 1)
+        if (DataMgr.Instance.GetCostumeData(playerType).Count >= _idx + 1)
         {
             base.gameObject.SetActive(true);
 
-            this.lbName.text = DataMgr.Instance.GetCostumeData(num)[_idx].GetName();
-			this.spCharIcon.spriteName = GameData.GetCostumeIconPath(num) + (_idx + 1);
-            this.lbValue_1.text = DataMgr.Instance.GetCostumeData(num)[this._idx].GetAtk().ToString() + "%";
-            this.lbValue_2.text = DataMgr.Instance.GetCostumeData(num)[this._idx].GetHp().ToString()  + "%";
-			this.lbBuyValue_1.text = MafUtils.ConvertNumberToString(DataMgr.Instance.GetCostumeData(num)[this._idx].GetRaidPoint());
-			this.lbBuyValue_2.text = MafUtils.ConvertNumberToString(DataMgr.Instance.GetCostumeData(num)[this._idx].GetPoint());
+            this.lbName.text = DataMgr.Instance.GetCostumeData(playerType)[_idx].GetName();
+			this.spCharIcon.spriteName = GameData.GetCostumeIconPath(playerType) + (_idx + 1);
+            this.lbValue_1.text = DataMgr.Instance.GetCostumeData(playerType)[this._idx].GetAtk().ToString() + "%";
+            this.lbValue_2.text = DataMgr.Instance.GetCostumeData(playerType)[this._idx].GetHp().ToString()  + "%";
+			this.lbBuyValue_1.text = MafUtils.ConvertNumberToString(DataMgr.Instance.GetCostumeData(playerType)[this._idx].GetRaidPoint());
+			this.lbBuyValue_2.text = MafUtils.ConvertNumberToString(DataMgr.Instance.GetCostumeData(playerType)[this._idx].GetPoint());
             
             
             if (DataMgr.Instance.GetPlayerCostume(this._prId, this._idx) != 0)

@@ -53,7 +53,7 @@ public class RaidCharEffUI : MonoBehaviour
 
 public void OnClick_Menu(string name)
     {
-        int num = 0;
+        int tab = 0;
 
         this.btnTab[0].enabled = true;
         this.btnTab[1].enabled = true;
@@ -61,28 +61,28 @@ public void OnClick_Menu(string name)
         this.btnTab[3].enabled = true;
 
         if (name.Equals("Button-1")){
-            num = 0;
+            tab = 0;
         } else if (name.Equals("Button-2")) {
-            num = 1;
+            tab = 1;
         } else if (name.Equals("Button-3")) {
-            num = 2;
+            tab = 2;
         } else if (name.Equals("Button-4")) {
-            num = 3;
+            tab = 3;
         }
-        ChangeInfo(num);
+        ChangeInfo(tab);
     }
 	
-    private void ChangeInfo(int num)
+    private void ChangeInfo(int playerType)
     {
-        this.effBox[0].SetParticleInfo(DataMgr.Instance.GetPlayer(num).GetParticle_1(), num, 0);
-        this.effBox[1].SetParticleInfo(DataMgr.Instance.GetPlayer(num).GetParticle_2(), num, 1);
-        this.effBox[2].SetParticleInfo(DataMgr.Instance.GetPlayer(num).GetParticle_3(), num, 2);
+        this.effBox[0].SetParticleInfo(DataMgr.Instance.GetPlayer(playerType).GetParticle_1(), playerType, 0);
+        this.effBox[1].SetParticleInfo(DataMgr.Instance.GetPlayer(playerType).GetParticle_2(), playerType, 1);
+        this.effBox[2].SetParticleInfo(DataMgr.Instance.GetPlayer(playerType).GetParticle_3(), playerType, 2);
 
-        this.btnTab[num].enabled = false;
-        this.btnTab[num].SetState(UIButtonColor.State.Disabled, true);
+        this.btnTab[playerType].enabled = false;
+        this.btnTab[playerType].SetState(UIButtonColor.State.Disabled, true);
 
-        this.spChoice.transform.localPosition = new Vector3(this.spChoice.transform.localPosition.x, this.btnTab[num].transform.localPosition.y, 0f);
-        this.objParticle.transform.localPosition = new Vector3(this.btnTab[num].transform.localPosition.x, this.btnTab[num].transform.localPosition.y, 0f);
+        this.spChoice.transform.localPosition = new Vector3(this.spChoice.transform.localPosition.x, this.btnTab[playerType].transform.localPosition.y, 0f);
+        this.objParticle.transform.localPosition = new Vector3(this.btnTab[playerType].transform.localPosition.x, this.btnTab[playerType].transform.localPosition.y, 0f);
     }
     public void StartUpgradeEffect(Vector3 pos) {
         this.particleUpgrade.gameObject.SetActive(true);

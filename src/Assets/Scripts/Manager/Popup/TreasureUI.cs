@@ -51,22 +51,22 @@ public class TreasureUI : MonoBehaviour
 	public void OnClick_Menu(string name)
 	{
 		SoundMgr.Instance.PlayEFT("effect_02", 1, false);
-		int num = 0;
+		int tab = 0;
 
 		if (name.Equals("Button-1"))
-			num = 0;
+			tab = 0;
 		else if (name.Equals("Button-2"))
-			num = 1;
+			tab = 1;
 		else if (name.Equals("Button-3"))
-			num = 2;
+			tab = 2;
 		else if (name.Equals("Button-4"))
-			num = 3;
+			tab = 3;
 		else if (name.Equals("Button-5"))
-			num = 4;
+			tab = 4;
 		else if (name.Equals("Button-6"))
-			num = 5;
+			tab = 5;
 
-		ChangeList(num);
+		ChangeList(tab);
 	}
 
 	public void ChangeList(int tab)

@@ -39,18 +39,18 @@ public class RankPopup : MonoBehaviour {
 	public void OnClick_Menu(string name)
 	{
 		SoundMgr.Instance.PlayEFT("effect_02", 1, false);
-		int num = 0;
+		int tab = 0;
 
 		if (name.Equals("Button-1"))
-			num = 0;
+			tab = 0;
 		else if (name.Equals("Button-2"))
-			num = 1;
+			tab = 1;
 		else if (name.Equals("Button-3"))
-			num = 2;
+			tab = 2;
 		else if (name.Equals("Button-4"))
-			num = 3;
+			tab = 3;
 
-		ChangeList(num);
+		ChangeList(tab);
 	}
 
 	void ChangeList(int tab)
