@@ -20,13 +20,13 @@ public class RaidParticleDetail : MonoBehaviour
 	{
 		if (this._saveRaidPoint != DataMgr.Instance.GetRaidPoint())
 		{
-			long tmpJewel = this._saveRaidPoint;
+			long shownRaidPoint = this._saveRaidPoint;
 			this._saveRaidPoint = DataMgr.Instance.GetRaidPoint();
 			DOTween.Kill(this.lbRaidPoint);
-			DOTween.To(() => tmpJewel, x => tmpJewel = x, this._saveRaidPoint, 1f).SetId(this.lbRaidPoint)
+			DOTween.To(() => shownRaidPoint, x => shownRaidPoint = x, this._saveRaidPoint, 1f).SetId(this.lbRaidPoint)
 				.OnUpdate(delegate
 				{
-					this.lbRaidPoint.text = MafUtils.ConvertNumberToString(tmpJewel);
+					this.lbRaidPoint.text = MafUtils.ConvertNumberToString(shownRaidPoint);
 				}).OnComplete(delegate
 				{
 					this.lbRaidPoint.text = MafUtils.ConvertNumberToString(this._saveRaidPoint);
@@ -87,22 +87,22 @@ public class RaidParticleDetail : MonoBehaviour
 
 	#region SetBox
 
-	private void SetCreateBox(int prType, int parType)
+	private void SetCreateBox(int playerType, int particleType)
 	{
 		int count = 0;
 		int createCount = this.parListBox.Count;
 
-		if (parType.Equals(0))
+		if (particleType.Equals(0))
 		{
-			count = DataMgr.Instance.arrParticle_1[prType].Count;
+			count = DataMgr.Instance.arrParticle_1[playerType].Count;
 		}
-		else if (parType.Equals(1))
+		else if (particleType.Equals(1))
 		{
-			count = DataMgr.Instance.arrParticle_2[prType].Count;
+			count = DataMgr.Instance.arrParticle_2[playerType].Count;
 		}
-		else if (parType.Equals(2))
+		else if (particleType.Equals(2))
 		{
-			count = DataMgr.Instance.arrParticle_3[prType].Count;
+			count = DataMgr.Instance.arrParticle_3[playerType].Count;
 		}
 
 		if (createCount < count)
@@ -127,17 +127,17 @@ public class RaidParticleDetail : MonoBehaviour
 
 		for (int i = 0; i < this.parListBox.Count; i++)
 		{
-			if (parType.Equals(0))
+			if (particleType.Equals(0))
 			{
-				this.parListBox[i].SetBoxInfo(DataMgr.Instance.arrParticle_1[prType][i]);
+				this.parListBox[i].SetBoxInfo(DataMgr.Instance.arrParticle_1[playerType][i]);
 			}
-			else if (parType.Equals(1))
+			else if (particleType.Equals(1))
 			{
-				this.parListBox[i].SetBoxInfo(DataMgr.Instance.arrParticle_2[prType][i]);
+				this.parListBox[i].SetBoxInfo(DataMgr.Instance.arrParticle_2[playerType][i]);
 			}
-			else if (parType.Equals(2))
+			else if (particleType.Equals(2))
 			{
-				this.parListBox[i].SetBoxInfo(DataMgr.Instance.arrParticle_3[prType][i]);
+				this.parListBox[i].SetBoxInfo(DataMgr.Instance.arrParticle_3[playerType][i]);
 			}
 		}
 

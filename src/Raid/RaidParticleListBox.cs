@@ -36,16 +36,16 @@ public class RaidParticleListBox : MonoBehaviour
 		SetRedrawButton();
 	}
 
-	void SetPassiveBtnCheck(int num)
+	void SetPassiveBtnCheck(int buyState)
 	{
-		if(num.Equals(0))
+		if(buyState.Equals(0))
 		{
 			btnPassiveBuy.enabled = false;
 			btnPassiveBuy.GetComponent<BoxCollider>().enabled = false;
 			lbBtnPassivePrive.gameObject.SetActive(false);
 			btnPassiveBuy.normalSprite = "btn_passive_lock";
         }
-		else if (num.Equals(1))
+		else if (buyState.Equals(1))
 		{
 			btnPassiveBuy.enabled = true;
 			btnPassiveBuy.GetComponent<BoxCollider>().enabled = true;
@@ -53,7 +53,7 @@ public class RaidParticleListBox : MonoBehaviour
 			btnPassiveBuy.normalSprite = "btn_passive_purchase";
 			lbBtnPassivePrive.text = MafUtils.ConvertNumberToString(_Info.GetPassivePrice());
 		}
-		else if (num.Equals(2))
+		else if (buyState.Equals(2))
 		{
 			btnPassiveBuy.enabled = false;
 			btnPassiveBuy.GetComponent<BoxCollider>().enabled = false;
