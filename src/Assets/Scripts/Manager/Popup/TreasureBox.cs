@@ -89,7 +89,7 @@ public class TreasureBox : MonoBehaviour
 		lbName.text	= "[F8E4AC]" + _info.GetName() + " [F5DA38]Lv." + _info.GetLevel();
 		lbInfo.text	= _info.GetContent();
 		lbUpgradePrice.text	= FenvotroUtils.ConvertNumberToString( _info.GetPrice() );
-		lbUpgradeValue.text = "+" + FenvotroUtils.ConvertNumberToString( (long)_info.GetUpgradeValue() ) + "%";
+		lbUpgradeValue.text = "+" + FenvotroUtils.ConvertNumberToString( _info.GetUpgradeValue() ) + "%";
 
 		RedrawButton();
 	}

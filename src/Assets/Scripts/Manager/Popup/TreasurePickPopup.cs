@@ -40,10 +40,10 @@ public class TreasurePickPopup : MonoBehaviour
 		FenvotroAnalytics.Instance.SendTracking ("Main", "Treasure", "Pick", 1);
 		SendSaveData();
 		
-		int _cnt	= DataMgr.Instance.GetTreasureExistCountAll();
-		FenvotroGameCenter.Instance.IncrementImmediateAchievement( "ACHIEVEMENT_ID_TREASURE_5", _cnt, 5 );
-		FenvotroGameCenter.Instance.IncrementImmediateAchievement( "ACHIEVEMENT_ID_TREASURE_10", _cnt, 10 );
-		FenvotroGameCenter.Instance.IncrementImmediateAchievement( "ACHIEVEMENT_ID_TREASURE_30", _cnt, 30 );
+		int treasureCount	= DataMgr.Instance.GetTreasureExistCountAll();
+		FenvotroGameCenter.Instance.IncrementImmediateAchievement( "ACHIEVEMENT_ID_TREASURE_5", treasureCount, 5 );
+		FenvotroGameCenter.Instance.IncrementImmediateAchievement( "ACHIEVEMENT_ID_TREASURE_10", treasureCount, 10 );
+		FenvotroGameCenter.Instance.IncrementImmediateAchievement( "ACHIEVEMENT_ID_TREASURE_30", treasureCount, 30 );
 		
 		if ( GameMgr.PLAYER.WARRIOR == info.GetClass() )
 			FenvotroGameCenter.Instance.UnlockAchievement("ACHIEVEMENT_ID_TREASURE_WARRIOR", 1, 1);

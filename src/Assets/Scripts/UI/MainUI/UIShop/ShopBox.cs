@@ -284,8 +284,8 @@ public class ShopBox : MonoBehaviour
 
     private void SetLimitBtnSprite(int limitID)
     {
-        var _flag = (DataMgr.Instance.GetLimitJewel(limitID) == 0);
-        SetButtonSprite(_flag);
+        var canBuy = (DataMgr.Instance.GetLimitJewel(limitID) == 0);
+        SetButtonSprite(canBuy);
     }
     //指定ショップボタン
 	public void OnBuy()
