@@ -118,7 +118,7 @@ public class EffectMgr : MonoBehaviour {
 
 
 	#region Enum
-	public enum SkillEffect
+	public enum SKillEffect
 	{
 		Sword = 0,
 		Bow = 1,
