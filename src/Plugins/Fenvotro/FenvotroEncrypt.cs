@@ -4,6 +4,7 @@ using System.Security.Cryptography;
 using System.Text;
 
 // XOR obfuscation of values held in memory, and AES of the data tables (ECB) and the coupon messages (CBC).
+// The stand-in game server uses it too, for the coupon path.
 public class FenvotroEncrypt
 {
 	private static readonly byte[] XOR_KEY = Encoding.ASCII.GetBytes("FvXorKey");
