@@ -90,7 +90,7 @@ public class PlayerInfo
 
     public double GetDefaultHp() { return (double)FenvotroEncrypt.XorDecryptInt(_sDefaultHp); }
     public double GetDefaultAtk() { return (double)FenvotroEncrypt.XorDecryptInt(_sDefaultAtk); }
-    public int GetDefaultCirPer() { return FenvotroEncrypt.XorDecryptInt(_sDefaultCriPer); }
+    public int GetDefaultCriPer() { return FenvotroEncrypt.XorDecryptInt(_sDefaultCriPer); }
     public int GetDefaultCriDmg() { return FenvotroEncrypt.XorDecryptInt(_sDefaultCriDmg); }
     
     public double GetLevelPrice(int level)
@@ -549,7 +549,7 @@ public class PlayerInfo
 
     public double GetCriPer()
     {
-        double total = GetDefaultCirPer();
+        double total = GetDefaultCriPer();
         double percentValue = 0;
         switch (GetId())
         {

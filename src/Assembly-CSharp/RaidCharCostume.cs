@@ -32,7 +32,7 @@ public class RaidCharCostume : MonoBehaviour
     public void RedrawCharIcon() {
         for (int i = 0; i < btnTab.Length; i++)
         {
-			btnTab[i].normalSprite = GameData.GetCharcterIconPath(i, DataMgr.Instance.GetPlayerEvol(i));
+			btnTab[i].normalSprite = GameData.GetCharacterIconPath(i, DataMgr.Instance.GetPlayerEvol(i));
         }
     }
 

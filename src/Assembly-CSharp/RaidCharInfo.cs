@@ -35,7 +35,7 @@ public class RaidCharInfo : MonoBehaviour
         for (int i = 0; i < GameMgr.Instance.player.Length; i++) {
             this.arrCharInfoBox[i].lbAtk.text = MafUtils.ConvertNumberToString(DataMgr.Instance.GetPlayer(i).GetRaidAtk()) ;
             this.arrCharInfoBox[i].lbHp.text = MafUtils.ConvertNumberToString(DataMgr.Instance.GetPlayer(i).GetRaidHp());
-            this.arrCharInfoBox[i].spPlayerIcon.spriteName = GameData.GetCharcterIconPath(i, DataMgr.Instance.GetPlayerEvol(i));
+            this.arrCharInfoBox[i].spPlayerIcon.spriteName = GameData.GetCharacterIconPath(i, DataMgr.Instance.GetPlayerEvol(i));
         }
     }
 }

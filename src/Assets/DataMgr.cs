@@ -997,7 +997,7 @@ public class DataMgr : MonoBehaviour
 		if (isSave) PrefsMgr.Instance.SaveSoulBoxData();
 	}
 
-	public int GetSoulReawrd(int boxIdx) { return arrSoulBoxReward[boxIdx]; }
+	public int GetSoulReward(int boxIdx) { return arrSoulBoxReward[boxIdx]; }
 	public void SetSoulBoxReward(int boxIdx, int reward, bool isSave)
 	{
 		arrSoulBoxReward[boxIdx] = reward;

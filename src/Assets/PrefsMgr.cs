@@ -92,7 +92,7 @@ public class PrefsMgr : MonoBehaviour
 		FenvotroJson.Instance.createData ("soulboxTime", str);
 		str = string.Empty;
 		for (int i=0; i<DataMgr.Instance.arrSoulBoxReward.Length; i++)
-			str += DataMgr.Instance.GetSoulReawrd (i) + ",";
+			str += DataMgr.Instance.GetSoulReward (i) + ",";
 		if (str.Length > 0) {
 			str = str.Substring (0, str.Length - 1);	
 		}

@@ -46,7 +46,7 @@ public class SaveTests
 		Assert.Equal(1, d.GetTreasureExistCountAll());
 		Assert.Equal(new[] { 0, 4, 0 }, d.arrSoulBoxType);
 		Assert.Equal(7000, d.GetSoulTime(1));
-		Assert.Equal((int)E_SOULBOXREWARD.JEWEL, d.GetSoulReawrd(1));
+		Assert.Equal((int)E_SOULBOXREWARD.JEWEL, d.GetSoulReward(1));
 		Assert.Equal(new[] { 2, 4567.5 }, new[] { d.GetQuestValue(E_QUEST_TYPE.REVIVE), d.GetQuestValue(E_QUEST_TYPE.GET_POINT) });
 	}
 
@@ -168,7 +168,7 @@ public class SaveTests
 		int type = d.GetSoulType(1);
 		Assert.InRange(type, 3, 5);	// a bought-kind box, not the free or clear one
 		Assert.Equal(d.GetSoulBoxInfo((E_SOULBOX)type).GetTime(), d.GetSoulTime(1));
-		Assert.InRange(d.GetSoulReawrd(1), (int)E_SOULBOXREWARD.GOLD, (int)E_SOULBOXREWARD.SOUL_4);
+		Assert.InRange(d.GetSoulReward(1), (int)E_SOULBOXREWARD.GOLD, (int)E_SOULBOXREWARD.SOUL_4);
 		Assert.Equal(0, d.GetSoulType(2));
 
 		d.SetDropSoulBox();

@@ -6,7 +6,7 @@ public static class GameData
 		return new string[] { "戦士", "弓兵", "魔術士", "僧侶" }[playerIdx];
 	}
 
-	public static string GetCharcterIconPath(int playerIdx, int evolType) { return "char_" + playerIdx + "_" + evolType; }
+	public static string GetCharacterIconPath(int playerIdx, int evolType) { return "char_" + playerIdx + "_" + evolType; }
 	public static string GetCharSoulIconPath(int playerIdx) { return "soul_" + playerIdx; }
 	// The caller appends the costume number.
 	public static string GetCostumeIconPath(int playerIdx) { return "costume_" + playerIdx + "_"; }

@@ -11,6 +11,6 @@ public class StopBlockDown : MonoBehaviour {
 
 	public void BlockDownStart()
 	{
-		BlockMgr.Instance.StartBloacksDown();
+		BlockMgr.Instance.StartBlocksDown();
 	}
 }

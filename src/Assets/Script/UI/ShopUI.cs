@@ -55,7 +55,7 @@ public class ShopUI : MonoBehaviour {
                 ShopBox shop = obj.GetComponent<ShopBox>();
                 obj.GetComponent<ShopBox>().SetDisplay(_arrShop[j]);
                 shop.SetDisplay(_arrShop[j]);
-                shop.SetScollView(shopScroll[i]);
+                shop.SetScrollView(shopScroll[i]);
             }
         }
     }

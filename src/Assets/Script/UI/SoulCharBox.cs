@@ -6,7 +6,7 @@ public class SoulCharBox : MonoBehaviour {
 	public UILabel lbValue;
 	
 	public void SetInfo(int charIdx) {
-		spChar.spriteName = GameData.GetCharcterIconPath(charIdx, DataMgr.Instance.GetPlayerEvol(charIdx));
+		spChar.spriteName = GameData.GetCharacterIconPath(charIdx, DataMgr.Instance.GetPlayerEvol(charIdx));
 		spCharSoul.spriteName = GameData.GetCharSoulIconPath(charIdx);
 		lbValue.text = string.Format("{0}%", DataMgr.Instance.GetPlayerSoulValue(charIdx));
 

@@ -122,7 +122,7 @@ public class SoulRewardPopup : MonoBehaviour {
 	private void SetReward(int popuptype) {
 		Debug.Log("SetReward popuptype:" + popuptype + " bIdx:" + bIdx);
 		if (popuptype == 0)
-			reward = (E_SOULBOXREWARD)DataMgr.Instance.GetSoulReawrd(bIdx);
+			reward = (E_SOULBOXREWARD)DataMgr.Instance.GetSoulReward(bIdx);
 		else if (popuptype == 1)
 			reward = (E_SOULBOXREWARD)DataMgr.Instance.GetClearSoulBoxReward();
 		else if (popuptype == 2)

@@ -15,7 +15,7 @@ public class StatueBox : MonoBehaviour {
         _info = info;
         myPlayerType = prIDX;
 
-        spIcon.spriteName = GameData.GetCharcterIconPath(prIDX, DataMgr.Instance.GetPlayerEvol(prIDX));
+        spIcon.spriteName = GameData.GetCharacterIconPath(prIDX, DataMgr.Instance.GetPlayerEvol(prIDX));
         lbLevel.text = string.Format("[a18567]+ [f5d556]{0}", DataMgr.Instance.GetPlayerStatue(prIDX));
         lbPer.text = info.GetStat().ToString() + "%";
         lbPrice.text = FenvotroUtils.ConvertNumberToString(info.GetPrice());

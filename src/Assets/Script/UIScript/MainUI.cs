@@ -1720,7 +1720,7 @@ public class MainUI : MonoBehaviour {
             int _closetime = FenvotroJson.Instance.getInt("time");
 
             Debug.Log(data);
-            SetRaidAlrams(_closetime);
+            SetRaidAlarms(_closetime);
             
             if(!_enable) {
                 PopupMgr.Instance.ShowMiniAlertPopup(PopupType.OneBtn, "お知らせ", _notice, null, null);
@@ -1730,7 +1730,7 @@ public class MainUI : MonoBehaviour {
         }
     }
     
-    public void SetRaidAlrams(int second) {
+    public void SetRaidAlarms(int second) {
         second -= (23 * 3600);
         
         second /= 60;

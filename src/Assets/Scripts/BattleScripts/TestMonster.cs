@@ -579,7 +579,7 @@ public class TestMonster : CharactersMgr
         if (cc_Skill_1 != 0 && offerChk <= cc_SkillPer_1)
         {
             turn = DataMgr.Instance.GetRaid(DataMgr.Instance.GetRaidWave()).GetCCTurn(1);
-            turn = SetCCTurnTresureCheck(target, turn);
+            turn = SetCCTurnTreasureCheck(target, turn);
             if (cc_Skill_1.Equals(1))
             {
                 //挑発
@@ -596,7 +596,7 @@ public class TestMonster : CharactersMgr
         if (cc_Skill_2 != 0 && offerChk <= cc_SkillPer_2)
         {
             turn = DataMgr.Instance.GetRaid(DataMgr.Instance.GetRaidWave()).GetCCTurn(2);
-            turn = SetCCTurnTresureCheck(target, turn);
+            turn = SetCCTurnTreasureCheck(target, turn);
             if (cc_Skill_2.Equals(1))
             {
                 //挑発
@@ -614,7 +614,7 @@ public class TestMonster : CharactersMgr
         if (cc_Skill_3 != 0 && offerChk <= cc_SkillPer_3)
         {
             turn = DataMgr.Instance.GetRaid(DataMgr.Instance.GetRaidWave()).GetCCTurn(3);
-            turn = SetCCTurnTresureCheck(target, turn);
+            turn = SetCCTurnTreasureCheck(target, turn);
             if (cc_Skill_3.Equals(1))
             {
                 //挑発
@@ -632,7 +632,7 @@ public class TestMonster : CharactersMgr
         if (cc_Skill_4 != 0 && offerChk <= cc_SkillPer_4)
         {
             turn = DataMgr.Instance.GetRaid(DataMgr.Instance.GetRaidWave()).GetCCTurn(4);
-            turn = SetCCTurnTresureCheck(target, turn);
+            turn = SetCCTurnTreasureCheck(target, turn);
             if (cc_Skill_4.Equals(1))
             {
                 //挑発
@@ -645,7 +645,7 @@ public class TestMonster : CharactersMgr
         }
     }
 
-    public int SetCCTurnTresureCheck(TestPlayer target, int turn)
+    public int SetCCTurnTreasureCheck(TestPlayer target, int turn)
     {
         if (target.myEID.Equals(GameMgr.PLAYER.WARRIOR))
         {

@@ -93,8 +93,8 @@ public class CharacterBox : MonoBehaviour
 		_playerInfo = info;
 
 		
-		btnChar.normalSprite = GameData.GetCharcterIconPath(info.GetClassIdx(), DataMgr.Instance.GetPlayerEvol(info.GetClassIdx()));
-		spChar.spriteName = GameData.GetCharcterIconPath(info.GetClassIdx(), DataMgr.Instance.GetPlayerEvol(info.GetClassIdx()));
+		btnChar.normalSprite = GameData.GetCharacterIconPath(info.GetClassIdx(), DataMgr.Instance.GetPlayerEvol(info.GetClassIdx()));
+		spChar.spriteName = GameData.GetCharacterIconPath(info.GetClassIdx(), DataMgr.Instance.GetPlayerEvol(info.GetClassIdx()));
 		spChar.MakePixelPerfect();
 		lbLevel.text = "[a18567]Lv.[f5d556]" + _playerInfo.GetLevel();
 		lbAtk.text = FenvotroUtils.ConvertNumberToString(info.GetAtk(false));

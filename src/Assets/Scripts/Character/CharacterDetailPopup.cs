@@ -22,7 +22,7 @@ public class CharacterDetailPopup : MonoBehaviour {
 	public void SetDisplay(PlayerInfo info) {
 		_info = info;
 
-		spCharacter.spriteName = GameData.GetCharcterIconPath(info.GetClassIdx(), DataMgr.Instance.GetPlayerEvol(info.GetClassIdx()));
+		spCharacter.spriteName = GameData.GetCharacterIconPath(info.GetClassIdx(), DataMgr.Instance.GetPlayerEvol(info.GetClassIdx()));
 		lbInfo.text = info.GetContent();
 		lbLevel.text = "[FAECC9]レベル [FFFFFF]" + info.GetLevel();
 		lbAtk.text = FenvotroUtils.ConvertNumberToString(info.GetAtk(false)) + "[FF7138](" + FenvotroUtils.ConvertNumberToString(info.GetWeapon().getValue()) + ")";

@@ -28,7 +28,7 @@ public class CharacterEquipUI : MonoBehaviour
 
 	public void RedrawCharIcon() {
 		for(int i=0; i<btnTab.Length; i++) {
-			btnTab[i].normalSprite = GameData.GetCharcterIconPath(i, DataMgr.Instance.GetPlayerEvol(i));
+			btnTab[i].normalSprite = GameData.GetCharacterIconPath(i, DataMgr.Instance.GetPlayerEvol(i));
 		}
 	}
 	

@@ -58,12 +58,12 @@ public class Block : MonoBehaviour
             return;
         }
 
-        BlockMgr.Instance.SelecteBlock(this);
+        BlockMgr.Instance.SelectBlock(this);
         SoundMgr.Instance.PlayEFT_OneShot("BlockSelect", 1, false);
     }
 
     // 스킬생성 , 튜토리얼
-    public void TutoCreatItem(int itemNum)
+    public void TutoCreateItem(int itemNum)
     {
         blockItem = itemNum;
         mySprite.spriteName = BlockMgr.Instance.getItemName[blockItem];

@@ -164,7 +164,7 @@ public class BlockMgr : MonoBehaviour
                 }
             }
             hintBlockList.Clear();
-            FindHInt();
+            FindHint();
             if (!gameMgr.tutorialChk && (board.hintCount == 0 || HintMatchingCheckBlocks()))
             {
             }
@@ -228,7 +228,7 @@ public class BlockMgr : MonoBehaviour
         }
         fadeBlockTweener.Clear();
         fadeBlockList.Clear();
-        StartBloacksDown();
+        StartBlocksDown();
         SetOffHintBlock();
         SetOnOffBlock(false);
     }
@@ -380,7 +380,7 @@ public class BlockMgr : MonoBehaviour
         if(gameMgr.gameState == GameMgr.GAMESTATE.PLAY)
             AllBlockMatchCheck();
     }
-    public void FindHInt()
+    public void FindHint()
     {
         hintStartTime = Time.time;
         board.hintCount = 0;
@@ -521,14 +521,14 @@ public class BlockMgr : MonoBehaviour
                 for (int column = 0; column < board.gridHeight; column++)
                 {
                     if(gameMgr.tutorialChk)
-                        board.blocks[row, column].TutoCreatItem(returnNumberAddRandom[column, row]);
+                        board.blocks[row, column].TutoCreateItem(returnNumberAddRandom[column, row]);
                     else
                         board.blocks[row, column].CreateItem(returnNumberAddRandom[column, row]);
                     
                 }
             }
             hintBlockList.Clear();
-            FindHInt();
+            FindHint();
             if (board.hintCount > 0 && !HintMatchingCheckBlocks())
             {
                 isFindMatch = false;
@@ -612,7 +612,7 @@ public class BlockMgr : MonoBehaviour
     }
 
     //플레이어가 보드를 터치해 블락을 선택 했을 경우 호출.
-    public void SelecteBlock(Block b)
+    public void SelectBlock(Block b)
     {
         if(b.dontMove) return;
         if (firstChk)
@@ -829,7 +829,7 @@ public class BlockMgr : MonoBehaviour
             else
             {
                 hintBlockList.Clear();
-                FindHInt();
+                FindHint();
                 if ( board.hintCount < 1)
                 {
                     changeBlockSet = true;
@@ -1353,7 +1353,7 @@ public class BlockMgr : MonoBehaviour
         if (block.skillNum.Equals(5))
         {
             if (hintBlockList.Contains(block)) return;
-            if (HIntNeighborsCheck(block))
+            if (HintNeighborsCheck(block))
             {
                 board.hintCount++;
                 hintBlockChk = true;
@@ -1389,7 +1389,7 @@ public class BlockMgr : MonoBehaviour
             }
         }
     }
-    public bool HIntNeighborsCheck(Block block)
+    public bool HintNeighborsCheck(Block block)
     {
         if (GetFindBlock(block.x - 1, block.y) != null && 
             !GetFindBlock(block.x - 1, block.y).dontMove)
@@ -1424,7 +1424,7 @@ public class BlockMgr : MonoBehaviour
                 Block changeBlock = GetFindBlock(selectBlock1.x + 1, selectBlock1.y);
                 if (changeBlock != null)
                 {
-                    SelecteBlock(changeBlock);
+                    SelectBlock(changeBlock);
                 }
             }
             else if ((mousePos - Input.mousePosition).x > 30f)			//LEFT
@@ -1432,7 +1432,7 @@ public class BlockMgr : MonoBehaviour
                 Block changeBlock = GetFindBlock(selectBlock1.x - 1, selectBlock1.y);
                 if (changeBlock != null)
                 {
-                    SelecteBlock(changeBlock);
+                    SelectBlock(changeBlock);
                 }
             }
             else if ((mousePos - Input.mousePosition).y > 30f)			//UP
@@ -1440,7 +1440,7 @@ public class BlockMgr : MonoBehaviour
                 Block changeBlock = GetFindBlock(selectBlock1.x, selectBlock1.y - 1);
                 if (changeBlock != null)
                 {
-                    SelecteBlock(changeBlock);
+                    SelectBlock(changeBlock);
                 }
             }
             else if ((mousePos - Input.mousePosition).y < -30f)			//DOWN
@@ -1448,7 +1448,7 @@ public class BlockMgr : MonoBehaviour
                 Block changeBlock = GetFindBlock(selectBlock1.x, selectBlock1.y + 1);
                 if (changeBlock != null)
                 {
-                    SelecteBlock(changeBlock);
+                    SelectBlock(changeBlock);
                 }
 
             }
@@ -1475,7 +1475,7 @@ public class BlockMgr : MonoBehaviour
     public void StopBlocksDown()
     {
     }
-    public void StartBloacksDown()
+    public void StartBlocksDown()
     {
     }
 
@@ -1665,7 +1665,7 @@ public class BlockMgr : MonoBehaviour
             }
         }
         hintBlockList.Clear();
-        FindHInt();
+        FindHint();
         if (board.hintCount < 1)
         {
             changeBlockSet = true;

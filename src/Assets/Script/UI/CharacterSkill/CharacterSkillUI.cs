@@ -35,7 +35,7 @@ public class CharacterSkillUI : MonoBehaviour
 	{
 		for(int i=0; i< btnTab.Length; i++)
 		{
-			btnTab[i].normalSprite = GameData.GetCharcterIconPath(i, DataMgr.Instance.GetPlayerEvol(i));
+			btnTab[i].normalSprite = GameData.GetCharacterIconPath(i, DataMgr.Instance.GetPlayerEvol(i));
 		}
 	}
 

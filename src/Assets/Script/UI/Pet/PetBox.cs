@@ -38,7 +38,7 @@ public class PetBox : MonoBehaviour
 	}
 
 
-	public void SetScollView( UIScrollView view )
+	public void SetScrollView( UIScrollView view )
 	{
 		dragScrollView1.scrollView = view;
 		dragScrollView2.scrollView = view;

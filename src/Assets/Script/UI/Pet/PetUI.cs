@@ -52,7 +52,7 @@ public class PetUI : MonoBehaviour
 			_PetBox.Add( obj.GetComponent< PetBox >( ) );
 
 			_PetBox[i].SetPetInfo( DataMgr.Instance.GetPet( i+1 ));
-			_PetBox[i].SetScollView( scrollView );
+			_PetBox[i].SetScrollView( scrollView );
 		}
 		
 		table.Reposition();

@@ -32,7 +32,7 @@ public class ReviveTreasureBox : MonoBehaviour
 		}
 	}	
 	
-	public void SetScollView( UIScrollView view )
+	public void SetScrollView( UIScrollView view )
 	{
 		dragScrollView1.scrollView = view;
 		dragScrollView3.scrollView = view;

@@ -66,7 +66,7 @@ public class TreasureBox : MonoBehaviour
 		}
 	}
 
-	public void SetScollView( UIScrollView view )
+	public void SetScrollView( UIScrollView view )
 	{
 		dragScrollView1.scrollView = view;
 		dragScrollView3.scrollView = view;

@@ -22,7 +22,7 @@ public class IllustratedBox : MonoBehaviour {
 	  RedrawDisplay();
 	}
 	
-	public void SetScollView(UIScrollView view) {
+	public void SetScrollView(UIScrollView view) {
 	  dragScrollView.scrollView = view;
 	}
 	

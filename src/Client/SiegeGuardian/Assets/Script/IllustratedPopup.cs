@@ -64,7 +64,7 @@ public class IllustratedPopup : MonoBehaviour {
 		for(int i=0; i<DataMgr.Instance.arrTreasureBook.Count; ++i) {
 		   GameObject tempBox = NGUITools.AddChild (uiGrid.gameObject, illustreateBox);
 		   illustrateBoxScript = tempBox.GetComponent<IllustratedBox>();
-		   illustrateBoxScript.SetScollView(uiScroll);
+		   illustrateBoxScript.SetScrollView(uiScroll);
 		   illustrateBoxScript.SetDisplay(DataMgr.Instance.arrTreasureBook[i], this);
 		}		
 		
