@@ -8,7 +8,7 @@ public class RaidCharCostume : MonoBehaviour
  
     public GameObject objParticle;
     public ParticleSystem particleUpgrade;
-    private RaidCharCostumeBox[] effBox = new RaidCharCostumeBox[2];
+    private RaidCharCostumeBox[] costumeBox = new RaidCharCostumeBox[2];
     public UIButton[] btnTab = new UIButton[4];
     public UISprite[] spEffect = new UISprite[5];
 
@@ -39,12 +39,12 @@ public class RaidCharCostume : MonoBehaviour
     private void CreateCostumeBox()
     {
         float[] posY = { 260.0f, 60.0f, -140.0f };
-        for (int i = 0; i < effBox.Length; i++)
+        for (int i = 0; i < costumeBox.Length; i++)
         {
             GameObject obj = NGUITools.AddChild(spBox.gameObject, boxPrefab);
-            effBox[i] = obj.GetComponent<RaidCharCostumeBox>();
-            effBox[i].transform.localPosition = new Vector3(0, posY[i], 0);
-            effBox[i].SetIdx(i);
+            costumeBox[i] = obj.GetComponent<RaidCharCostumeBox>();
+            costumeBox[i].transform.localPosition = new Vector3(0, posY[i], 0);
+            costumeBox[i].SetIdx(i);
         }
 
         
@@ -86,8 +86,8 @@ public void OnClick_Menu(string name)
     }
     public void AllRedrawEquipBox(int selectNum)
     {
-        effBox[0].SetRedrawBox(selectNum);
-        effBox[1].SetRedrawBox(selectNum);
+        costumeBox[0].SetRedrawBox(selectNum);
+        costumeBox[1].SetRedrawBox(selectNum);
     }
 
 }

@@ -249,22 +249,22 @@ public class RaidTests
 		double atk = DataMgr.Instance.GetPlayer(1).GetRaidAtk();
 		w.Tap("RaidUI.OnClick_RaidMenu", "Button-Costume");
 		w.Tap("RaidCharCostume.OnClick_Menu", "Button-2");	// the archer
-		w.Tap("RaidCharCostume.effBox[1].onClick_Buy");	// 1500 / 20000: too dear
+		w.Tap("RaidCharCostume.costumeBox[1].onClick_Buy");	// 1500 / 20000: too dear
 		Ok(w);
 		Assert.Equal("魔界石とクリスタルが\n不足しています。", Said(w));
-		w.Tap("RaidCharCostume.effBox[0].onClick_Buy");
+		w.Tap("RaidCharCostume.costumeBox[0].onClick_Buy");
 		Ok(w);
 		Assert.Equal(0, DataMgr.Instance.GetRaidPoint());
 		Assert.Equal(0, DataMgr.Instance.GetPoint());
 		Assert.Equal(1, DataMgr.Instance.GetPlayerCostumeEquip(1));
 		Assert.Same(AnimsMgr.Instance.playerAnims[5], GameMgr.Instance.player[1].myAnim.runtimeAnimatorController);
 		Assert.True(DataMgr.Instance.GetPlayer(1).GetRaidAtk() > atk);
-		Assert.Equal("btn_wear_ing", w.Show("RaidCharCostume.effBox[0].btnBuy.normalSprite"));
+		Assert.Equal("btn_wear_ing", w.Show("RaidCharCostume.costumeBox[0].btnBuy.normalSprite"));
 
-		w.Tap("RaidCharCostume.effBox[0].onClick_Buy");	// off
+		w.Tap("RaidCharCostume.costumeBox[0].onClick_Buy");	// off
 		Assert.Equal(0, DataMgr.Instance.GetPlayerCostumeEquip(1));
 		Assert.Same(AnimsMgr.Instance.playerAnims[1], GameMgr.Instance.player[1].myAnim.runtimeAnimatorController);
-		Assert.Equal("btn_wear", w.Show("RaidCharCostume.effBox[0].btnBuy.normalSprite"));
+		Assert.Equal("btn_wear", w.Show("RaidCharCostume.costumeBox[0].btnBuy.normalSprite"));
 		Assert.Empty(EngineHost.Errors);
 	}
 
