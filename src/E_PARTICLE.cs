@@ -1,4 +1,4 @@
-// Aura effect number passed to DataMgr.SetParticleValueCheck (1-based, as its literal callers pass 1..4).
+// Aura effect number passed to DataMgr.GetParticleValue (1-based, as its literal callers pass 1..4).
 public enum E_PARTICLE
 {
 	EP_IDX_1 = 1,

@@ -193,9 +193,9 @@ public class PlayerInfo
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 홀리나이트 공격력 상승 파티클효과
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
 
                 totalatk += totalatk * (DataMgr.Instance.GetCostumeValue(GetId(),
                      DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_IDLE) / 100f);
@@ -211,9 +211,9 @@ public class PlayerInfo
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 본캐방망이 공격력 상승 파티클효과
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
 
                 totalatk += totalatk * (DataMgr.Instance.GetCostumeValue(GetId(),
                      DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_IDLE) / 100f);
@@ -229,9 +229,9 @@ public class PlayerInfo
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 마법소녀 공격력 상승 파티클효과
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
 
                 totalatk += totalatk * (DataMgr.Instance.GetCostumeValue(GetId(),
                      DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_IDLE) / 100f);
@@ -247,8 +247,8 @@ public class PlayerInfo
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 성모 공격력 상승 파티클효과
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
-            	totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck (0, GetId (), (int)E_PARTICLE.EP_IDX_3);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
+            	totalatk += totalatk * DataMgr.Instance.GetParticleValue (0, GetId (), (int)E_PARTICLE.EP_IDX_3);
 
             	totalatk += totalatk * (DataMgr.Instance.GetCostumeValue (GetId (),
                      DataMgr.Instance.GetPlayerCostumeEquip ((int)GetId ()), (int)GameMgr.ObjState.OS_IDLE) / 100f);
@@ -297,10 +297,10 @@ public class PlayerInfo
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 홀리나이트 공격력 상승 파티클효과
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(2, GetId(), (int)E_PARTICLE.EP_IDX_2);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(2, GetId(), (int)E_PARTICLE.EP_IDX_2);
 
                 totalatk += totalatk * (DataMgr.Instance.GetCostumeValue(GetId(),
                      DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_IDLE) / 100f);
@@ -316,9 +316,9 @@ public class PlayerInfo
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 본캐방망이 공격력 상승 파티클효과
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
 
                 totalatk += totalatk * (DataMgr.Instance.GetCostumeValue(GetId(),
                      DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_IDLE) / 100f);
@@ -334,9 +334,9 @@ public class PlayerInfo
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 마법소녀 공격력 상승 파티클효과
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_3);
 
                 totalatk += totalatk * (DataMgr.Instance.GetCostumeValue(GetId(),
                      DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_IDLE) / 100f);
@@ -352,8 +352,8 @@ public class PlayerInfo
                 totalatk += totalatk * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 성모 공격력 상승 파티클효과
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
-                totalatk += totalatk * DataMgr.Instance.SetParticleValueCheck (0, GetId (), (int)E_PARTICLE.EP_IDX_3);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
+                totalatk += totalatk * DataMgr.Instance.GetParticleValue (0, GetId (), (int)E_PARTICLE.EP_IDX_3);
 
                 totalatk += totalatk * (DataMgr.Instance.GetCostumeValue (GetId (),
                      DataMgr.Instance.GetPlayerCostumeEquip ((int)GetId ()), (int)GameMgr.ObjState.OS_IDLE) / 100f);
@@ -401,7 +401,7 @@ public class PlayerInfo
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 홀리나이트 체력 상승 파티클효과
-                totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
+                totalHp += totalHp * DataMgr.Instance.GetParticleValue_2(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
                 totalHp += totalHp * (DataMgr.Instance.GetCostumeValue(GetId(),
                     DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_SPAWN) / 100f);
                 break;
@@ -416,7 +416,7 @@ public class PlayerInfo
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 본캐방망이 체력 상승 파티클효과
-                totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
+                totalHp += totalHp * DataMgr.Instance.GetParticleValue_2(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
                 totalHp += totalHp * (DataMgr.Instance.GetCostumeValue(GetId(),
                      DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_SPAWN) / 100f);
                 break;
@@ -431,7 +431,7 @@ public class PlayerInfo
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 마법소녀 체력 상승 파티클효과
-                totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
+                totalHp += totalHp * DataMgr.Instance.GetParticleValue_2(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
                 totalHp += totalHp * (DataMgr.Instance.GetCostumeValue(GetId(),
                      DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_SPAWN) / 100f);
                 break;
@@ -446,8 +446,8 @@ public class PlayerInfo
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 성모 체력 상승 파티클효과
-                totalHp += totalHp * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
-                totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check (0, GetId (), (int)E_PARTICLE.EP_IDX_3);
+                totalHp += totalHp * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
+                totalHp += totalHp * DataMgr.Instance.GetParticleValue_2 (0, GetId (), (int)E_PARTICLE.EP_IDX_3);
 
                 totalHp += totalHp * (DataMgr.Instance.GetCostumeValue (GetId (),
                      DataMgr.Instance.GetPlayerCostumeEquip ((int)GetId ()), (int)GameMgr.ObjState.OS_SPAWN) / 100f);
@@ -485,7 +485,7 @@ public class PlayerInfo
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 홀리나이트 체력 상승 파티클효과
-                totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
+                totalHp += totalHp * DataMgr.Instance.GetParticleValue_2(0, GetId(), (int)E_PARTICLE.EP_IDX_1);
                 totalHp += totalHp * (DataMgr.Instance.GetCostumeValue(GetId(),
                     DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_SPAWN) / 100f);
                 break;
@@ -500,7 +500,7 @@ public class PlayerInfo
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 본캐방망이 체력 상승 파티클효과
-                totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
+                totalHp += totalHp * DataMgr.Instance.GetParticleValue_2(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
                 totalHp += totalHp * (DataMgr.Instance.GetCostumeValue(GetId(),
                      DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_SPAWN) / 100f);
                 break;
@@ -515,7 +515,7 @@ public class PlayerInfo
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 마법소녀 체력 상승 파티클효과
-                totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check(0, GetId (), (int)E_PARTICLE.EP_IDX_1);
+                totalHp += totalHp * DataMgr.Instance.GetParticleValue_2(0, GetId (), (int)E_PARTICLE.EP_IDX_1);
                 totalHp += totalHp * (DataMgr.Instance.GetCostumeValue(GetId(),
                      DataMgr.Instance.GetPlayerCostumeEquip((int)GetId()), (int)GameMgr.ObjState.OS_SPAWN) / 100f);
                 break;
@@ -530,8 +530,8 @@ public class PlayerInfo
                 totalHp += totalHp * (DataMgr.Instance.GetPlayerSoulValue(GetClassIdx()) / 100.0);
 
                 // 성모 체력 상승 파티클효과
-                totalHp += totalHp * DataMgr.Instance.SetParticleValueCheck(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
-                totalHp += totalHp * DataMgr.Instance.SetParticleValue_2Check (0, GetId (), (int)E_PARTICLE.EP_IDX_3);
+                totalHp += totalHp * DataMgr.Instance.GetParticleValue(0, GetId(), (int)E_PARTICLE.EP_IDX_2);
+                totalHp += totalHp * DataMgr.Instance.GetParticleValue_2 (0, GetId (), (int)E_PARTICLE.EP_IDX_3);
 
                 totalHp += totalHp * (DataMgr.Instance.GetCostumeValue (GetId (),
                      DataMgr.Instance.GetPlayerCostumeEquip ((int)GetId ()), (int)GameMgr.ObjState.OS_SPAWN) / 100f);
@@ -558,7 +558,7 @@ public class PlayerInfo
                 total += percentValue;
 
                 // 관문 크리티컬 확률 증가
-                total += DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_2) * 100.0f;
+                total += DataMgr.Instance.GetParticleValue_2(0, GetId(), (int)E_PARTICLE.EP_IDX_2) * 100.0f;
                 break;
             case GameMgr.PLAYER.ARCHER:
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.ARCHER, E_TREASURE.IDX_3).GetValue();
@@ -569,7 +569,7 @@ public class PlayerInfo
                 total += percentValue;
 
                 // 관문 크리티컬 확률 증가
-                total += DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_2) * 100.0f;
+                total += DataMgr.Instance.GetParticleValue_2(0, GetId(), (int)E_PARTICLE.EP_IDX_2) * 100.0f;
                 break;
 
             case GameMgr.PLAYER.PRIEST:
@@ -594,21 +594,21 @@ public class PlayerInfo
                 total += percentValue;
 
                 // 관문 크리티컬 데미지 증가
-                total += DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_3) * 100.0f;
+                total += DataMgr.Instance.GetParticleValue_2(0, GetId(), (int)E_PARTICLE.EP_IDX_3) * 100.0f;
                 break;
             case GameMgr.PLAYER.ARCHER:
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.ARCHER, E_TREASURE.IDX_4).GetValue();
                 total += percentValue;
 
                 // 관문 크리티컬 데미지 증가
-                total += DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_3) * 100.0f;
+                total += DataMgr.Instance.GetParticleValue_2(0, GetId(), (int)E_PARTICLE.EP_IDX_3) * 100.0f;
                 break;
             case GameMgr.PLAYER.MAGICIAN:
                 percentValue = DataMgr.Instance.GetTreasure(GameMgr.PLAYER.MAGICIAN, E_TREASURE.IDX_7).GetValue();
                 total += percentValue;
 
                 // 관문 크리티컬 데미지 증가
-                total += DataMgr.Instance.SetParticleValue_2Check(0, GetId(), (int)E_PARTICLE.EP_IDX_3) * 100.0f;
+                total += DataMgr.Instance.GetParticleValue_2(0, GetId(), (int)E_PARTICLE.EP_IDX_3) * 100.0f;
                 break;
             case GameMgr.PLAYER.PRIEST:
             	break;

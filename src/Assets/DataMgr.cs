@@ -848,14 +848,14 @@ public class DataMgr : MonoBehaviour
 
 	// the effect of the hero's aura (valueType 0 ONE, 1 GROUND, 2 BOTTOM; particleIdx its number) as a fraction
 	// (0.05 = 5 %, or 0.01 per turn or level), 0 while it does not work (GetUseCheck)
-	public float SetParticleValueCheck(int valueType, GameMgr.PLAYER player, int particleIdx)
+	public float GetParticleValue(int valueType, GameMgr.PLAYER player, int particleIdx)
 	{
 		RaidParticleInfo info = GetParticleList(valueType)[(int)player][particleIdx - 1];
 		return info.GetUseCheck() ? (float)(info.GetValue() / 100.0) : 0f;
 	}
 
 	// the aura's second effect, the same way
-	public float SetParticleValue_2Check(int valueType, GameMgr.PLAYER player, int particleIdx)
+	public float GetParticleValue_2(int valueType, GameMgr.PLAYER player, int particleIdx)
 	{
 		RaidParticleInfo info = GetParticleList(valueType)[(int)player][particleIdx - 1];
 		return info.GetUseCheck() ? (float)(info.GetValue2() / 100.0) : 0f;

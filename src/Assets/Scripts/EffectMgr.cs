@@ -845,10 +845,10 @@ public class EffectMgr : MonoBehaviour {
 
 
 		int spriteCnt = 0;
-		if (DataMgr.Instance.SetParticleValueCheck(1, (GameMgr.PLAYER)(playerID), 4) > 0)
+		if (DataMgr.Instance.GetParticleValue(1, (GameMgr.PLAYER)(playerID), 4) > 0)
 		{
 			float roll = Random.Range(0, 100);
-			if (roll < DataMgr.Instance.SetParticleValueCheck(1, (GameMgr.PLAYER)(playerID), 4) * 100)
+			if (roll < DataMgr.Instance.GetParticleValue(1, (GameMgr.PLAYER)(playerID), 4) * 100)
 			{
 				maxSprite += 1;
 			}

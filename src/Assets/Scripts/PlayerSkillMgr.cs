@@ -91,7 +91,7 @@ public class PlayerSkillMgr : MonoBehaviour {
 
             per = Random.Range(1.0f, 100.0f);
 
-            var perVal = DataMgr.Instance.SetParticleValueCheck(1, GameMgr.PLAYER.PRIEST, 1) * 100f;
+            var perVal = DataMgr.Instance.GetParticleValue(1, GameMgr.PLAYER.PRIEST, 1) * 100f;
             if (per < perVal) // 펫 부활 턴 감소
             {
                 GameMgr.Instance.PetTurnMin(E_PET.PET_1, 99);
@@ -167,7 +167,7 @@ public class PlayerSkillMgr : MonoBehaviour {
 
             var per2 = Random.Range(1.0f, 100.0f);
 
-            var perVal = DataMgr.Instance.SetParticleValueCheck(1, GameMgr.PLAYER.PRIEST, 2) * 100f;
+            var perVal = DataMgr.Instance.GetParticleValue(1, GameMgr.PLAYER.PRIEST, 2) * 100f;
 
             if (per2 < perVal) // 펫 부활 턴 감소
             {
@@ -239,7 +239,7 @@ public class PlayerSkillMgr : MonoBehaviour {
 
             var per = Random.Range(1.0f, 100.0f);
 
-            var perVal = DataMgr.Instance.SetParticleValueCheck(1, GameMgr.PLAYER.PRIEST, 3) * 100f;
+            var perVal = DataMgr.Instance.GetParticleValue(1, GameMgr.PLAYER.PRIEST, 3) * 100f;
 
             if (per < perVal) // 펫 부활 턴 감소
             {

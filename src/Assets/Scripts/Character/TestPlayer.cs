@@ -143,11 +143,11 @@ public class TestPlayer : CharactersMgr
     public bool SideStepCheck()
     {
         //archer패시브 회피 확률 체크
-        if (DataMgr.Instance.SetParticleValueCheck(2, myEID, 4) > 0) 
+        if (DataMgr.Instance.GetParticleValue(2, myEID, 4) > 0) 
         {
             float rSideStep = UnityEngine.Random.Range(0, 100);
-            Debug.Log("回避の確率  = " + DataMgr.Instance.SetParticleValueCheck(2, myEID, 4) * 100 + "  ランダムの確率  = " + rSideStep);
-            if (rSideStep < (DataMgr.Instance.SetParticleValueCheck(2, myEID, 4) * 100))
+            Debug.Log("回避の確率  = " + DataMgr.Instance.GetParticleValue(2, myEID, 4) * 100 + "  ランダムの確率  = " + rSideStep);
+            if (rSideStep < (DataMgr.Instance.GetParticleValue(2, myEID, 4) * 100))
             {
                 return true;
             }
@@ -264,14 +264,14 @@ public class TestPlayer : CharactersMgr
             {
                 if (myEID.Equals(GameMgr.PLAYER.ARCHER))
                 {
-                    float goldValue = (GameMgr.Instance.GetBlockGoldCnt() / 100.0f) + DataMgr.Instance.SetParticleValueCheck(2, myEID, 2);
+                    float goldValue = (GameMgr.Instance.GetBlockGoldCnt() / 100.0f) + DataMgr.Instance.GetParticleValue(2, myEID, 2);
                     rDmg = rDmg + (rDmg * goldValue);
 
                     GameMgr.Instance.SetBlockGoldCnt(0);
                 }
                 else if (myEID.Equals(GameMgr.PLAYER.MAGICIAN))
                 {
-                    float goldValue = (GameMgr.Instance.GetBlockGoldCnt() / 100.0f) + DataMgr.Instance.SetParticleValueCheck(2, myEID, 2);
+                    float goldValue = (GameMgr.Instance.GetBlockGoldCnt() / 100.0f) + DataMgr.Instance.GetParticleValue(2, myEID, 2);
                     rDmg = rDmg + (rDmg * goldValue);
                     GameMgr.Instance.SetBlockGoldCnt(0);
 
@@ -297,11 +297,11 @@ public class TestPlayer : CharactersMgr
             double buffValue = DataMgr.Instance.GetPlayerData(myId).GetSkill1().getValue();
             if (myEID.Equals(GameMgr.PLAYER.WARRIOR))
             {
-                buffValue += DataMgr.Instance.SetParticleValueCheck(2, myEID, 3) * 100;
+                buffValue += DataMgr.Instance.GetParticleValue(2, myEID, 3) * 100;
             }
             else if (myEID.Equals(GameMgr.PLAYER.PRIEST))
             {
-                buffValue += DataMgr.Instance.SetParticleValueCheck(2, myEID, 2) * 100;
+                buffValue += DataMgr.Instance.GetParticleValue(2, myEID, 2) * 100;
             }
             dmg -= dmg * (buffValue / 100);
         }
@@ -309,11 +309,11 @@ public class TestPlayer : CharactersMgr
         {
             if (myEID.Equals(GameMgr.PLAYER.WARRIOR))
             {
-                dmg -= dmg * ((DataMgr.Instance.SetParticleValueCheck(2, myEID, 3) * 100) / 100);
+                dmg -= dmg * ((DataMgr.Instance.GetParticleValue(2, myEID, 3) * 100) / 100);
             }
             else if(myEID.Equals(GameMgr.PLAYER.PRIEST))
             {
-                dmg -= dmg * ((DataMgr.Instance.SetParticleValueCheck(2, myEID, 2) * 100) / 100);
+                dmg -= dmg * ((DataMgr.Instance.GetParticleValue(2, myEID, 2) * 100) / 100);
             }
         }
 
@@ -327,11 +327,11 @@ public class TestPlayer : CharactersMgr
             double buffValue = DataMgr.Instance.GetPlayerData(myId).GetSkill1().getValue();
             if (myEID.Equals(GameMgr.PLAYER.WARRIOR))
             {
-                buffValue += DataMgr.Instance.SetParticleValueCheck(2, myEID, 3) * 100;
+                buffValue += DataMgr.Instance.GetParticleValue(2, myEID, 3) * 100;
             }
             else if (myEID.Equals(GameMgr.PLAYER.PRIEST))
             {
-                buffValue += DataMgr.Instance.SetParticleValueCheck(2, myEID, 2) * 100;
+                buffValue += DataMgr.Instance.GetParticleValue(2, myEID, 2) * 100;
             }
             dmg -= dmg * (buffValue / 100);
         }
@@ -339,11 +339,11 @@ public class TestPlayer : CharactersMgr
         {
             if (myEID.Equals(GameMgr.PLAYER.WARRIOR))
             {
-                dmg -= dmg * ((DataMgr.Instance.SetParticleValueCheck(2, myEID, 3) * 100) / 100);
+                dmg -= dmg * ((DataMgr.Instance.GetParticleValue(2, myEID, 3) * 100) / 100);
             }
             else if (myEID.Equals(GameMgr.PLAYER.PRIEST))
             {
-                dmg -= dmg * ((DataMgr.Instance.SetParticleValueCheck(2, myEID, 2) * 100) / 100);
+                dmg -= dmg * ((DataMgr.Instance.GetParticleValue(2, myEID, 2) * 100) / 100);
             }
         }
 
@@ -624,7 +624,7 @@ public class TestPlayer : CharactersMgr
             {
                 if (healTarget != null)
                 {
-                    double dmg = SetHealDmg(0) * DataMgr.Instance.SetParticleValueCheck(2, myEID, 3);
+                    double dmg = SetHealDmg(0) * DataMgr.Instance.GetParticleValue(2, myEID, 3);
                     if (dmg < 1)
                     {
                         dmg = 1;
@@ -1330,10 +1330,10 @@ public class TestPlayer : CharactersMgr
                 int addAtkCnt = matchList.Count - 2;
 
                 //archer best friend passive
-                if (DataMgr.Instance.SetParticleValueCheck(0, myEID, 4) > 0)
+                if (DataMgr.Instance.GetParticleValue(0, myEID, 4) > 0)
                 {
                     float rArchRan = UnityEngine.Random.Range(0, 100);
-                    if (rArchRan < DataMgr.Instance.SetParticleValueCheck(0, myEID, 4) * 100)
+                    if (rArchRan < DataMgr.Instance.GetParticleValue(0, myEID, 4) * 100)
                     {
                         addAtkCnt += 1;
                     }
@@ -1874,7 +1874,7 @@ public class TestPlayer : CharactersMgr
         }
         else if (myEID.Equals(GameMgr.PLAYER.ARCHER))
         {
-            if (gameMgr.gameMode == GAMEMODE.RAID && DataMgr.Instance.SetParticleValueCheck(2, myEID, 3) * 100 != 0
+            if (gameMgr.gameMode == GAMEMODE.RAID && DataMgr.Instance.GetParticleValue(2, myEID, 3) * 100 != 0
                 && GetReviveCnt() > 0)
             {
                 reviveTsChk = true;
@@ -1883,7 +1883,7 @@ public class TestPlayer : CharactersMgr
         }
         else if (myEID.Equals(GameMgr.PLAYER.MAGICIAN))
         {
-            if (gameMgr.gameMode == GAMEMODE.RAID && DataMgr.Instance.SetParticleValueCheck(2, myEID, 3) * 100 != 0
+            if (gameMgr.gameMode == GAMEMODE.RAID && DataMgr.Instance.GetParticleValue(2, myEID, 3) * 100 != 0
                 && GetReviveCnt() > 0)
             {
                 reviveTsChk = true;

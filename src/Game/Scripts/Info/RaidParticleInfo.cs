@@ -11,7 +11,7 @@ public class RaidParticleInfo
 	private string _sPrice;
 	private string _sPassivePrice;
 
-	// its effects in percent (or turns, levels): DataMgr.SetParticleValueCheck / SetParticleValue_2Check
+	// its effects in percent (or turns, levels): DataMgr.GetParticleValue / GetParticleValue_2
 	private string _sValue;
 	private string _sValue2;
 

@@ -327,11 +327,11 @@ public class SkillInfo
                     switch (getId())
                     {
                         case E_SKILL.IDX_5:
-                            level += (int)(DataMgr.Instance.SetParticleValueCheck(1, getClass(), 2) * 100);
+                            level += (int)(DataMgr.Instance.GetParticleValue(1, getClass(), 2) * 100);
                             break;
 
                         case E_SKILL.IDX_9:
-                            level += (int)(DataMgr.Instance.SetParticleValueCheck(1, getClass(), 3) * 100);
+                            level += (int)(DataMgr.Instance.GetParticleValue(1, getClass(), 3) * 100);
                             break;
                     }
                 }
@@ -342,11 +342,11 @@ public class SkillInfo
                     switch (getId())
                     {
                         case E_SKILL.IDX_7:
-                            level += (int)(DataMgr.Instance.SetParticleValueCheck(1, getClass(), 2) * 100);
+                            level += (int)(DataMgr.Instance.GetParticleValue(1, getClass(), 2) * 100);
                             break;
 
                         case E_SKILL.IDX_11:
-                            level += (int)(DataMgr.Instance.SetParticleValueCheck(1, getClass(), 3) * 100);
+                            level += (int)(DataMgr.Instance.GetParticleValue(1, getClass(), 3) * 100);
                             break;
                     }
                 }
@@ -357,11 +357,11 @@ public class SkillInfo
                     switch (getId())
                     {
                         case E_SKILL.IDX_6:
-                            level += (int)(DataMgr.Instance.SetParticleValueCheck(1, getClass(), 2) * 100);
+                            level += (int)(DataMgr.Instance.GetParticleValue(1, getClass(), 2) * 100);
                             break;
 
                         case E_SKILL.IDX_10:
-                            level += (int)(DataMgr.Instance.SetParticleValueCheck(1, getClass(), 3) * 100);
+                            level += (int)(DataMgr.Instance.GetParticleValue(1, getClass(), 3) * 100);
                             break;
                     }
                 }
@@ -433,7 +433,7 @@ public class SkillInfo
                     switch (getId())
                     {
                         case E_SKILL.IDX_1:
-                            ccturn += (int)(DataMgr.Instance.SetParticleValueCheck(1, getClass(), 1) * 100);
+                            ccturn += (int)(DataMgr.Instance.GetParticleValue(1, getClass(), 1) * 100);
                             break;
                     }
                 }
@@ -444,7 +444,7 @@ public class SkillInfo
                     switch (getId())
                     {
                         case E_SKILL.IDX_3:
-                            ccturn += (int)(DataMgr.Instance.SetParticleValueCheck(1, getClass(), 1) * 100);
+                            ccturn += (int)(DataMgr.Instance.GetParticleValue(1, getClass(), 1) * 100);
                             break;
                     }
                 }
@@ -455,7 +455,7 @@ public class SkillInfo
                     switch (getId())
                     {
                         case E_SKILL.IDX_2:
-                            ccturn += (int)(DataMgr.Instance.SetParticleValueCheck(1, getClass(), 1) * 100);
+                            ccturn += (int)(DataMgr.Instance.GetParticleValue(1, getClass(), 1) * 100);
                             break;
                     }
                 }

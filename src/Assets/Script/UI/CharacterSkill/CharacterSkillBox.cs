@@ -106,14 +106,14 @@ public class CharacterSkillBox : MonoBehaviour
 			|| info.getId() == E_SKILL.IDX_7
 			|| info.getId() == E_SKILL.IDX_6)
 		{
-			skillLevel += (int)(DataMgr.Instance.SetParticleValueCheck(1, _skillInfo.getClass(), 2) * 100f);
+			skillLevel += (int)(DataMgr.Instance.GetParticleValue(1, _skillInfo.getClass(), 2) * 100f);
 
 		}
 		else if (info.getId() == E_SKILL.IDX_9
 			|| info.getId() == E_SKILL.IDX_11
 			|| info.getId() == E_SKILL.IDX_10)
 		{
-			skillLevel += (int)(DataMgr.Instance.SetParticleValueCheck(1, _skillInfo.getClass(), 3) * 100f);
+			skillLevel += (int)(DataMgr.Instance.GetParticleValue(1, _skillInfo.getClass(), 3) * 100f);
 		}
 
 
